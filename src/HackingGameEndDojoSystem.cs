@@ -1,0 +1,75 @@
+using UnityEngine;
+using Bombe;
+
+/// <summary>
+/// Dojo ending: it fires when the timer percentage reaches zero, not when the waves run out.
+/// </summary>
+public class HackingGameEndDojoSystem : Disposable, IStepSystem
+{
+	protected GenerateSaucerSystem _saucerGenerator;
+	protected EndTimedGameSystem _timedGame;
+	protected BoardGeneratorSystem _board;
+	protected ScriptRunner _script = new ScriptRunner();
+	protected SystemManager _manager;
+	protected SoundSystem _sound;
+	protected Disposable _screenCapHandle = null;
+	
+	public HackingGameEndDojoSystem ()
+	{
+	}
+	
+	public void Initialize(SystemManager manager)
+	{
+		_timedGame = manager.Get<EndTimedGameSystem>();
+		_saucerGenerator = manager.Get<GenerateSaucerSystem>();
+		_sound = manager.Get<SoundSystem>();
+		_board = manager.Get<BoardGeneratorSystem>();
+		_manager = manager;
+	}
+	
+	public void Step ()
+	{
+		bool hasZeroScore = false;
+		// The !running check stops the end sequence from starting again while it is still playing.
+		if (_timedGame.percentage <= 0 && !_script.running)
+		{
+			// Board taps are blocked first so no more input gets in during the exit sequence.
+			_board.view.allowClicks = false;
+			SessionTrackingSystem track = _manager.Get<SessionTrackingSystem>(false);
+			if (track != null)
+			{
+				// Read before EndSession so the zero-score voice line can be chosen.
+				hasZeroScore = (track.session.score == 0);
+				track.EndSession();
+			}
+
+			_script.Run(
+				new Sequence(
+					new PlaySndMan(_sound.manager.GetSound(hasZeroScore ? "exit_level_zero" : "exit_level")),
+					new CallFunction(() =>
+					{
+						ScreenCapSystem screenCap = GlobalSystems.Get<ScreenCapSystem>();
+						// Once() lets the completion handler run a single time. Goto is also
+						// called straight after the capture request, so the results scene is asked
+						// for on both paths.
+						_screenCapHandle = screenCap.completed.Connect(() =>
+						{
+							Debug.Log ("Screen cap done!");
+							Preloader.Goto("ResultsScene");
+						}).Once();
+						screenCap.CaptureBlurred(6, 1);
+						Preloader.Goto("ResultsScene");
+					})
+				)
+			);
+		}
+		
+		if (_script.running) _script.Update(_manager.stepDeltaTime);
+	}
+
+	public void Dispose ()
+	{
+		if (_screenCapHandle != null) _screenCapHandle.Dispose();
+		_saucerGenerator = null;
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Checks one session against a criterion.
+/// </summary>
+public interface ISessionTest {
+   bool MetCriteria(Session session);
+}

@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+
+namespace LANNEVAN.Localization
+{
+	public class LocalizationTools 
+	{
+		#region Member Fields
+
+		// NOTE: This needs to be fixed, however for now it will be our fail save if a pref cannot be found.
+		static string _defaultRegion = "en-US";
+		static string _defaultLanguage = "en";
+		#endregion
+
+		#region Accessors
+		public static string regionCode {
+			get { return _region; }
+		}
+
+		public static string language {
+			get {
+				return _language;
+			}
+		}
+		#endregion
+
+
+		static string _region;
+		static string _language;
+
+		/// <summary>
+		/// Reads the device locale through Android Java. On other platforms this call fails.
+		/// </summary>
+		static LocalizationTools()
+		{
+			SetAndroidRegion();
+		}
+
+		static string SetAndroidRegion()
+		{
+			if(_region == null)
+			{
+				var c = new AndroidJavaClass("java.util.Locale");
+				var l = c.CallStatic<AndroidJavaObject>("getDefault");
+				var s = l.Call<String>("toString");
+
+				// A Java locale string like "en_US" becomes language "en" and region "en-US".
+				// Parts after the second underscore are dropped.
+				var locArray = s.Split('_');
+				_language = locArray[0];
+				
+				s = _language;
+				if(locArray.Length > 1)
+				{
+					s = _language + "-" + locArray[1];
+				}
+				_region = s;
+			}
+			return _region;
+		}
+	}
+}

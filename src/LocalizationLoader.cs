@@ -1,0 +1,96 @@
+using System;
+using System.Collections;
+using Bombe;
+using LANNEVAN.Localization;
+using UnityEngine;
+
+/// <summary>
+/// Loads the locale bundle for the detected region and then the title scene bundle, and then opens
+/// TitleScene.
+/// </summary>
+public class LocalizationLoader : Disposer
+{
+    private AssetBundle result;
+    private AssetBundle title;
+
+    public string[] availableLocalizations;
+
+    void Start()
+    {
+		// Must run before anything reads LocalizationManager.regionPrefix, which depends on the
+		// available list.
+		LocalizationManager.SetAvailableLanguages(availableLocalizations);
+
+        Debug.Log("Getting region from plugin...");
+        Debug.Log("Plugin detected langugage: " + LocalizationTools.language);
+        Debug.Log("Plugin detected code: " + LocalizationTools.regionCode);
+
+        StartCoroutine(LoadLocalDefault());
+    }
+
+    public IEnumerator LoadLocalDefault()
+    {
+        yield return null;
+
+        if (result != null)
+        {
+            result.Unload(true);
+            result = null;
+        }
+
+		// Locale first, then title. OnLocalizationLoaded hands over only the locale bundle.
+		yield return StartCoroutine(LoadLocal());
+		yield return StartCoroutine(LoadTitle());
+
+		OnLocalizationLoaded();
+    }
+
+	protected void OnLocalizationLoaded()
+	{
+		LocalizationManager.SetLoadedBundle(result);
+		SceneHelper.LoadScene("TitleScene");
+	}
+
+    protected IEnumerator LoadTitle()
+    {
+        string filePath = System.IO.Path.Combine(Application.streamingAssetsPath, "titlescene.unity3d");
+        if (filePath.Contains("://"))
+        {
+            // There's no manual way.
+            WWW www = new WWW(filePath);
+            yield return www;
+            title = www.assetBundle;
+            Debug.Log("Title loaded");
+
+        }
+        else
+        {
+            // There's no manual way.
+            AssetBundleCreateRequest bundleLoadRequest = AssetBundle.LoadFromFileAsync(filePath);
+            yield return bundleLoadRequest;
+            title = bundleLoadRequest.assetBundle;
+            Debug.Log("Title loaded");
+        }
+    }
+
+    protected IEnumerator LoadLocal()
+	{
+        // The file name uses the lowercased region prefix, e.g. "en-us" gives locale.en-us.
+        string filePath = System.IO.Path.Combine(Application.streamingAssetsPath, "locale." + LocalizationManager.regionPrefix.ToLower());
+
+		if (filePath.Contains("://"))
+		{
+			// There's no manual way.
+			WWW www = new WWW(filePath);
+			yield return www;
+			result = www.assetBundle;
+		}
+		else
+		{
+            // There's no manual way.
+            AssetBundleCreateRequest bundleLoadRequest = AssetBundle.LoadFromFileAsync(filePath);
+			yield return bundleLoadRequest;
+			result = bundleLoadRequest.assetBundle;
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using Bombe;
+/**
+ * Forward triggered swipes to the scene communicator.
+ */
+public class ProcessPipeMouserSwipeSystem: Disposable, IStepSystem {
+	public bool enabled = true;
+	protected ProcessSwipesSystem _swipeSystem;
+	protected SceneCommunicator _sceneMessenger;
+
+	public void Initialize(SystemManager manager){
+		_swipeSystem = manager.Get<ProcessSwipesSystem>();
+		_manager = manager;
+
+		if (GameObject.Find ("Communicator")) {
+			_communicator = GameObject.Find("Communicator").GetComponent<SceneCommunicator>();
+		}
+	}
+	
+	public void Step () {
+		if(enabled == false) {
+			return;
+		}
+	
+		// Every triggered swipe is forwarded with a count of 1, whatever it hit.
+		if(_swipeSystem.swipesTriggered.Count > 0) {
+			int i = _swipeSystem.swipesTriggered.Count;
+			while(i-- > 0) {
+				if(_communicator != null) { 
+					_communicator.mouserSwiped.Emit(_swipeSystem.swipesTriggered[i].triggeredBy, 1);
+				}
+			}
+		}
+	}
+
+	private SceneCommunicator _communicator;
+	protected SystemManager _manager;
+
+	public void Dispose(){
+		_swipeSystem = null;
+	}
+}

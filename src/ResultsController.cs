@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ResultsController : MonoBehaviour {
+	private Animator animator;
+
+	public void SetProceed(){
+        animator = GetComponent<Animator>();
+		// Proceed is set and never cleared here.
+		animator.SetBool("Proceed", true);
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using Bombe;
+using MEC;
+
+public class Saucer : MonoBehaviour
+{
+	public 	Sprite		shieldDownSprite;
+	public 	bool		shieldsUp = true;
+
+	protected ScriptRunner	_script = new ScriptRunner();
+
+	private void Start()
+	{
+		// Each saucer gets its own bob height and timings so a wave does not move in step.
+		float h = UnityEngine.Random.Range(0.5f, 2f);
+		float d1 = UnityEngine.Random.Range(0.8f, 1f);
+		float d2 = UnityEngine.Random.Range(1f, 1.5f);
+
+		_script.Run(
+			new Sequence(
+				new Delay(d1),
+				new MoveBy(0f, -8f, 2f, Ease.BackOut),
+				new Parallel(
+					new Repeat(
+						new Sequence(
+							new MoveBy(0f, h, d2, Ease.SineInOut),
+							new MoveBy(0f, -h, d2, Ease.SineInOut)
+						)
+					)
+				)
+			)
+		);
+		// Advances the Spine animation by a random offset so the saucers' flight loops are out of
+		// phase.
+		float flyTime = UnityEngine.Random.Range(0,3);
+		GetComponentInChildren<SkeletonAnimation>().state.Update(flyTime);
+
+	}
+
+	private void Update()
+	{
+		if (_script.running)
+		{
+			_script.Update(Time.deltaTime, gameObject);
+		}
+	}
+	public void AnimateShieldDown()
+	{
+		GetComponentInChildren<SkeletonAnimation>().state.SetAnimation(0, "Hit", false);
+		GetComponentInChildren<SkeletonAnimation>().state.AddAnimation(0, "IdleNoSheilds", true, 0);
+	}
+}
