@@ -4,19 +4,15 @@ using UnityEngine;
 using UnityEngine.UI; 
 using LANNEVAN.Util;
 
-using CI.QuickSave;
-using CI.QuickSave.Core.Readers;
-using CI.QuickSave.Core.Serialisers;
 using System.Security.Cryptography;
 
 
-using Dreamteck.Splines;
 
 /// <summary>
 /// Turns the first touch into relative cursor input: each new touch continues from where the last
 /// one lifted.
 /// </summary>
-public class ATVRemoteInputSystem : Disposable, IStepSystem
+public class ATVRemoteInputSystem : Disposable, IStepSystem, ISystem
 {
 	private ProcessInputSystem _inputProcessor;
 

@@ -5,7 +5,7 @@ using Bombe;
 /// <summary>
 /// Maps achievement ids to unlock tests and checks the last session against saved progress.
 /// </summary>
-public class AchievementSystem : Disposable, IStepSystem {
+public class AchievementSystem : Disposable, IStepSystem, ISystem {
     protected SessionSystem _session;
     protected Dictionary<int, IAchievementTest> _tests = new Dictionary<int,IAchievementTest>();
 

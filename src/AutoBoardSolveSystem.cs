@@ -1,10 +1,9 @@
 using Bombe;
-using MEC;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class AutoBoardSolveSystem : Disposable, IStepSystem
+public class AutoBoardSolveSystem : Disposable, IStepSystem, ISystem
 {
 	protected SoundSystem					_sound;
 	protected BoardGeneratorSystem			_gameBoard;

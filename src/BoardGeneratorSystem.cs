@@ -2,7 +2,7 @@ using Bombe;
 using System;
 using UnityEngine;
 
-public class BoardGeneratorSystem : Disposable, IEndLoopSystem, IStepSystem
+public class BoardGeneratorSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 {
 	protected BoardRoundManifest	_progression;
 	/// <summary>

@@ -1,7 +1,7 @@
 using Bombe;
 using UnityEngine;
 
-public class BoardInactivitySystem : Disposable, IStepSystem
+public class BoardInactivitySystem : Disposable, IStepSystem, ISystem
 {
 	protected ProcessBoardTapSystem	_tapSystem;
 	protected BoardGeneratorSystem	_gameBoard;

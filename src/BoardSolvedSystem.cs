@@ -1,7 +1,7 @@
 using UnityEngine;
 using Bombe;
 
-public class BoardSolvedSystem : Disposable, IStepSystem
+public class BoardSolvedSystem : Disposable, IStepSystem, ISystem
 {
 	protected SystemManager _manager;
 	protected BoardGeneratorSystem _gameBoard;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Bombe;
 
-public class BoardTapReactSystem : Disposable, IStepSystem
+public class BoardTapReactSystem : Disposable, IStepSystem, ISystem
 {
 	protected SoundSystem						_sound;
 	protected ProcessBoardTapSystem				_boardInput; 

@@ -5,19 +5,15 @@ using UnityEngine;
 using UnityEngine.UI; 
 using LANNEVAN.Util;
 
-using CI.QuickSave;
-using CI.QuickSave.Core.Readers;
-using CI.QuickSave.Core.Serialisers;
 using System.Security.Cryptography;
 
 
-using Dreamteck.Splines;
 
 /// <summary>
 /// Spawns one hazard each time the boss enters Attacking and hands it to the incoming-hazard
 /// system.
 /// </summary>
-public class BossAttackSpawnSystem : Disposable, IStepSystem
+public class BossAttackSpawnSystem : Disposable, IStepSystem, ISystem
 {
 	protected BossControllerSystem		_boss;
 	protected SpawnWaveSystem 			_waveSpawner;

@@ -5,19 +5,15 @@ using UnityEngine;
 using UnityEngine.UI; 
 using LANNEVAN.Util;
 
-using CI.QuickSave;
-using CI.QuickSave.Core.Readers;
-using CI.QuickSave.Core.Serialisers;
 using System.Security.Cryptography;
 
 
-using Dreamteck.Splines;
 
 /// <summary>
 /// Drives boss behaviour: after a 2-second idle wait it attacks with probability attackProbability,
 /// otherwise jumps.
 /// </summary>
-public class BossControllerSystem : Disposable, IStepSystem
+public class BossControllerSystem : Disposable, IStepSystem, ISystem
 {
 	
 	public BossView		view {get;protected set;}

@@ -4,18 +4,14 @@ using UnityEngine;
 using UnityEngine.UI; 
 using LANNEVAN.Util;
 
-using CI.QuickSave;
-using CI.QuickSave.Core.Readers;
-using CI.QuickSave.Core.Serialisers;
 using System.Security.Cryptography;
 
 
-using Dreamteck.Splines;
 
 /// <summary>
 /// While the boss is vulnerable, plays a timeout sound every 6 seconds without a slice.
 /// </summary>
-public class BossSwipeInactivitySystem : Disposable, IStepSystem
+public class BossSwipeInactivitySystem : Disposable, IStepSystem, ISystem
 {
 	protected BossControllerSystem		_boss;
 	protected SoundSystem				_sound;

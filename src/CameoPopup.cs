@@ -1,5 +1,4 @@
 using UnityEngine;
-using S2;
 using LANNEVAN.Sound;
 using UnityEngine.UI;
 using Bombe;

@@ -5,7 +5,7 @@ using Bombe;
 /// Shows a hand at the current input point on a canvas, pressed or raised by input state. The hand
 /// is created lazily on the first enabled step.
 /// </summary>
-public class CanvasTutorialHandSystem : Disposable, IStepSystem {
+public class CanvasTutorialHandSystem : Disposable, IStepSystem, ISystem {
     public bool enabled = true;
 
     public bool m_drawHand = true;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Tracks finished particle effects and emptied objects, and destroys them after the loop.
 /// </summary>
-public class CleanupDeadParticleSystem : Disposable, IEndLoopSystem
+public class CleanupDeadParticleSystem : Disposable, IEndLoopSystem, ISystem
 {
 	protected List<CleanupDeadParticleTimer> _particles;
 	protected List<GameObject>			_gameObjects;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Removes physics objects more than 20 units from the camera in the XY plane.
 /// </summary>
-public class DestroyOutOfBoundsSystem : Disposable, IEndLoopSystem
+public class DestroyOutOfBoundsSystem : Disposable, IEndLoopSystem, ISystem
 {
 	public List<Swipeable> destroyedSwipeables = new List<Swipeable>();
 

@@ -6,12 +6,11 @@ using UnityEngine.UI;
 using LANNEVAN.Util;
 
 
-using Dreamteck.Splines;
 
 /// <summary>
 /// Breaks apart swipeables whose remaining swipe count has reached zero.
 /// </summary>
-public class DestructSwipeableSystem : Disposable, IStepSystem
+public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 {
 	protected ProcessSwipesSystem 			_swipeSystem;
 	protected SimulatePhysicsSystem 		_physics;

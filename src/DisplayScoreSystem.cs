@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Shows combo score popups over the last hit point and keeps the score HUD in sync.
 /// </summary>
-public class DisplayScoreSystem : Bombe.Disposable, IEndLoopSystem, IStepSystem
+public class DisplayScoreSystem : Bombe.Disposable, IEndLoopSystem, IStepSystem, ISystem
 {
 	private const int MAX_FONT_SIZE = 128;
 	private const int MIN_FONT_SIZE = 64;

@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Holds the dojo-mode flag; it starts false on Initialize.
 /// </summary>
-public class DojoSystem : Disposable, IStepSystem {
+public class DojoSystem : Disposable, IStepSystem, ISystem {
 
     public Value<bool> isDojo { get; private set; }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 using System;
 
-public class EndBossLevelSystem : Bombe.Disposable, IStepSystem
+public class EndBossLevelSystem : Bombe.Disposable, IStepSystem, ISystem
 {
 
 	protected BossControllerSystem _boss;

@@ -9,7 +9,7 @@ using LANNEVAN.Sound;
 /// waits for projectiles to clear and voice lines to finish, plays an outro, captures the screen
 /// and loads the results scene.
 /// </summary>
-public class EndPizzaLauncherGameSystem : Disposable, IStepSystem {
+public class EndPizzaLauncherGameSystem : Disposable, IStepSystem, ISystem {
 	private SystemManager _manager;
 	private GameClockSystem _clock;
 	private SimulatePhysicsSystem _physicsSystem;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 using System;
 
-public class EndSliceAThonSystem : Bombe.Disposable, IStepSystem
+public class EndSliceAThonSystem : Bombe.Disposable, IStepSystem, ISystem
 {
 	protected DestroyOutOfBoundsSystem _boundsCleanup;
 	protected SpawnWaveSystem _spawnSystem;

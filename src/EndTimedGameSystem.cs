@@ -1,7 +1,7 @@
 using UnityEngine;
 using LANNEVAN.Sound;
 using Bombe;
-public class EndTimedGameSystem : Bombe.Disposable, IStepSystem
+public class EndTimedGameSystem : Bombe.Disposable, IStepSystem, ISystem
 {
 	private SystemManager _manager;
 	private GameClockSystem _clock;

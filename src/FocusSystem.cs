@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Holds the focus flag; it starts true on Initialize.
 /// </summary>
-public class FocusSystem : Disposable, IStepSystem {
+public class FocusSystem : Disposable, IStepSystem, ISystem {
 
     public Value<bool> hasFocus { get; private set; }
 

@@ -1,6 +1,6 @@
 using Bombe;
 using UnityEngine;
-public class GameClockSystem : Bombe.Disposable, IStepSystem
+public class GameClockSystem : Bombe.Disposable, IStepSystem, ISystem
 {
 	public float elapsedSeconds;
 

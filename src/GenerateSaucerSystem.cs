@@ -5,7 +5,7 @@ using UnityEngine;
 /// Spawns a wave of three saucers whenever no physics items remain, and drops every saucer's
 /// shields one step after HackCompleted is called.
 /// </summary>
-public class GenerateSaucerSystem : Bombe.Disposable, IEndLoopSystem
+public class GenerateSaucerSystem : Bombe.Disposable, IEndLoopSystem, ISystem
 { 
 	protected SystemManager _manager;
 	/// <summary>

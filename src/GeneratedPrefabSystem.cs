@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Bombe;
 using UnityEngine;
 
-public class GeneratedPrefabSystem : Disposable, IStepSystem
+public class GeneratedPrefabSystem : Disposable, IStepSystem, ISystem
 {
 	protected SystemManager _manager;
 	protected bool _watchForRemoval;

@@ -5,7 +5,7 @@ using Bombe;
 /// Holds the looping background music source and two animated volumes: one for the music alone and
 /// one for the whole audio listener. Both are advanced each step with unscaled time.
 /// </summary>
-public class GlobalSoundSystem : Disposable, IStepSystem
+public class GlobalSoundSystem : Disposable, IStepSystem, ISystem
 {
 	public AudioSource backgroundMusic;
 

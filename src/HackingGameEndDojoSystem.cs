@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Dojo ending: it fires when the timer percentage reaches zero, not when the waves run out.
 /// </summary>
-public class HackingGameEndDojoSystem : Disposable, IStepSystem
+public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 {
 	protected GenerateSaucerSystem _saucerGenerator;
 	protected EndTimedGameSystem _timedGame;

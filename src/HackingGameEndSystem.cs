@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Normal ending: it fires once the saucer generator reports that all waves are complete.
 /// </summary>
-public class HackingGameEndSystem : Disposable, IStepSystem
+public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 {
 	protected GenerateSaucerSystem _saucerGenerator;
 	protected ScriptRunner _script = new ScriptRunner();

@@ -1,5 +1,4 @@
 using Bombe;
-using MEC;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

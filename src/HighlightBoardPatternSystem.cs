@@ -5,7 +5,7 @@ using Bombe;
 /// <summary>
 /// Builds and plays the spoken, highlighted pattern for the current board.
 /// </summary>
-public class HighlightBoardPatternSystem : Disposable, IStepSystem
+public class HighlightBoardPatternSystem : Disposable, IStepSystem, ISystem
 {
 	public bool sholdStartPlay = false;
 	public float delayBetweenHighlights = 0.5f;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Bombe;
-using Bombe.Repeat;
-using Bombe.Animation;
 
 /// <summary>
 /// First stage. It runs Level11System instead of LevelGenericSystem, so the timed commentary here

@@ -1,14 +1,13 @@
 using UnityEngine;
 using Bombe;
 using LANNEVAN.Sound;
-using LANNEVAN.Hyperliminal;
 
 /// <summary>
 /// The end warning follows the humorous line, since half time always comes before about 75% of the
 /// round.
 /// </summary>
 public class Level11System
-	: Disposable, IStepSystem
+	: Disposable, IStepSystem, ISystem
 {
 	SystemManager _manager;
 
@@ -48,7 +47,7 @@ public class Level11System
 	/// <summary>
 	/// Performs any dispose for this `Disposable`.
 	/// </summary>
-	public override void Dispose()
+	public void Dispose()
 	{
 	}
 	#endregion

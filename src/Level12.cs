@@ -1,7 +1,5 @@
 using UnityEngine;
 using Bombe;
-using Bombe.Repeat;
-using Bombe.Animation;
 
 /// <summary>
 /// Uses LevelGenericSystem, which plays "gameplay_humorous" and "end_approaching" by key, so both

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Bombe;
-using Bombe.Repeat;
-using Bombe.Animation;
 
 /// <summary>
 /// Uses LevelGenericSystem, so the humorous and end-approaching keys must be loaded below.

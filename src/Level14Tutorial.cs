@@ -1,6 +1,5 @@
 using UnityEngine;
 using Bombe;
-using Bombe.Repeat;
 
 public class Level14Tutorial : TutorialSwipeSystems
 {

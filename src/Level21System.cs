@@ -7,7 +7,7 @@ using LANNEVAN.Sound;
 /// timed round.
 /// </summary>
 public class Level21System
-	: Disposable, IStepSystem
+	: Disposable, IStepSystem, ISystem
 {
 	SystemManager _manager;
 
@@ -58,7 +58,7 @@ public class Level21System
     /// <summary>
     /// Performs any dispose for this `Disposable`.
     /// </summary>
-    public override void Dispose()
+    public void Dispose()
 	{
 		// If you use Bombe Connections, dispose them
 		if( _swipeConnection != null ) _swipeConnection.Dispose();

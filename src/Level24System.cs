@@ -7,7 +7,7 @@ using LANNEVAN.Sound;
 /// humorous line at half time and the end warning at about 75%.
 /// </summary>
 public class Level24System
-	: Disposable, IStepSystem
+	: Disposable, IStepSystem, ISystem
 {
 	SystemManager _manager;
 
@@ -60,7 +60,7 @@ public class Level24System
 
 
     #region Bombe.Disposable overrides
-	public override void Dispose()
+	public void Dispose()
 	{
 	}
 	#endregion

@@ -6,7 +6,7 @@ using LANNEVAN.Sound;
 /// Humorous line at half time, end warning at about 75% of the round.
 /// </summary>
 public class Level31System:
-    Disposable, IStepSystem
+    Disposable, IStepSystem, ISystem
 {
     SystemManager _manager;
 
@@ -45,7 +45,7 @@ public class Level31System:
 	/// <summary>
 	/// Performs any dispose for this `Disposable`.
 	/// </summary>
-	public override void Dispose()
+	public void Dispose()
 	{
 	}
 	#endregion

@@ -6,7 +6,7 @@ using LANNEVAN.Sound;
 /// The humorous line needs a kraang orb swipe after half time; the end warning is purely timed.
 /// </summary>
 public class Level32System
-	: Disposable, IStepSystem
+	: Disposable, IStepSystem, ISystem
 {
 	SystemManager _manager;
 
@@ -55,7 +55,7 @@ public class Level32System
     /// <summary>
     /// Performs any dispose for this `Disposable`.
     /// </summary>
-    public override void Dispose()
+    public void Dispose()
 	{
         // The null check covers a Dispose that runs before Initialize has made the connection.
         if (_swipeConnection != null) _swipeConnection.Dispose();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Bombe;
-using Bombe.Repeat;
 
 /// <summary>
 /// Endless mode. Its scriptable item pools and the miss display are assigned in the inspector and

@@ -6,7 +6,7 @@ using LANNEVAN.Sound;
 /// Plays "gameplay_humorous" once after half the round and "end_approaching" once after three
 /// quarters. It needs GameClockSystem and EndTimedGameSystem in the same manager.
 /// </summary>
-public class LevelGenericSystem : Disposable, IStepSystem {
+public class LevelGenericSystem : Disposable, IStepSystem, ISystem {
 
 	private SystemManager _manager;
 	public SndMan sounds;

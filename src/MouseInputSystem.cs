@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class MouseInputSystem : Bombe.Disposable, IStepSystem
+public class MouseInputSystem : Bombe.Disposable, IStepSystem, ISystem
 {
 	private ProcessInputSystem _inputProcessor;
 	private int _prevState;

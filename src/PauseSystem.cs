@@ -3,7 +3,7 @@ using Bombe;
 /// <summary>
 /// Pauses by setting the time scale to 0 and restores the previous scale and behavior on unpause.
 /// </summary>
-public class PauseSystem : Disposable, IStepSystem
+public class PauseSystem : Disposable, IStepSystem, ISystem
 {
 	public Value<bool> isPaused { get; private set; }
 

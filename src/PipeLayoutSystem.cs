@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /**
  * Update system for pipe nodes.
  */
-public class PipeLayoutSystem: Disposable, IStepSystem {
+public class PipeLayoutSystem: Disposable, IStepSystem, ISystem {
 	public PipeNode start;
 	public PipeNode end;
 	public float distanceVariance = 1.0F;

@@ -6,7 +6,7 @@ using LANNEVAN.Sound;
 /// Runs the tutorial voice sequence. The first tutorial plays a scripted demo, and the later one
 /// gives hints and listens for solve and flow results.
 /// </summary>
-public class PipeTutorialSystem : Bombe.Disposable, IStepSystem {
+public class PipeTutorialSystem : Bombe.Disposable, IStepSystem, ISystem {
 	private SystemManager _manager;
 
 	public SndMan sounds;

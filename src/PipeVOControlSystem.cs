@@ -11,7 +11,7 @@ using LANNEVAN.Sound;
  * If the user is inactive for too long, the system suggests the next pipe (or the valve once the path is solved) by
  * queueing a voice over, a particle, and a hand hint at that node.
  */
-public class PipeVOControlSystem : Disposable, IStepSystem {
+public class PipeVOControlSystem : Disposable, IStepSystem, ISystem {
 	public SndMan sounds;
 	private bool _isFirstLevel = false;
 	private AdditiveLoadPipes _startLogic;

@@ -8,7 +8,7 @@ using LANNEVAN.Sound;
 /// Reads touch input as launcher swipes and taps, fires shots with a frame cooldown, animates
 /// recoil and plays idle hints.
 /// </summary>
-public class PizzaLauncherInputSystem : Disposable, IStepSystem {
+public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 	private ProcessInputSystem _inputSystem;
 	private MouseInputSystem _mouseSystem;
 

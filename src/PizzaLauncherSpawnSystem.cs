@@ -7,7 +7,7 @@ using LANNEVAN.Sound;
 /// Spawns footbot waves and moves them each step; a new wave is only spawned once every tracked
 /// footbot is defeated.
 /// </summary>
-public class PizzaLauncherSpawnSystem : Disposable, IStepSystem
+public class PizzaLauncherSpawnSystem : Disposable, IStepSystem, ISystem
 {
     public bool enabled = true;
     public SndMan sounds;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Bombe;
 using LANNEVAN.Sound;
 
-public class PizzaLauncherTutorial : Disposable, IStepSystem
+public class PizzaLauncherTutorial : Disposable, IStepSystem, ISystem
 {
 	private SystemManager _manager;
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using LANNEVAN.Sound;
 
-public class PlayItemSFXSystem : Disposable, IStepSystem
+public class PlayItemSFXSystem : Disposable, IStepSystem, ISystem
 {
 protected SoundSystem _sound;
 	protected ProcessSwipesSystem _swipeSystem;

@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Plays the wave voice line, then generates the next board each time a new wave spawns.
 /// </summary>
-public class PlaySaucerIntroVOSystem : Disposable, IStepSystem
+public class PlaySaucerIntroVOSystem : Disposable, IStepSystem, ISystem
 {
 	protected GenerateSaucerSystem _saucerGenerator;
 	protected ScriptRunner _script;

@@ -5,7 +5,7 @@ using LANNEVAN.Sound;
 /// <summary>
 /// Plays startup effect or intro voice clips out before the game officially starts.
 /// </summary>
-public class PlayStartupSoundSystem : Disposable, IStepSystem
+public class PlayStartupSoundSystem : Disposable, IStepSystem, ISystem
 {
 	protected string[] _soundIDs = new string[0];
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using System.IO;
 using Object = UnityEngine.Object;
 
-public class PlaybackInputSystem : Disposable, IStepSystem {
+public class PlaybackInputSystem : Disposable, IStepSystem, ISystem {
 	protected ProcessInputSystem _inputProcessor;
 	
 	protected byte[] _bytes;

@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public class ProcessAOESystem : Disposable, IEndLoopSystem {
+public class ProcessAOESystem : Disposable, IEndLoopSystem, ISystem {
 
 	protected ProcessSwipesSystem _swipeSystem;
 

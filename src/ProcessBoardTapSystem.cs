@@ -5,7 +5,7 @@ using Bombe;
 /// <summary>
 /// Holds the symbol tapped in this loop; it is cleared at the end of every loop.
 /// </summary>
-public class ProcessBoardTapSystem : Disposable, IEndLoopSystem
+public class ProcessBoardTapSystem : Disposable, IEndLoopSystem, ISystem
 {
 	public List<HackingLogic.Symbol> buttonsPressed { get; private set; }
 	

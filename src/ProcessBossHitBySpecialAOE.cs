@@ -1,6 +1,6 @@
 using Bombe;
 
-public class ProcessBossHitBySpecialAOE : Disposable, IStepSystem {
+public class ProcessBossHitBySpecialAOE : Disposable, IStepSystem, ISystem {
 	protected BossControllerSystem _boss;
 	protected SpawnBossEndItemSystem _endItemSystem;
 	protected SystemManager _manager;

@@ -3,7 +3,7 @@ using Bombe;
 /**
  * Forward triggered swipes to the scene communicator.
  */
-public class ProcessPipeMouserSwipeSystem: Disposable, IStepSystem {
+public class ProcessPipeMouserSwipeSystem: Disposable, IStepSystem, ISystem {
 	public bool enabled = true;
 	protected ProcessSwipesSystem _swipeSystem;
 	protected SceneCommunicator _sceneMessenger;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /**
  * Process swipes to rotate pipes and trigger the flow solution.
  */
-public class ProcessPipeSwipeSystem: Disposable, IStepSystem {
+public class ProcessPipeSwipeSystem: Disposable, IStepSystem, ISystem {
 	public bool solveTriggered;
 	public bool enabled = true;
 	protected ProcessSwipesSystem _swipeSystem;

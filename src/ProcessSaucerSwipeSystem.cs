@@ -1,7 +1,7 @@
 using UnityEngine;
 using Bombe;
 
-public class ProcessSaucerSwipeSystem : Disposable, IEndLoopSystem
+public class ProcessSaucerSwipeSystem : Disposable, IEndLoopSystem, ISystem
 {
 	public bool saucerShieldDownSwipe = false;
 	public bool enabled = false;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Bombe;
 
-public class ProcessSuccessfulSwipeSystem : Disposable, IStepSystem
+public class ProcessSuccessfulSwipeSystem : Disposable, IStepSystem, ISystem
 {
 	protected ProcessSwipesSystem _swipeSystem;
 	protected SimulatePhysicsSystem _physics;

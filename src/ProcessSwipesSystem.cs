@@ -1,5 +1,4 @@
 using Bombe;
-using S2.PhysX;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Diagnostics;
@@ -8,7 +7,7 @@ using System.Diagnostics;
 /// Detects swipes by joining the last few input positions into segments and raycasting each segment
 /// against item colliders, projected onto a camera-facing plane through the item.
 /// </summary>
-public class ProcessSwipesSystem : Disposable, IEndLoopSystem, IStepSystem
+public class ProcessSwipesSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 {
 	private List<Swipeable> _swipeables;
 	private ProcessInputSystem _input;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Reports a tap when press and release land less than one unit apart, and cancels swiping when a
 /// tappable is hit.
 /// </summary>
-public class ProcessTapSystem : Disposable, IEndLoopSystem, IStepSystem
+public class ProcessTapSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 {
 	protected ProcessInputSystem _input;
 	protected ProcessSwipesSystem _swipeSystem;

@@ -1,7 +1,7 @@
 using Bombe;
 using UnityEngine;
 
-public class RampUpSliceAThonSystem : Disposable, IStepSystem
+public class RampUpSliceAThonSystem : Disposable, IStepSystem, ISystem
 {
 	private ItemRecord[] _core;
 	private ItemRecord[] _aoe;

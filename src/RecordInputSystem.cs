@@ -3,7 +3,7 @@ using System.IO;
 using Bombe;
 using UnityEngine;
 
-public class RecordInputSystem : Disposable, IStepSystem
+public class RecordInputSystem : Disposable, IStepSystem, ISystem
 {
 	private int _frameNum;
 	public bool enabled = true;

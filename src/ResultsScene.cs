@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections;
 using Bombe;
-using S2;
 using LANNEVAN.Sound;
 using System.Collections.Generic;
 

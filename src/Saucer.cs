@@ -1,6 +1,5 @@
 using UnityEngine;
 using Bombe;
-using MEC;
 
 public class Saucer : MonoBehaviour
 {

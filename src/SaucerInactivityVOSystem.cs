@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Plays a random nudge line after 6 seconds without a swipe while saucers are on screen.
 /// </summary>
-public class SaucerInactivityVOSystem : Disposable, IStepSystem
+public class SaucerInactivityVOSystem : Disposable, IStepSystem, ISystem
 {
 	protected SoundSystem _sound;
 	protected ProcessSaucerSwipeSystem _saucers;

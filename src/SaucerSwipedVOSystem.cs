@@ -1,7 +1,7 @@
 using UnityEngine;
 using Bombe;
 
-public class SaucerSwipedVOSystem : Disposable, IStepSystem
+public class SaucerSwipedVOSystem : Disposable, IStepSystem, ISystem
 {
 	protected ProcessSaucerSwipeSystem _saucerSwipes;
 	protected SoundSystem _sound;

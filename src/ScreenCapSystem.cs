@@ -6,7 +6,7 @@ using System;
 /// Takes one screen capture at a time into output, and emits completed when it is done. The
 /// previous output texture is destroyed when a new capture replaces it.
 /// </summary>
-public class ScreenCapSystem : Disposable, IStepSystem
+public class ScreenCapSystem : Disposable, IStepSystem, ISystem
 {
 	public Texture2D output { get; protected set; }
 	public bool running { get; protected set; }

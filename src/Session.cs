@@ -71,7 +71,6 @@ public class Session
 	public void AddSwipe(string id, string triggeredBy = null, int count = 1)
 	{
 		IncreaseBy(swipes, id, count);
-		// The total moves by count, but methodOfSwipe only ever moves by one per call.
 		numSwipes += count;
 
 		if(!string.IsNullOrEmpty(triggeredBy))
@@ -81,7 +80,7 @@ public class Session
 				methodOfSwipe.Add(triggeredBy, 0);
 			}
 
-			methodOfSwipe[triggeredBy] = methodOfSwipe[triggeredBy] + 1;
+			methodOfSwipe[triggeredBy] = methodOfSwipe[triggeredBy] + count;
 		}
 
 		destructedItems.Add(new DestructRecord(id, triggeredBy));

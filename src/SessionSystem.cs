@@ -6,7 +6,7 @@ using UnityEngine;
 /// Keeps per-slot saved progress in PlayerPrefs under the keys "0" to "3". currentPlayer selects
 /// which slot saved and Flush refer to.
 /// </summary>
-public class SessionSystem : Disposable, IStepSystem {
+public class SessionSystem : Disposable, IStepSystem, ISystem {
 
 	public Session lastSession { get; protected set; }
 	public GlobalSession saved { get; protected set; }

@@ -2,7 +2,7 @@ using Bombe;
 using System;
 using UnityEngine;
 
-public class SessionTrackingSystem : Disposable, IStepSystem
+public class SessionTrackingSystem : Disposable, IStepSystem, ISystem
 {
 	protected ProcessJuggleSystem _juggleSystem;
 	protected ProcessSwipesSystem _swipeSystem;

@@ -1,5 +1,4 @@
 using Bombe;
-using S2.PhysX;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
@@ -8,7 +7,7 @@ using UnityEngine;
 /// Euler integration with a fixed air drag against the velocity and scaled time; changed tells
 /// SortPhysicsSystem to restack depths.
 /// </summary>
-public class SimulatePhysicsSystem : Disposable, IEndLoopSystem, IStepSystem
+public class SimulatePhysicsSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 {
 
 	public List<SimPhysics> items { get; private set; }

@@ -6,7 +6,7 @@ using LANNEVAN.Sound;
 /// Plays the solved pipe layout as a timed sequence once a solve is triggered, then emits completed
 /// with whether the puzzle was actually solved.
 /// </summary>
-public class SolvePipeSystem : Disposable, IStepSystem {
+public class SolvePipeSystem : Disposable, IStepSystem, ISystem {
 	protected ProcessPipeSwipeSystem _pipeSwipes;
 	protected PipeLayoutSystem _pipeLayout;
 	protected int _currentIndex;

@@ -2,7 +2,7 @@ using Bombe;
 using System;
 using UnityEngine;
 
-public class SortPhysicsSystem : Disposable, IStepSystem
+public class SortPhysicsSystem : Disposable, IStepSystem, ISystem
 {
 	
 	protected SimulatePhysicsSystem _physics;

@@ -2,7 +2,7 @@ using System;
 using Bombe;
 using UnityEngine;
 
-public class SoundSystem : Disposable, IStepSystem
+public class SoundSystem : Disposable, IStepSystem, ISystem
 {
 	public LANNEVAN.Sound.SndMan manager { get; private set; }
 

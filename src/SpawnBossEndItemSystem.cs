@@ -8,7 +8,7 @@ using LANNEVAN.Sound;
 /// Brings on the boss's end item once a scripted delay has run out, then respawns it each time it
 /// leaves the screen, carrying over the swipes it had left.
 /// </summary>
-public class SpawnBossEndItemSystem : Disposable, IStepSystem {
+public class SpawnBossEndItemSystem : Disposable, IStepSystem, ISystem {
 	
 	
 	protected ItemRecord _endItem;

@@ -7,7 +7,7 @@ using LANNEVAN.Util;
 /// <summary>
 /// On a new wave, may launch one power-up, with a limited number for each game.
 /// </summary>
-public class SpawnPowerupSystem : Disposable, IStepSystem {
+public class SpawnPowerupSystem : Disposable, IStepSystem, ISystem {
 	public bool enabled = true;
 	protected SpawnWaveSystem _waveGenerator;
 	protected System.Random _random;

@@ -7,7 +7,7 @@ using LANNEVAN.Util;
 /// <summary>
 /// Spawns a random record after a random number of frames, counted in steps and not in seconds.
 /// </summary>
-public class SpawnSwipeableSystem : Disposable, IStepSystem
+public class SpawnSwipeableSystem : Disposable, IStepSystem, ISystem
 {
 	private SystemManager _manager;
 	private int _nextFrame;

@@ -8,7 +8,7 @@ using UnityEngine;
 /// Runs weighted waves one after another, with a pause between them, and keeps the item records
 /// indexed by type.
 /// </summary>
-public class SpawnWaveSystem : Disposable, IEndLoopSystem, IStepSystem
+public class SpawnWaveSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 {
 	
 	public bool enabled = true;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Multiplies together every active speed change and eases physics and game time toward the result.
 /// </summary>
-public class SpeedAdjustmentSystem : Disposable, IStepSystem
+public class SpeedAdjustmentSystem : Disposable, IStepSystem, ISystem
 {
 	protected SimulatePhysicsSystem _physics;
 	protected SystemManager _manager;

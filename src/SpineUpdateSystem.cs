@@ -7,7 +7,7 @@ using Bombe;
 /// Drives Spine animations by hand using game time, so they slow down and pause with the game
 /// clock.
 /// </summary>
-public class SpineUpdateSystem : Disposable, IStepSystem
+public class SpineUpdateSystem : Disposable, IStepSystem, ISystem
 {
 	
 	protected GameClockSystem _clock;

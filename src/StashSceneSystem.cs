@@ -1,7 +1,7 @@
 using UnityEngine;
 using LANNEVAN.Sound;
 
-public class StashSceneSystem : Bombe.Disposable, IStepSystem
+public class StashSceneSystem : Bombe.Disposable, IStepSystem, ISystem
 {
 	public SndMan sounds;
 	private bool _isTutorial = true;

@@ -5,7 +5,7 @@ using Bombe;
 /// <summary>
 /// Draws the swipe trail from the input state; state 1 means touching.
 /// </summary>
-public class SwordSystem : Disposable, IStepSystem
+public class SwordSystem : Disposable, IStepSystem, ISystem
 {
 	private DrawSword _sword;
 	private ProcessInputSystem _input;

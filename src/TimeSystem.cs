@@ -4,7 +4,7 @@ using Bombe;
 /// Drives Unity's global Time.timeScale through an AnimatedFloat, so scale changes can be animated.
 /// Updated with unscaled time.
 /// </summary>
-public class TimeSystem : Disposable, IStepSystem
+public class TimeSystem : Disposable, IStepSystem, ISystem
 {
 	public AnimatedFloat timeScale { get; private set; }
 

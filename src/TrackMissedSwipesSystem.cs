@@ -4,7 +4,7 @@ using Bombe;
 /// <summary>
 /// Counts a swipe as missed when a drag longer than 1 unit hits no swipeables.
 /// </summary>
-public class TrackMissedSwipesSystem : Disposable, IStepSystem
+public class TrackMissedSwipesSystem : Disposable, IStepSystem, ISystem
 {
 	protected int _prevState = 0;
 	protected Vector2 _start;

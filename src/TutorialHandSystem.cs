@@ -5,7 +5,7 @@ using UnityEngine;
 /// Draws a hand sprite at the input position, swapping between the up and pressed images on input
 /// changes.
 /// </summary>
-public class TutorialHandSystem : Disposable, IStepSystem
+public class TutorialHandSystem : Disposable, IStepSystem, ISystem
 {
 	private ProcessInputSystem _input;
 	private GameObject _tutorialHand;

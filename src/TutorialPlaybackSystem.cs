@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Replays tutorial actions on set frames, and pause time is moved into offsetFrames.
 /// </summary>
-public class TutorialPlaybackSystem : Disposable, IStepSystem
+public class TutorialPlaybackSystem : Disposable, IStepSystem, ISystem
 {
 	public Signal completed { get; private set; }
 	public int offsetFrames {get; private set;}

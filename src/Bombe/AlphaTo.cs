@@ -96,16 +96,16 @@ namespace Bombe
 						
 			if ( _tween.IsComplete() )
 			{
-				// With seconds 1, elapsed 1.05 and dt 0.1, unusedSeconds is 0.05 and 0.05 is
-				// returned.
+				// With seconds 1, elapsed 1.05 and dt 0.1, unusedSeconds is 0.05: that part of dt
+				// was not needed and 0.05 is returned, as IAction.Update asks (at most dt).
 				float unusedSeconds = _tween.elapsed - _seconds;
 				// Clearing the tween lets a rerun start again from the current alpha.
 				_tween = null;
-				// By returning a value < 0 the sequence understands this
-				// task to still be in process.
-				return unusedSeconds > 0 ? Mathf.Max(0, dt - unusedSeconds) : 0;
+				return Mathf.Clamp(unusedSeconds, 0, dt);
 			}
 			
+			// By returning a value < 0 the sequence understands this
+			// task to still be in process.
 			return -1;
 		}
 		

@@ -4,7 +4,8 @@ using UnityEngine;
 namespace Bombe
 {
 	/// <summary>
-	/// The leftover time from Update is reported separately from IsComplete.
+	/// Update returns the current value (as Tween does for AnimatedFloat and AlphaTo); completion
+	/// is reported separately by IsComplete.
 	/// </summary>
 	public interface Behavior
 	{
@@ -12,7 +13,7 @@ namespace Bombe
 		/// Update the action/object
 		/// </summary>
 		/// <param name="dt">Delta Time</param>
-		/// <returns>Amount of dt not used by the action/object</returns>
+		/// <returns>The value after this update</returns>
 		float Update(float dt);
 		
 		/// <summary>

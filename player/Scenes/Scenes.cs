@@ -1,0 +1,13 @@
+namespace Player
+{
+	/// <summary>
+	/// The scene registry: Register calls each scene builder's registration (Engine.RegisterScene), the boot scene
+	/// ("Boot") first, since the player starts at the first registered scene.
+	/// </summary>
+	public static class Scenes
+	{
+		public static void Register()
+		{
+		}
+	}
+}
