@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+	/// <summary>
+	/// Small helpers the scene builders share: objects by name under a parent, the Main Camera, and the plain UI pieces.
+	/// </summary>
+	public static class Build
+	{
+		/// <summary>A new active GameObject under the parent (or at the root), with the components given.</summary>
+		public static GameObject Object(string name, Transform parent = null, params Type[] components)
+		{
+			var go = new GameObject(name, components);
+			if (parent != null)
+				go.transform.SetParent(parent, false);
+			return go;
+		}
+
+		/// <summary>A new GameObject holding one component of type T, which is returned.</summary>
+		public static T Add<T>(string name, Transform parent = null) where T : Component
+		{
+			return Object(name, parent).AddComponent<T>();
+		}
+
+		/// <summary>The Main Camera: tagged MainCamera, orthographic, 10 units high, looking down +z from z = -10.</summary>
+		public static Camera MainCamera()
+		{
+			var camera = Add<Camera>("Main Camera");
+			camera.gameObject.tag = "MainCamera";
+			camera.orthographic = true;
+			camera.orthographicSize = 5;
+			camera.transform.position = new Vector3(0, 0, -10);
+			return camera;
+		}
+
+		/// <summary>A button with an Image, and a Text child named "Text" when a label is given.</summary>
+		public static Button Button(string name, Transform parent, string label = null)
+		{
+			var go = Object(name, parent);
+			go.AddComponent<Image>();
+			var button = go.AddComponent<Button>();
+			if (label != null)
+				Text("Text", go.transform, label);
+			return button;
+		}
+
+		/// <summary>A UI Text.</summary>
+		public static Text Text(string name, Transform parent, string text = "")
+		{
+			var t = Add<Text>(name, parent);
+			t.text = text;
+			return t;
+		}
+	}
+}
