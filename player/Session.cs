@@ -187,6 +187,7 @@ namespace Player
 			if (button != null) line.Append(button.IsInteractable() ? " [button]" : " [button disabled]");
 			var image = go.GetComponent<Image>();
 			if (image != null && image.fillAmount < 1f) line.Append(" fill=").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+			if (image != null && image.color.a == 0f) line.Append(" alpha=0");
 			Engine.Print(line.ToString());
 			for (int i = 0; i < go.transform.childCount; i++) Look(go.transform.GetChild(i).gameObject, depth + 1);
 		}

@@ -46,8 +46,9 @@ public class Level21System
 
     void IsSwiped(Swipeable item)
     {
-        // Matches the item name exactly; an item named any other way never triggers the line.
-        if (!_playedHumorous && item.itemMeta.name == "waterBalloon")
+        // Matches the item id exactly; an item with any other id never triggers the line. (Mended:
+        // it compared itemMeta.name, the asset's name, where every other place uses itemMeta.id.)
+        if (!_playedHumorous && item.itemMeta.id == "waterBalloon")
         {
             _playedHumorous = true;
             sounds.Play("gameplay_humorous");

@@ -12,9 +12,9 @@ public class Level22Tutorial : TutorialSwipeSystems
 		//call main method before add/overwrite stuff, eg. the tutorial levels
 		base.SetupSounds();
 
-        // Permits one voice at a time on vo, and clearOnLoadLevel false keeps the channel across a
-        // level load.
-        sounds.CreateChannel("vo", channelAllowedVoices: 1, resolveAllowance: true, clearOnLoadLevel: false);
+        // One voice at a time on vo, the higher priority line winning. Written with channelAllowedVoices,
+        // resolveAllowance and clearOnLoadLevel, which SndMan names maxPlaybacks, usePriority and setAsDefault.
+        sounds.CreateChannel("vo", maxPlaybacks: 1, usePriority: true, setAsDefault: false);
 		// Priorities rise from 0 to 6 in the order of the tutorial steps.
 		sounds.LoadLocalized("Level2-2Tutorial/Level2-2Tutorial_154", "tutorial_intro").SetPriority(0);
         sounds.LoadLocalized("Level2-2Tutorial/Level2-2Tutorial_155", "tutorial_intro2").SetPriority(1);

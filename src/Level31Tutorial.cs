@@ -13,8 +13,9 @@ public class Level31Tutorial : TutorialSwipeSystems
 		//call main method before add/overwrite stuff, eg. the tutorial levels
 		base.SetupSounds();
 
-        // One voice at a time on vo, kept across a level load.
-        sounds.CreateChannel("vo", channelAllowedVoices: 1, resolveAllowance: true, clearOnLoadLevel: false);
+        // One voice at a time on vo, the higher priority line winning. Written with channelAllowedVoices,
+        // resolveAllowance and clearOnLoadLevel, which SndMan names maxPlaybacks, usePriority and setAsDefault.
+        sounds.CreateChannel("vo", maxPlaybacks: 1, usePriority: true, setAsDefault: false);
 		sounds.LoadLocalized("Level3-1Tutorial/Level3-1Tutorial_1", "tutorial_intro").SetPriority(0);
         sounds.LoadLocalized("Level3-1Tutorial/Level3-1Tutorial_2", "tutorial_tuthand").SetPriority(1);
         // This line is loaded from the Level2-3 tutorial folder.

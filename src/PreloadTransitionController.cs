@@ -70,7 +70,8 @@ public class PreloadTransitionController : MonoBehaviour {
 	{
 		if(_script.running)
 		{
-			_script.Update(Time.unscaledTime, gameObject);
+			// The frame's unscaled delta (it passed Time.unscaledTime, the time since start, which jumped the transition to its end).
+			_script.Update(Time.unscaledDeltaTime, gameObject);
 		}
 	}
 }

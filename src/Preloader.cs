@@ -143,8 +143,8 @@ public class Preloader : MonoBehaviour {
 		{
 			var finalTime = total-progress;
 			if(finalTime<0) finalTime = 0.3f;
-			// The final fill always takes 0.5 seconds.
-			_percent.AnimateTo(1, 0.5f);
+			// The final fill takes what is left of total (0.3 s once past it); it took 0.5 s whatever finalTime said.
+			_percent.AnimateTo(1, finalTime);
 			_finishTrigger = true;
 		}
 		

@@ -519,15 +519,8 @@ public class ResultsScene : MonoBehaviour {
 				var localI = i;
 
 
-				// This loop adds a second button under each shell. GetChild(0) still refers to the
-				// first one, so the new button gets no listener or layout.
-				var button = (GameObject.Instantiate(Resources.Load("ResultsShellButton")) as GameObject);
-				button.transform.SetParent(_animators["Shell_"+(i+1)].transform);
-				_animators["Shell_"+(i+1)].transform.GetChild(0).transform.localPosition = Vector3.zero;
-				_animators["Shell_"+(i+1)].transform.GetChild(0).transform.localScale = Vector3.one;
-				_animators["Shell_"+(i+1)].transform.GetChild(0).gameObject.GetComponent<Button>().onClick.AddListener(()=>{
-					Camera.main.GetComponent<SndMan>().Play("shell"+(localI+1),1);
-				});
+				// The shell buttons are made once, in the loop above; this copy of it made a second,
+				// unplaced button under each shell and gave the first a second listener (its line twice a tap).
 
 				GlobalSession savedSession = GlobalSystems.Get<SessionSystem>().saved;
 				var earnedRating = savedSession.HasRatingInSlot(session.lastLevel, localI);

@@ -146,6 +146,8 @@ public class SessionSystem : Disposable, IStepSystem, ISystem {
 				savedPlayers.Add(value, saved);
 			}
 			_currentPlayer = value;
+			// Mended: "lastPlayer" was read in Initialize but written nowhere; the chosen slot is kept here.
+			PlayerPrefs.SetInt("lastPlayer", value);
 		}
 	}
 

@@ -28,12 +28,12 @@ public class SetPortalAnimationState : StateMachineBehaviour {
         if (stateInfo.IsName("Portal_40") && Camera.main.GetComponent<LevelSystems>().enabled 
 			&& animator.GetInteger("portalDirection") > 0)
         {
-			//play approach audio
+			//play approach audio (PlaySndMan plays once and has no loop parameter, so loop: false is dropped)
 
 			Script audioScript = GameObject.Find("PortalObject").gameObject.AddComponent<Script>().UseFixedUpdate(true).DestroyOnComplete(true);
 			audioScript.Run(
 				new Sequence(
-					new PlaySndMan(Camera.main.GetComponent<LANNEVAN.Sound.SndMan>().GetSound("end_approaching"), volume: 1, loop: false)
+					new PlaySndMan(Camera.main.GetComponent<LANNEVAN.Sound.SndMan>().GetSound("end_approaching"), volume: 1)
 				)
 			);
         }

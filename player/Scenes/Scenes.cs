@@ -8,6 +8,12 @@ namespace Player
 	{
 		public static void Register()
 		{
+			Boot.Register();
+			Title.Register(); Loading.Register(); LegalPages.Register();
+			ProfileSelect.Register();
+			Results.Register();
+			ModeSelect.Register(); LevelSelect.Register(); Cutscenes.Register();
+			SwipeLevels.Register();
 		}
 	}
 }

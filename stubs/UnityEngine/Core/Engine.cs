@@ -107,7 +107,7 @@ namespace UnityEngine
 			for (int i = 0; i < n && !QuitRequested; i++) Frame(1f / 60f);
 		}
 
-		/// <summary>One frame: time, Start, FixedUpdate steps (+Physics.Step), Update, coroutines, LateUpdate, end-of-frame
+		/// <summary>One frame: time, Start, FixedUpdate steps (+Physics.Step), Update, coroutines, LateUpdate, OnGUI, end-of-frame
 		/// coroutines, queued destroys, pending scene loads, Input.EndFrame.</summary>
 		public static void Frame(float dt)
 		{
@@ -129,6 +129,7 @@ namespace UnityEngine
 				CallAll("Update");
 				RunCoroutines(false);
 				CallAll("LateUpdate");
+				CallAll("OnGUI");
 				RunCoroutines(true);
 				ProcessDestroys();
 				ProcessLoads();

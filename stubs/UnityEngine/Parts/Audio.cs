@@ -37,10 +37,12 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			// A restart at time 0 (as when enabling a playOnAwake source and then calling Play) is one start.
+			bool again = _playing && !_paused && time == 0;
 			time = 0;
 			_paused = false;
 			_playing = clip != null;
-			if (_playing) Engine.Print("[sound] " + clip.name);
+			if (_playing && !again) Engine.Print("[sound] " + clip.name);
 		}
 
 		public void Stop() { _playing = _paused = false; time = 0; }

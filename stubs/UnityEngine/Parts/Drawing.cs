@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.GL, Gizmos and GUI: immediate-mode drawing, which does nothing here (no rendering, OnGUI is never called).
+// Stand-in for UnityEngine.GL, Gizmos and GUI: immediate-mode drawing, which does nothing here (no rendering;
+// OnGUI is called each frame after LateUpdate, and a GUI.Button is pressed by a touch going down inside it).
 namespace UnityEngine
 {
 	public sealed class GL
@@ -22,6 +23,7 @@ namespace UnityEngine
 
 	public class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
+		// GUI rects are measured from the top left of the screen.
+		public static bool Button(Rect position, string text) { return Input.GetMouseButtonDown(0) && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)); }
 	}
 }

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LANNEVAN.Localization;
+using LANNEVAN.Sound;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+	/// <summary>
+	/// The slicing levels (Level1-1, 1-2, 1-4, 2-1, 2-2, 2-4, 3-1, 3-2, 3-4): the Main Camera with SndMan and the level's
+	/// class (its CharacterUIRecord and the ItemRecords it spawns), CanvasOverlay with btnPause, ScoreUI (the reaction
+	/// manifest, a Text, the PortraitReaction); the HUDTimer, ScoreTextPrefab and CameoPopup prefabs. Items are
+	/// ItemRecords named by StringLookup's ids, typed by SwipeType; their prefab carries a collider and a renderer
+	/// (SpawnWaveSystem adds Swipeable and SimPhysics), and their destruct prefab two halves with SimPhysics.
+	/// </summary>
+	public static class SwipeLevels
+	{
+		static readonly Dictionary<string, ItemRecord> _items = new Dictionary<string, ItemRecord>();
+
+		public static void Register()
+		{
+			Level("Level1-1", typeof(Level11), "leo", "mouser", "bomb", "leoPowerup");
+			Level("Level1-2", typeof(Level12), "leo", "mouser", "bomb", "leoPowerup");
+			Level("Level1-4", typeof(Level14), "leo", "mouser", "waterBalloon", "bomb", "leoPowerup");
+			Level("Level2-1", typeof(Level21), "mikey", "mouser", "giantWaterBalloon", "bomb", "mikePowerup");
+			Level("Level2-2", typeof(Level22), "mikey", "mouser", "footbot", "mikePowerup");
+			Level("Level2-4", typeof(Level24), "mikey", "mouser", "footbot", "pizzaShake", "mikePowerup");
+			Level("Level3-1", typeof(Level31), "raph", "mouser", "crate", "bomb", "raphPowerup");
+			Level("Level3-2", typeof(Level32), "raph", "mouser", "crate", "kraangOrb", "bomb", "raphPowerup");
+			Level("Level3-4", typeof(Level34), "raph", "mouser", "kraang", "bomb", "raphPowerup");
+
+			var timer = Engine.Prefab("HUDTimer");
+			timer.AddComponent<Image>();
+			Player.Build.Add<Image>("Fill", timer.transform).fillAmount = 0;
+			Engine.RegisterResource("HUDTimer", timer);
+
+			var scoreText = Engine.Prefab("ScoreTextPrefab");
+			scoreText.AddComponent<Text>();
+			Engine.RegisterResource("ScoreTextPrefab", scoreText);
+
+			var cameo = Engine.Prefab("CameoPopup");
+			cameo.AddComponent<Image>();
+			cameo.AddComponent<CameoPopup>();
+			Engine.RegisterResource("CameoPopup", cameo);
+		}
+
+		static void Level(string name, Type level, string character, params string[] items)
+		{
+			Engine.RegisterScene(name, () => Build(level, character, items));
+		}
+
+		static void Build(Type levelType, string character, string[] items)
+		{
+			LocaleWhenStartedHere();
+			var camera = Player.Build.MainCamera();
+			var sounds = camera.gameObject.AddComponent<SndMan>();
+			var level = (SwipeLevelSystems)camera.gameObject.AddComponent(levelType);
+			level.characterUI = Character(character);
+			level.startingSwipeables = Array.ConvertAll(items, Item);
+
+			var canvas = Player.Build.Object("CanvasOverlay", null, typeof(RectTransform), typeof(Canvas));
+			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
+			Player.Build.Button("btnPause", canvas.transform).gameObject.AddComponent<PauseButtonController>();
+
+			var scoreUI = Player.Build.Object("ScoreUI", canvas.transform, typeof(RectTransform)).AddComponent<ScoreUI>();
+			scoreUI.systems = level;
+			scoreUI.m_reactionManifest = Reactions(character);
+			Player.Build.Text("Score", scoreUI.transform, "0");
+			var portrait = Player.Build.Add<Image>("Portrait", scoreUI.transform).gameObject.AddComponent<PortraitReaction>();
+			portrait.m_sndMan = sounds;
+		}
+
+		/// <summary>
+		/// Started here rather than from the first scene (as the editor's play button would), the locale bundle is not
+		/// loaded yet: load the first one shipped, so the level's lines can be read.
+		/// </summary>
+		static void LocaleWhenStartedHere()
+		{
+			if (LocalizationManager.isReady)
+				return;
+			LocalizationManager.SetAvailableLanguages(new[] { "en" });
+			string file = Path.Combine(Application.streamingAssetsPath, "locale." + LocalizationManager.regionPrefix.ToLower());
+			LocalizationManager.SetLoadedBundle(AssetBundle.LoadFromFile(file) ?? new AssetBundle());
+		}
+
+		/// <summary>The character's record: its name as the session keeps it, its sword colors and slice sounds.</summary>
+		static CharacterUIRecord Character(string name)
+		{
+			var record = ScriptableObject.CreateInstance<CharacterUIRecord>();
+			record.name = name;
+			record.characterName = name;
+			record.swordStartColor = Color.white;
+			record.swordEndColor = Color.blue;
+			record.swordHitSound = new[] { new AudioClip("SFX/slice1", 0.3f), new AudioClip("SFX/slice2", 0.3f) };
+			record.turtleHeadSprites = new Sprite[0];
+			return record;
+		}
+
+		/// <summary>The portrait (the character's face) reacts to the level's lines; a cameo pops in on the humorous one.</summary>
+		static TurtleReactionManifest Reactions(string character)
+		{
+			var manifest = ScriptableObject.CreateInstance<TurtleReactionManifest>();
+			manifest.portraitTurtle = character == "mikey" ? CameoTurtle.Mikey : character == "raph" ? CameoTurtle.Raph : CameoTurtle.Leo;
+			manifest.reactions = new List<TurtleReactionData>
+			{
+				new TurtleReactionData { voFile = "intro", reaction = TurtleReaction.Happy },
+				new TurtleReactionData { voFile = "end_approaching", reaction = TurtleReaction.Battle },
+				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie },
+			};
+			return manifest;
+		}
+
+		/// <summary>The item named by its StringLookup id, made once: its type, swipes, bursts and prefabs.</summary>
+		static ItemRecord Item(string id)
+		{
+			ItemRecord record;
+			if (_items.TryGetValue(id, out record))
+				return record;
+			record = ScriptableObject.CreateInstance<ItemRecord>();
+			record.name = id;
+			record.id = id;
+			record.type = SwipeType.Standard;
+			record.startResource = Piece(id, 1.4f);
+			record.destructResource = Engine.Prefab(id + "Sliced");
+			if (id.EndsWith("Powerup"))
+			{
+				record.type = SwipeType.Powerup;
+				var aoe = record.destructResource.AddComponent<AreaOfEffect>();
+				aoe.radius = 4;
+				aoe.setNumSwipesToZero = true;
+				aoe.triggerName = "Powerup";
+			}
+			else
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					var half = Piece(id + "Half", 0.7f);
+					half.AddComponent<SimPhysics>();
+					half.transform.SetParent(record.destructResource.transform, false);
+				}
+			}
+			switch (id)
+			{
+				case "bomb": record.type = SwipeType.SmokeBomb; break;
+				case "footbot":
+				case "pizzaShake": record.type = SwipeType.Juggle; record.minSwipes = 3; record.maxSwipes = 4; break;
+				case "kraangOrb": record.type = SwipeType.KraangOrb; record.startResource.AddComponent<KraangOrb>(); break;
+				case "giantWaterBalloon": Burst(record, 2, 4, "waterBalloon"); break;
+				case "crate": Burst(record, 2, 4, "mutagen", "kraangDroid"); break;
+			}
+			_items[id] = record;
+			return record;
+		}
+
+		static void Burst(ItemRecord record, int min, int max, params string[] ids)
+		{
+			record.burstables = Array.ConvertAll(ids, Item);
+			record.minBurstSpawn = min;
+			record.maxBurstSpawn = max;
+		}
+
+		/// <summary>A prefab of the given size with a box collider and a renderer (the depth sort reads its bounds).</summary>
+		static GameObject Piece(string name, float size)
+		{
+			var go = Engine.Prefab(name);
+			go.AddComponent<BoxCollider>().size = new Vector3(size, size, 0.5f);
+			go.AddComponent<SpriteRenderer>();
+			return go;
+		}
+	}
+}
