@@ -53,7 +53,7 @@ namespace Player
 
 		static void Build(Type levelType, string character, string[] items)
 		{
-			LocaleWhenStartedHere();
+			Boot.LoadLocale();
 			var camera = Player.Build.MainCamera();
 			var sounds = camera.gameObject.AddComponent<SndMan>();
 			var level = (SwipeLevelSystems)camera.gameObject.AddComponent(levelType);
@@ -70,19 +70,6 @@ namespace Player
 			Player.Build.Text("Score", scoreUI.transform, "0");
 			var portrait = Player.Build.Add<Image>("Portrait", scoreUI.transform).gameObject.AddComponent<PortraitReaction>();
 			portrait.m_sndMan = sounds;
-		}
-
-		/// <summary>
-		/// Started here rather than from the first scene (as the editor's play button would), the locale bundle is not
-		/// loaded yet: load the first one shipped, so the level's lines can be read.
-		/// </summary>
-		static void LocaleWhenStartedHere()
-		{
-			if (LocalizationManager.isReady)
-				return;
-			LocalizationManager.SetAvailableLanguages(new[] { "en" });
-			string file = Path.Combine(Application.streamingAssetsPath, "locale." + LocalizationManager.regionPrefix.ToLower());
-			LocalizationManager.SetLoadedBundle(AssetBundle.LoadFromFile(file) ?? new AssetBundle());
 		}
 
 		/// <summary>The character's record: its name as the session keeps it, its sword colors and slice sounds.</summary>
