@@ -74,7 +74,9 @@ public class PauseScreenController : Disposer
 	{
 		// One voice channel; the priorities on the two tap prompts decide which wins on that
 		// channel.
-		sounds.CreateChannel("vo", 1, true);
+		// Made the default channel: the sounds below name none, and a SndMan made here has no default, so they had
+		// no channel to play on.
+		sounds.CreateChannel("vo", 1, true, true);
 
 		sounds.LoadLocalized("PauseScreen/PauseScreen_001", "intro");
 		sounds.LoadLocalized("PauseScreen/PauseScreen_005_alt", "toKeepPlaying");

@@ -80,10 +80,10 @@ public class PipeVOControlSystem : Disposable, IStepSystem, ISystem {
 			if (GlobalSystems.Get<DojoSystem> ().isDojo._) {
 				_clockSystem.enabled = true;
 			}
+			// Mended: OnSolved and OnFlowed were connected here a second time (Initialize connects them, and this
+			// system lives as long as the host), so each ran twice an event.
 			if (!GlobalSystems.Get<DojoSystem> ().isDojo._) {
 				_isFirstLevel = true;
-				_communicator.solved.Connect (OnSolved);
-				_communicator.flowed.Connect (OnFlowed);
 			}
 			// The script destroys itself once its sequence finishes, so each call adds a
 			// short-lived component.

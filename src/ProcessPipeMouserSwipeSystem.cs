@@ -22,11 +22,12 @@ public class ProcessPipeMouserSwipeSystem: Disposable, IStepSystem, ISystem {
 			return;
 		}
 	
-		// Every triggered swipe is forwarded with a count of 1, whatever it hit.
+		// Each triggered swipe on a mouser is forwarded with a count of 1. Mended: every swipe was forwarded, pipes
+		// and the valve included, so turning pipes counted as mouser kills.
 		if(_swipeSystem.swipesTriggered.Count > 0) {
 			int i = _swipeSystem.swipesTriggered.Count;
 			while(i-- > 0) {
-				if(_communicator != null) { 
+				if(_communicator != null && _swipeSystem.swipesTriggered[i].name == "PipeMOUSER") { 
 					_communicator.mouserSwiped.Emit(_swipeSystem.swipesTriggered[i].triggeredBy, 1);
 				}
 			}

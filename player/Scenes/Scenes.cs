@@ -12,8 +12,11 @@ namespace Player
 			Title.Register(); Loading.Register(); LegalPages.Register();
 			ProfileSelect.Register();
 			Results.Register();
+			Stash.Register();
 			ModeSelect.Register(); LevelSelect.Register(); Cutscenes.Register();
 			SwipeLevels.Register();
+			Pipes.Register();
+			PauseMenu.Register();
 		}
 	}
 }
