@@ -17,6 +17,8 @@ namespace Player
 			SwipeLevels.Register();
 			Pipes.Register();
 			PauseMenu.Register();
+			BossLevels.Register();
+			Dojo.Register();
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace Player
 			Engine.RegisterScene(name, () => Build(level, character, items));
 		}
 
-		static void Build(Type levelType, string character, string[] items)
+		internal static SwipeLevelSystems Build(Type levelType, string character, string[] items)
 		{
 			Boot.LoadLocale();
 			var camera = Player.Build.MainCamera();
@@ -70,6 +70,7 @@ namespace Player
 			Player.Build.Text("Score", scoreUI.transform, "0");
 			var portrait = Player.Build.Add<Image>("Portrait", scoreUI.transform).gameObject.AddComponent<PortraitReaction>();
 			portrait.m_sndMan = sounds;
+			return level;
 		}
 
 		/// <summary>The character's record: its name as the session keeps it, its sword colors and slice sounds.</summary>
@@ -100,7 +101,7 @@ namespace Player
 		}
 
 		/// <summary>The item named by its StringLookup id, made once: its type, swipes, bursts and prefabs.</summary>
-		static ItemRecord Item(string id)
+		internal static ItemRecord Item(string id)
 		{
 			ItemRecord record;
 			if (_items.TryGetValue(id, out record))
