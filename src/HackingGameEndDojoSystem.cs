@@ -13,6 +13,7 @@ public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 	protected SystemManager _manager;
 	protected SoundSystem _sound;
 	protected Disposable _screenCapHandle = null;
+	protected bool _ended;
 	
 	public HackingGameEndDojoSystem ()
 	{
@@ -30,9 +31,12 @@ public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 	public void Step ()
 	{
 		bool hasZeroScore = false;
-		// The !running check stops the end sequence from starting again while it is still playing.
-		if (_timedGame.percentage <= 0 && !_script.running)
+		// Mended: the !running check alone re-armed the end once its script ended (the timer stays
+		// out), and the second pass read the session EndSession had cleared and threw; _ended
+		// starts it once.
+		if (_timedGame.percentage <= 0 && !_script.running && !_ended)
 		{
+			_ended = true;
 			// Board taps are blocked first so no more input gets in during the exit sequence.
 			_board.view.allowClicks = false;
 			SessionTrackingSystem track = _manager.Get<SessionTrackingSystem>(false);
@@ -49,16 +53,15 @@ public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 					new CallFunction(() =>
 					{
 						ScreenCapSystem screenCap = GlobalSystems.Get<ScreenCapSystem>();
-						// Once() lets the completion handler run a single time. Goto is also
-						// called straight after the capture request, so the results scene is asked
-						// for on both paths.
+						// Once() lets the completion handler run a single time. Mended: Goto was
+						// also called straight after the capture request, so the results scene was
+						// asked for twice; the capture's completion goes there.
 						_screenCapHandle = screenCap.completed.Connect(() =>
 						{
 							Debug.Log ("Screen cap done!");
 							Preloader.Goto("ResultsScene");
 						}).Once();
 						screenCap.CaptureBlurred(6, 1);
-						Preloader.Goto("ResultsScene");
 					})
 				)
 			);

@@ -11,6 +11,7 @@ public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 	protected SystemManager _manager;
 	protected SoundSystem _sound;
 	protected Disposable _screenCapHandle = null;
+	protected bool _ended;
 	
 	public HackingGameEndSystem ()
 	{
@@ -25,9 +26,11 @@ public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 	
 	public void Step ()
 	{
-		// Guarded by !running so the exit sequence is started only once.
-		if (_saucerGenerator.gameComplete && !_script.running)
+		// Mended: guarded by !running alone, the exit re-armed once its script ended (gameComplete
+		// stays true), ending the session and going to the results again; _ended starts it once.
+		if (_saucerGenerator.gameComplete && !_script.running && !_ended)
 		{
+			_ended = true;
 			SessionTrackingSystem track = _manager.Get<SessionTrackingSystem>(false);
 			if (track != null) track.EndSession();
 
@@ -42,8 +45,9 @@ public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 							Debug.Log ("Screen cap done!");
 							Preloader.Goto("ResultsScene");
 						}).Once();
+						// Mended: Goto was also called here, straight after the capture request, so
+						// the results were asked for twice; the capture's completion goes there.
 						screenCap.CaptureBlurred(6, 1);
-						Preloader.Goto("ResultsScene");
 					})
 				)
 			);

@@ -70,7 +70,9 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 
 	public Vector3 MousePosition()
 	{
-		return Camera.main.ViewportToScreenPoint(new Vector3(_inputSystem.current.x, _inputSystem.current.y, 0f));
+		// Mended: read current as viewport points (ViewportToScreenPoint), but every input source
+		// gives world points, so a finger's move of one unit counted as a screen width of pixels.
+		return Camera.main.WorldToScreenPoint(new Vector3(_inputSystem.current.x, _inputSystem.current.y, 0f));
 	}
 
 	private void UpdateRecoil()

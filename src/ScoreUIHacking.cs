@@ -7,7 +7,8 @@ using UnityEngine.UI;
 public class ScoreUIHacking : ScoreUI
 {
 	/// <summary>
-	/// Replaces the base Start, so no manifest is set on the popup and SetScore isn't called.
+	/// Replaces the base Start, so SetScore isn't called. Mended: the popup was never handed its
+	/// manifest (ScoreUI and ScoreUIPizzaLauncher do), so no cameo ever showed.
 	/// </summary>
 	protected override void Start()
 	{
@@ -22,6 +23,8 @@ public class ScoreUIHacking : ScoreUI
 
 		go.GetComponent<RectTransform>().localScale = Vector2.one;
 		go.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -70f);
+
+		go.GetComponent<CameoPopup>().SetManifest(m_reactionManifest);
 	}
 
 	// Update is called once per frame

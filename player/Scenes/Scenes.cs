@@ -19,6 +19,8 @@ namespace Player
 			PauseMenu.Register();
 			BossLevels.Register();
 			Dojo.Register();
+			Hacking.Register();
+			Pizza.Register();
 		}
 	}
 }
