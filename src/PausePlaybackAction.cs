@@ -31,7 +31,9 @@ public class PausePlaybackAction : PlaybackAction {
                 // Physics eases to zero over 0.3 s here and back to full speed over 0.1 s on
                 // resume.
                 manager.Get<SimulatePhysicsSystem>().timeScale.AnimateTo(0, 0.3f, Ease.QuadIn);
-                manager.Get<ProcessIncomingHazardSystem>(false);
+                // Mended: the hazard system was fetched and thrown away, so hazards kept flying while
+                // the physics beside them paused.
+                if (manager.Has<ProcessIncomingHazardSystem>()) manager.Get<ProcessIncomingHazardSystem>().enabled = false;
             }
 
             if (inputPlayback && manager.Has<PlaybackInputSystem>())
@@ -62,7 +64,7 @@ public class PausePlaybackAction : PlaybackAction {
 
             if(physics) {
                 manager.Get<SimulatePhysicsSystem>().timeScale.AnimateTo(1, 0.1f, Ease.QuadIn);
-                manager.Get<ProcessIncomingHazardSystem>(false);
+                if (manager.Has<ProcessIncomingHazardSystem>()) manager.Get<ProcessIncomingHazardSystem>().enabled = true;
             }
 
             if (inputPlayback && manager.Has<PlaybackInputSystem>())

@@ -13,7 +13,8 @@ public class PlaySoundAction : PlaybackAction
     public override void Execute(SystemManager manager)
     {
         var sndMan  = manager.Get<SoundSystem>(true).manager;
-        _playback   = sndMan.Play(soundID, 1f);
+        // Mended: it played at 1 and ignored its own volume.
+        _playback   = sndMan.Play(soundID, volume);
         
         if(lockPlayback)
         {

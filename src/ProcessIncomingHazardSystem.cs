@@ -15,6 +15,8 @@ public class ProcessIncomingHazardSystem : Disposable, IEndLoopSystem, IStepSyst
 
 	public List<IncomingItem> items { get; private set; }
 	public List<IncomingItem> hits { get; private set; }
+	/// <summary>Cleared while a tutorial pause holds the hazards (PausePlaybackAction).</summary>
+	public bool enabled = true;
 
 	private SystemManager _manager;
 	private GameClockSystem _clock;
@@ -43,6 +45,7 @@ public class ProcessIncomingHazardSystem : Disposable, IEndLoopSystem, IStepSyst
 
 	public void Step()
 	{
+		if (!enabled) return;
 		float dt = _clock != null ? _clock.dt : _manager.stepDeltaTime;
 		int i = items.Count;
 		while (i-- > 0)

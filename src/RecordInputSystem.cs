@@ -32,8 +32,7 @@ public class RecordInputSystem : Disposable, IStepSystem, ISystem
 	}
 	
 	/// <summary>
-	/// This only stores the path and closes any open writer; _records is never opened here, so Step
-	/// writes nothing until a writer is assigned.
+	/// Stores the path, closes any open writer and opens a new one in memory (WriteFile saves it).
 	/// </summary>
 	public void BeginNewRecording(string path, bool resetFrameNum = true) 
 	{
@@ -41,6 +40,12 @@ public class RecordInputSystem : Disposable, IStepSystem, ISystem
 		if (_records != null) 
 		{
 			_records.Close();
+		}
+		// Mended: the writer was never opened, so Step wrote nothing and no file was ever saved.
+		_records = new BinaryWriter(new MemoryStream());
+		if (resetFrameNum)
+		{
+			_frameNum = 0;
 		}
 	}
 

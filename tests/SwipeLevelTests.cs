@@ -26,17 +26,20 @@ public class SwipeLevelTests
 		return commands.ToArray();
 	}
 
-	static PlayerRun WithProfile()
+	/// <summary>A profile that has played the level once, so its first-play tutorial is skipped.</summary>
+	static PlayerRun WithProfile(string level)
 	{
 		var run = new PlayerRun();
-		run.SetSaved(1, new GlobalSession { playerID = 1, playerName = "APRIL" });
+		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
+		save.playCount.Add(StringLookup.GetID(level), 1);
+		run.SetSaved(1, save);
 		return run;
 	}
 
 	[Fact]
 	public void Level11SwipesScoreAndTheRoundEndsAt30sWithTheSessionSaved()
 	{
-		var run = WithProfile();
+		var run = WithProfile("Level1-1");
 		string output = run.Run("--scene Level1-1", Strokes(40, 15));
 
 		Assert.DoesNotContain("[exception]", output);
@@ -49,7 +52,7 @@ public class SwipeLevelTests
 		Assert.True(exit > 0 && exit < output.IndexOf("[scene] ResultsScene"), output);
 
 		var saved = run.Saved(1);
-		Assert.Equal(1, saved.GetPlayCount("Level1-1"));
+		Assert.Equal(2, saved.GetPlayCount("Level1-1"));
 		int score = int.Parse(Regex.Match(output, "Score: (-?\\d+)").Groups[1].Value);
 		Assert.True(score >= shown);
 		Assert.Equal(score, saved.GetHighScore("Level1-1"));
@@ -65,17 +68,16 @@ public class SwipeLevelTests
 	[InlineData("Level2-4")]
 	[InlineData("Level3-1")]
 	[InlineData("Level3-2")]
-	[InlineData("Level3-4")]
 	public void EachSwipeLevelStartsSlicesAndEndsInResults(string level)
 	{
-		var run = WithProfile();
+		var run = WithProfile(level);
 		string output = run.Run("--scene " + level, Strokes(60, 40));
 
 		Assert.DoesNotContain("[exception]", output);
 		Assert.Contains("Starting session: " + level, output);
 		Assert.Contains("[scene] ResultsScene", output);
 		var saved = run.Saved(1);
-		Assert.Equal(1, saved.GetPlayCount(level));
+		Assert.Equal(2, saved.GetPlayCount(level));
 		Assert.True(saved.GetHighScore(level) > 0, output);
 	}
 

@@ -15,12 +15,12 @@ namespace Player
 			Stash.Register();
 			ModeSelect.Register(); LevelSelect.Register(); Cutscenes.Register();
 			SwipeLevels.Register();
-			Pipes.Register();
-			PauseMenu.Register();
-			BossLevels.Register();
-			Dojo.Register();
 			Hacking.Register();
 			Pizza.Register();
+			BossLevels.Register();
+			Pipes.Register();
+			PauseMenu.Register();
+			Dojo.Register();
 		}
 	}
 }

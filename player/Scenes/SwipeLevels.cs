@@ -48,7 +48,7 @@ namespace Player
 
 		static void Level(string name, Type level, string character, params string[] items)
 		{
-			Engine.RegisterScene(name, () => Build(level, character, items));
+			Engine.RegisterScene(name, () => Tutorials.Add(name, Build(level, character, items)));
 		}
 
 		internal static SwipeLevelSystems Build(Type levelType, string character, string[] items)

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The first-play tutorials of the slicing levels (played, sliced by the recorded input, handed over, then skipped),
+/// recording a tutorial's input and playing it back, and Level3-4's portal finale, played in the player.
+/// </summary>
+public class TutorialTests
+{
+	static PlayerRun WithProfile(params string[] played)
+	{
+		var run = new PlayerRun();
+		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
+		foreach (var level in played)
+			save.playCount[save.GetLevelID(level)] = 1;
+		run.SetSaved(1, save);
+		return run;
+	}
+
+	static void InOrder(string output, params string[] marks)
+	{
+		int at = 0;
+		foreach (var mark in marks)
+		{
+			int next = output.IndexOf(mark, at, StringComparison.Ordinal);
+			Assert.True(next >= 0, mark + " missing or out of order:\n" + output);
+			at = next + mark.Length;
+		}
+	}
+
+	[Fact]
+	public void Level11TutorialRunsOnTheFirstPlayHandsOverAndIsSkippedAfter()
+	{
+		var run = WithProfile();
+		string output = run.Run("--scene Level1-1", "wait 6", "look", "wait 54");
+		Assert.DoesNotContain("[exception]", output);
+		InOrder(output, "[sound] Level1-1Tutorial_001", "[sound] Level1-1Tutorial_006", "mouser(Clone)", "[sound] Level1-5Tutorial_10",
+			"[sound] SFX/slice", "[sound] Level1-1Tutorial_011", "[sound] Level1-1Tutorial_020", "Tutorial complete",
+			"[sound] Level1-1Gameplay_140", "[scene] ResultsScene");
+		Assert.Equal(1, run.Saved(1).GetPlayCount("Level1-1"));
+
+		string again = run.Run("--scene Level1-1", "wait 3");
+		Assert.Contains("Skipping tutorial", again);
+		Assert.DoesNotContain("Level1-1Tutorial_001", again);
+		Assert.Contains("[sound] Level1-1Gameplay_140", again);
+	}
+
+	[Fact]
+	public void ARecordingWrittenInRecordModeIsWhatTheTutorialPlaysBack()
+	{
+		var run = WithProfile();
+		string output;
+		Environment.SetEnvironmentVariable("TUTORIAL_RECORD", "1");
+		try
+		{
+			// A stroke up through the frozen item (world x 1, from y -4 to 2).
+			output = run.Run("--scene Level1-1", "wait 8", "swipe 589 77 589 538", "wait 6");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TUTORIAL_RECORD", null);
+		}
+		InOrder(output, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
+		var bytes = File.ReadAllBytes(Path.Combine(run.DataDir, "Level1-1Tutorial.bytes"));
+		var samples = Enumerable.Range(0, bytes.Length / 16).Select(i => new
+		{
+			frame = BitConverter.ToInt32(bytes, i * 16), x = BitConverter.ToSingle(bytes, i * 16 + 4),
+			y = BitConverter.ToSingle(bytes, i * 16 + 8), state = BitConverter.ToInt32(bytes, i * 16 + 12),
+		}).ToList();
+		// The mouse's first sample (at rest, before the hold) comes first; then the stroke, pressed, and its release.
+		var stroke = samples.SkipWhile(s => s.state == 0).ToList();
+		Assert.True(stroke.Count > 3);
+		Assert.All(stroke, s => Assert.InRange(s.x, 0.9f, 1.1f));
+		Assert.InRange(stroke[0].y, -4.1f, -3.5f);
+		Assert.Equal(0, stroke.Last().state);
+		Assert.True(stroke[0].frame > samples[0].frame + 100);
+
+		string played = run.Run("--scene Level1-1", "wait 14");
+		Assert.DoesNotContain("[exception]", played);
+		InOrder(played, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
+	}
+
+	[Fact]
+	public void Level34PowerCellsSlicedAfterTheTimerFillThePortalAndEndTheLevel()
+	{
+		var run = WithProfile("Level3-4");
+		// After the 60 s round (and the intro), strokes back and forth through the height where the thrown items turn.
+		var commands = new List<string> { "wait 62" };
+		for (int i = 0; i < 160; i++)
+		{
+			int y = 330 + i % 3 * 50;
+			commands.Add(i % 2 == 0 ? "swipe 40 " + y + " 990 " + y : "swipe 990 " + y + " 40 " + y);
+			commands.Add("wait 0.05");
+		}
+		commands.Add("wait 10");
+		string output = run.Run("--scene Level3-4", commands.ToArray());
+		Assert.DoesNotContain("[exception]", output);
+		InOrder(output, "sliced", "[sound] Level3-4Gameplay_2", "ENDING GAME", "[sound] Level3-4Gameplay_1", "[scene] ResultsScene");
+		Assert.Equal(2, run.Saved(1).GetPlayCount("Level3-4"));
+	}
+}
