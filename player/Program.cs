@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// dotnet run --project player [-- --scene NAME] [--data DIR] [--network [none|carrier|wifi]]
+	/// dotnet run --project player [-- --scene NAME] [--data DIR] [--network [none|carrier|wifi]] [--record]
 	/// </summary>
 	public static class Program
 	{
@@ -18,6 +18,7 @@ namespace Player
 				{
 					case "--scene": scene = args[++i]; break;
 					case "--data": data = args[++i]; break;
+					case "--record": Session.RecordMode = true; break;
 					case "--network":
 						network = NetworkReachability.ReachableViaLocalAreaNetwork;
 						if (i + 1 < args.Length && !args[i + 1].StartsWith("--"))

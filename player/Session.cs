@@ -23,6 +23,9 @@ namespace Player
 		/// <summary>The data files shipped with the player (player/StreamingAssets, copied beside the program).</summary>
 		public static string DefaultStreamingDir => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
+		/// <summary>Ticks the levels' recordMode, the editor's checkbox (--record): the tutorials record the input.</summary>
+		public static bool RecordMode { get; set; }
+
 		/// <summary>True once quit, the end of input or Application.Quit ended the session.</summary>
 		public bool Ended { get; private set; }
 

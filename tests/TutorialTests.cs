@@ -52,17 +52,8 @@ public class TutorialTests
 	public void ARecordingWrittenInRecordModeIsWhatTheTutorialPlaysBack()
 	{
 		var run = WithProfile();
-		string output;
-		Environment.SetEnvironmentVariable("TUTORIAL_RECORD", "1");
-		try
-		{
-			// A stroke up through the frozen item (world x 1, from y -4 to 2).
-			output = run.Run("--scene Level1-1", "wait 8", "swipe 589 77 589 538", "wait 6");
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("TUTORIAL_RECORD", null);
-		}
+		// A stroke up through the frozen item (world x 1, from y -4 to 2).
+		string output = run.Run("--scene Level1-1 --record", "wait 8", "swipe 589 77 589 538", "wait 6");
 		InOrder(output, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
 		var bytes = File.ReadAllBytes(Path.Combine(run.DataDir, "Level1-1Tutorial.bytes"));
 		var samples = Enumerable.Range(0, bytes.Length / 16).Select(i => new

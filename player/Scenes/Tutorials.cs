@@ -12,7 +12,7 @@ namespace Player
 	/// TutorialSwipeSystems, the level's own systems disabled until it hands over. Each TutorialRecord is the same shape
 	/// with the level's lines and item: a title card, the intro lines, a demonstration wave, then one item frozen in the
 	/// air under a swipe prompt while the recorded input (StreamingAssets/SwipeTutorial.bytes, or the level's own
-	/// recording in the data folder) slices it, then the closing lines. TUTORIAL_RECORD=1 in the environment ticks the
+	/// recording in the data folder) slices it, then the closing lines. The player's --record ticks the
 	/// tutorial's recordMode: the player's own input is written to the data folder's LEVELTutorial.bytes, played back
 	/// from then on. Level3-4: the PortalObject (its Animator states Portal_100 to Portal_20, each running
 	/// SetPortalAnimationState) and the "powerCell" item that the waves after the timer throw.
@@ -58,7 +58,7 @@ namespace Player
 			level.enabled = false;
 
 			string recording = Path.Combine(Application.persistentDataPath, scene + "Tutorial.bytes");
-			tutorial.recordMode = Environment.GetEnvironmentVariable("TUTORIAL_RECORD") == "1";
+			tutorial.recordMode = Session.RecordMode;
 			tutorial.writePath = recording;
 			string file = File.Exists(recording) ? recording : Path.Combine(Application.streamingAssetsPath, "SwipeTutorial.bytes");
 			tutorial.tutorial = Record(scene, File.ReadAllBytes(file));
