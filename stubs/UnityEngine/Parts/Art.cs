@@ -56,7 +56,7 @@ namespace UnityEngine
 					min = new Vector3(System.Math.Min(min.x, w.x), System.Math.Min(min.y, w.y), System.Math.Min(min.z, w.z));
 					max = new Vector3(System.Math.Max(max.x, w.x), System.Math.Max(max.y, w.y), System.Math.Max(max.z, w.z));
 				}
-				return VectorMath.MakeBounds(min, max);
+				return new Bounds((min + max) * 0.5f, max - min);
 			}
 		}
 	}

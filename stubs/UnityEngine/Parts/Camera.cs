@@ -73,8 +73,8 @@ namespace UnityEngine
 		public Ray ViewportPointToRay(Vector3 p)
 		{
 			var origin = ViewportToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-			var dir = orthographic ? transform.forward : VectorMath.Sub(origin, transform.position);
-			return new Ray(origin, VectorMath.Normalize(dir));
+			var dir = orthographic ? transform.forward : origin - transform.position;
+			return new Ray(origin, Vector3.Normalize(dir));
 		}
 
 		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Vector3 ClosestPointOnBounds(Vector3 position)
 		{
 			var b = bounds;
-			return VectorMath.Clamp(position, VectorMath.Min(b), VectorMath.Max(b));
+			return Vector3.Min(Vector3.Max(position, b.min), b.max);
 		}
 
 		/// <summary>Hits only where the ray enters the shape within maxDistance (a ray that starts inside does not hit).</summary>
@@ -23,8 +23,8 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			float distance;
 			Vector3 normal;
-			if (!enabled || !Intersect(ray.origin, VectorMath.Normalize(ray.direction), out distance, out normal) || distance > maxDistance) return false;
-			hitInfo.point = VectorMath.Add(ray.origin, VectorMath.Mul(VectorMath.Normalize(ray.direction), distance));
+			if (!enabled || !Intersect(ray.origin, Vector3.Normalize(ray.direction), out distance, out normal) || distance > maxDistance) return false;
+			hitInfo.point = ray.origin + Vector3.Normalize(ray.direction) * distance;
 			hitInfo.normal = normal;
 			hitInfo.distance = distance;
 			hitInfo.collider = this;
@@ -34,7 +34,7 @@ namespace UnityEngine
 		internal virtual bool Intersect(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
 		{
 			var b = bounds;
-			return BoxHit(origin, dir, VectorMath.Min(b), VectorMath.Max(b), out distance, out normal);
+			return BoxHit(origin, dir, b.min, b.max, out distance, out normal);
 		}
 
 		// Slab test of a ray against an axis-aligned box; the ray must start outside.
@@ -45,7 +45,7 @@ namespace UnityEngine
 			float sign = 0;
 			for (int i = 0; i < 3; i++)
 			{
-				float oi = VectorMath.Get(o, i), di = VectorMath.Get(d, i), lo = VectorMath.Get(min, i), hi = VectorMath.Get(max, i);
+				float oi = o[i], di = d[i], lo = min[i], hi = max[i];
 				if (Math.Abs(di) < 1e-9f)
 				{
 					if (oi < lo || oi > hi) { distance = 0; normal = new Vector3(0, 0, 0); return false; }
@@ -65,7 +65,7 @@ namespace UnityEngine
 		// Length of a local axis in world units.
 		internal float AxisScale(Vector3 localAxis)
 		{
-			return VectorMath.Length(VectorMath.Sub(transform.TransformPoint(localAxis), transform.TransformPoint(new Vector3(0, 0, 0))));
+			return (transform.TransformPoint(localAxis) - transform.TransformPoint(new Vector3(0, 0, 0))).magnitude;
 		}
 	}
 
@@ -87,7 +87,7 @@ namespace UnityEngine
 					min = new Vector3(Math.Min(min.x, w.x), Math.Min(min.y, w.y), Math.Min(min.z, w.z));
 					max = new Vector3(Math.Max(max.x, w.x), Math.Max(max.y, w.y), Math.Max(max.z, w.z));
 				}
-				return VectorMath.MakeBounds(min, max);
+				return new Bounds((min + max) * 0.5f, max - min);
 			}
 		}
 
@@ -95,11 +95,11 @@ namespace UnityEngine
 		internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
 		{
 			var lo = transform.InverseTransformPoint(origin);
-			var ld = VectorMath.Sub(transform.InverseTransformPoint(VectorMath.Add(origin, dir)), lo);
-			var half = VectorMath.Mul(size, 0.5f);
+			var ld = transform.InverseTransformPoint(origin + dir) - lo;
+			var half = size * 0.5f;
 			Vector3 n;
-			if (!BoxHit(lo, ld, VectorMath.Sub(center, half), VectorMath.Add(center, half), out distance, out n)) { normal = n; return false; }
-			normal = VectorMath.Normalize(VectorMath.Sub(transform.TransformPoint(VectorMath.Add(center, n)), transform.TransformPoint(center)));
+			if (!BoxHit(lo, ld, center - half, center + half, out distance, out n)) { normal = n; return false; }
+			normal = Vector3.Normalize(transform.TransformPoint(center + n) - transform.TransformPoint(center));
 			return true;
 		}
 	}
@@ -119,15 +119,15 @@ namespace UnityEngine
 
 		internal override bool Intersect(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
 		{
-			var oc = VectorMath.Sub(origin, worldCenter);
-			float r = worldRadius, b = VectorMath.Dot(oc, dir), c = VectorMath.Dot(oc, oc) - r * r;
+			var oc = origin - worldCenter;
+			float r = worldRadius, b = Vector3.Dot(oc, dir), c = Vector3.Dot(oc, oc) - r * r;
 			float disc = b * b - c;
 			distance = 0;
 			normal = new Vector3(0, 0, 0);
 			if (c < 0 || disc < 0) return false;
 			distance = -b - (float)Math.Sqrt(disc);
 			if (distance < 0) return false;
-			normal = VectorMath.Normalize(VectorMath.Add(oc, VectorMath.Mul(dir, distance)));
+			normal = Vector3.Normalize(oc + dir * distance);
 			return true;
 		}
 	}

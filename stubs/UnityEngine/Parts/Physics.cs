@@ -77,18 +77,18 @@ namespace UnityEngine
 			if (sa != null && sb != null)
 			{
 				float r = sa.worldRadius + sb.worldRadius;
-				var d = VectorMath.Sub(sa.worldCenter, sb.worldCenter);
-				return VectorMath.Dot(d, d) <= r * r;
+				var d = sa.worldCenter - sb.worldCenter;
+				return Vector3.Dot(d, d) <= r * r;
 			}
 			if (sa != null || sb != null)
 			{
 				var s = sa ?? sb;
 				var box = sa != null ? b : a;
-				var d = VectorMath.Sub(box.ClosestPointOnBounds(s.worldCenter), s.worldCenter);
-				return VectorMath.Dot(d, d) <= s.worldRadius * s.worldRadius;
+				var d = box.ClosestPointOnBounds(s.worldCenter) - s.worldCenter;
+				return Vector3.Dot(d, d) <= s.worldRadius * s.worldRadius;
 			}
 			Bounds ba = a.bounds, bb = b.bounds;
-			Vector3 amin = VectorMath.Min(ba), amax = VectorMath.Max(ba), bmin = VectorMath.Min(bb), bmax = VectorMath.Max(bb);
+			Vector3 amin = ba.min, amax = ba.max, bmin = bb.min, bmax = bb.max;
 			return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
 		}
 	}
