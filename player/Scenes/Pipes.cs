@@ -55,12 +55,6 @@ namespace Player
 			hand.AddComponent<DestroyAfterDelay>().m_delay = 2;
 			Engine.RegisterResource("PipeHintHandAutoDelete", hand);
 
-			var canvasHand = Engine.Prefab("CanvasTutorialHandResource");
-			canvasHand.AddComponent<RectTransform>();
-			Player.Build.Add<Image>("TutorialHand", canvasHand.transform);
-			Player.Build.Add<Image>("TutorialHandPress", canvasHand.transform);
-			Engine.RegisterResource("CanvasTutorialHandResource", canvasHand);
-
 			var dojoTimer = Engine.Prefab("TimerTextDojoPrefab");
 			dojoTimer.AddComponent<RectTransform>();
 			dojoTimer.AddComponent<CanvasGroup>();

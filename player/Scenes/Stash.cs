@@ -9,7 +9,7 @@ namespace Player
 	/// StashScene: the Main Camera with SndMan and StashScene (its playback file, the recorded taps of the tour, shipped
 	/// as StreamingAssets/stashscene.bytes), Canvas/StashPages with StashPages (the arrows, the back button, the
 	/// power-up and achievement tabs with their Animator, the results screen's AchievementManifest, one page a manifest
-	/// page holding its item cells by index), Canvas/TutorialRaycastBlocker; the CanvasTutorialHandResource prefab.
+	/// page holding its item cells by index), Canvas/TutorialRaycastBlocker; the CanvasTutorialHandResource prefab (the pipe tutorials load it too).
 	/// </summary>
 	public static class Stash
 	{
