@@ -171,7 +171,7 @@ namespace Player
 			var record = ScriptableObject.CreateInstance<ItemRecord>();
 			record.name = record.id = "hackingSaucer";
 			record.type = SwipeType.Standard;
-			record.startResource = Piece("hackingSaucer", 2.4f);
+			record.startResource = SwipeLevels.Piece("hackingSaucer", 2.4f);
 			var saucer = record.startResource.AddComponent<Saucer>();
 			saucer.shieldDownSprite = Resources.Load<Sprite>("hackingSaucerNoShields");
 			var spine = record.startResource.AddComponent<SkeletonAnimation>();
@@ -180,19 +180,11 @@ namespace Player
 			record.destructResource = Engine.Prefab("hackingSaucerSliced");
 			for (int i = 0; i < 2; i++)
 			{
-				var half = Piece("hackingSaucerHalf", 1.2f);
+				var half = SwipeLevels.Piece("hackingSaucerHalf", 1.2f);
 				half.AddComponent<SimPhysics>();
 				half.transform.SetParent(record.destructResource.transform, false);
 			}
 			return record;
-		}
-
-		static GameObject Piece(string name, float size)
-		{
-			var go = Engine.Prefab(name);
-			go.AddComponent<BoxCollider>().size = new Vector3(size, size, 0.5f);
-			go.AddComponent<SpriteRenderer>();
-			return go;
 		}
 
 		/// <summary>

@@ -150,7 +150,7 @@ namespace Player
 		}
 
 		/// <summary>A prefab of the given size with a box collider and a renderer (the depth sort reads its bounds).</summary>
-		static GameObject Piece(string name, float size)
+		internal static GameObject Piece(string name, float size)
 		{
 			var go = Engine.Prefab(name);
 			go.AddComponent<BoxCollider>().size = new Vector3(size, size, 0.5f);
