@@ -59,16 +59,6 @@ public class HackingTests
 		}
 	}
 
-	static PlayerRun WithProfile(int played)
-	{
-		var run = new PlayerRun();
-		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		if (played > 0)
-			save.playCount[save.GetLevelID("Level3-3")] = played;
-		run.SetSaved(1, save);
-		return run;
-	}
-
 	/// <summary>Waits for the next board, taps a wrong button once (when asked), then the pattern's missing symbols.</summary>
 	static void Solve(Live live, bool wrongFirst)
 	{
@@ -95,7 +85,7 @@ public class HackingTests
 	[Fact]
 	public void FirstPlayTutorialSolvesABoardThenThreeTappedBoardsAndSlicedWavesEndInResults()
 	{
-		var run = WithProfile(0);
+		var run = PlayerRun.WithPlayed();
 		var live = new Live(run, "--scene Level3-3");
 		live.Send("wait 28");
 		for (int wave = 0; wave < 3; wave++)
@@ -129,7 +119,7 @@ public class HackingTests
 	[Fact]
 	public void LaterPlaysSkipTheTutorialAndTheIdleLinesComeAfterTheirWaits()
 	{
-		var run = WithProfile(1);
+		var run = PlayerRun.WithPlayed("Level3-3");
 		string output = run.Run("--scene Level3-3", "wait 22");
 
 		Assert.DoesNotContain("[exception]", output);
@@ -143,7 +133,7 @@ public class HackingTests
 	[Fact]
 	public void DojoFromTheDojoSelectTheClockEndsTheGameIntoResultsWithTheDojoHackSession()
 	{
-		var run = WithProfile(1);
+		var run = PlayerRun.WithPlayed("Level3-3");
 		string output = run.Run("--scene DojoSelectScene", "wait 3", "click Canvas/HackingButton", "wait 62");
 
 		Assert.DoesNotContain("[exception]", output);

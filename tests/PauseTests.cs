@@ -10,15 +10,6 @@ public class PauseTests
 {
 	const string Menu = "CanvasOverlay/PauseMenu(Clone)/";
 
-	static PlayerRun PlayedOnce()
-	{
-		var run = new PlayerRun();
-		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		save.playCount[save.GetLevelID("Level1-1")] = 1;
-		run.SetSaved(1, save);
-		return run;
-	}
-
 	/// <summary>The level clock (the HUD timer's fill) at each `look`, in order.</summary>
 	static float[] Clock(string output)
 	{
@@ -35,7 +26,7 @@ public class PauseTests
 	[Fact]
 	public void ThePauseButtonStopsTheClockWithTheMenusLinesAndResumeStartsItAfterASecond()
 	{
-		string output = PlayedOnce().Run("--scene Level1-1", "wait 2", "click CanvasOverlay/btnPause", "wait 0.1", "look",
+		string output = PlayerRun.WithPlayed("Level1-1").Run("--scene Level1-1", "wait 2", "click CanvasOverlay/btnPause", "wait 0.1", "look",
 			"wait 4", "look", "click " + Menu + "MainMenu/Resume", "wait 0.5", "look", "wait 1.5", "look");
 
 		Assert.DoesNotContain("[exception]", output);
@@ -54,7 +45,7 @@ public class PauseTests
 	[Fact]
 	public void QuitAsksNoKeepsTheMenuAndYesLoadsTheMapWithNoSessionSaved()
 	{
-		var run = PlayedOnce();
+		var run = PlayerRun.WithPlayed("Level1-1");
 		string output = run.Run("--scene Level1-1", "wait 2", "click CanvasOverlay/btnPause", "wait 1",
 			"click " + Menu + "MainMenu/Quit", "wait 2", "look", "click " + Menu + "ConfirmMenu/No", "wait 1", "look",
 			"click " + Menu + "MainMenu/Quit", "wait 1", "click " + Menu + "ConfirmMenu/Yes", "wait 6");
@@ -78,7 +69,7 @@ public class PauseTests
 	[Fact]
 	public void EscapePausesBacksOutOfTheConfirmationAndResumes()
 	{
-		string output = PlayedOnce().Run("--scene Level1-1", "wait 2", "key Escape", "wait 0.5", "click CanvasOverlay/btnPause",
+		string output = PlayerRun.WithPlayed("Level1-1").Run("--scene Level1-1", "wait 2", "key Escape", "wait 0.5", "click CanvasOverlay/btnPause",
 			"wait 0.5", "click " + Menu + "MainMenu/Quit", "wait 1", "key Escape", "wait 2", "look", "key Escape", "wait 2", "look");
 
 		Assert.DoesNotContain("[exception]", output);

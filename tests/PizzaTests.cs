@@ -8,17 +8,6 @@ using Xunit;
 /// </summary>
 public class PizzaTests
 {
-	/// <summary>A profile in slot 1 that has played the given levels once.</summary>
-	static PlayerRun WithPlayed(params string[] levels)
-	{
-		var run = new PlayerRun();
-		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		foreach (var level in levels)
-			save.playCount[save.GetLevelID(level)] = 1;
-		run.SetSaved(1, save);
-		return run;
-	}
-
 	static string Lines(string output)
 	{
 		return string.Join(" ", Regex.Matches(output, @"\[(?:sound|scene)\] (\S+)|(SHOOTING PIZZA)").Cast<Match>()
@@ -30,7 +19,7 @@ public class PizzaTests
 	{
 		// The demo drags and fires at the first robot; the player then lowers the launcher a little from its recoil and
 		// downs the two frozen robots with one pizza.
-		string output = WithPlayed().Run("--scene Level2-3", "wait 12", "swipe 300 400 770 400", "tap 500 300", "wait 6", "look");
+		string output = PlayerRun.WithPlayed().Run("--scene Level2-3", "wait 12", "swipe 300 400 770 400", "tap 500 300", "wait 6", "look");
 		Assert.DoesNotContain("[exception]", output);
 		Assert.Equal("Level2-3 Level2-3Tutorial_770 Level2-3Tutorial_771 Level2-3Tutorial_772 shot SFX/pizza_hit1 Level2-3Tutorial_774 "
 			+ "shot Level2-3Tutorial_775 SFX/pizza_hit1 SFX/pizza_hit2 Level2-3Tutorial_776 Level2-3Tutorial_777 Level2-3Gameplay_778",
@@ -45,7 +34,7 @@ public class PizzaTests
 	{
 		// Played before: no tutorial. The launcher starts at 45 degrees, where one robot of the first wave is in the
 		// pizza's path; a drag to the right lowers it so the pizza goes through all three: 1 + 2 + 3.
-		var run = WithPlayed("Level2-3");
+		var run = PlayerRun.WithPlayed("Level2-3");
 		string output = run.Run("--scene Level2-3", "wait 3", "swipe 300 400 700 400", "tap 500 300", "wait 2", "look", "wait 80");
 		Assert.DoesNotContain("[exception]", output);
 		Assert.Contains("Starting session: Level2-3", output);
@@ -70,7 +59,7 @@ public class PizzaTests
 			commands.AddRange(new[] { "tap 500 300", "wait 0.5" });
 		}
 		commands.Add("wait 2");
-		string output = WithPlayed("Level2-3").Run("--scene Level2-3", commands.ToArray());
+		string output = PlayerRun.WithPlayed("Level2-3").Run("--scene Level2-3", commands.ToArray());
 		Assert.DoesNotContain("[exception]", output);
 		Assert.Equal(3, Regex.Matches(output, "SHOOTING PIZZA").Count);
 		Assert.DoesNotContain("pizza_hit", output);
@@ -81,7 +70,7 @@ public class PizzaTests
 	[Fact]
 	public void TheDojoRoundHasNoClockAndEndsOnTheThirdEscapedRobot()
 	{
-		var run = WithPlayed("Level2-3");
+		var run = PlayerRun.WithPlayed("Level2-3");
 		string output = run.Run("--scene DojoSelectScene", "wait 2", "click Canvas/PizzaButton", "wait 6", "look", "wait 30");
 		Assert.DoesNotContain("[exception]", output);
 		Assert.Contains("Starting session: DojoPizza", output);

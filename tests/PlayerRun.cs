@@ -76,4 +76,27 @@ public class PlayerRun
 		SetPref(slot.ToString(), SessionSerialization.EncodeSession(save));
 		SetPref("lastPlayer", slot);
 	}
+
+	/// <summary>A player whose profile (slot 1, the last chosen) has played each level once.</summary>
+	public static PlayerRun WithPlayed(params string[] levels)
+	{
+		var run = new PlayerRun();
+		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
+		foreach (var level in levels)
+			save.playCount[save.GetLevelID(level)] = 1;
+		run.SetSaved(1, save);
+		return run;
+	}
+
+	/// <summary>Asserts that the marks stand in the text, in this order.</summary>
+	public static void InOrder(string text, params string[] marks)
+	{
+		int at = 0;
+		foreach (var mark in marks)
+		{
+			int next = text.IndexOf(mark, at, StringComparison.Ordinal);
+			Xunit.Assert.True(next >= 0, "missing, or out of order: " + mark + "\n" + text);
+			at = next + mark.Length;
+		}
+	}
 }

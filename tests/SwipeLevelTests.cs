@@ -26,20 +26,10 @@ public class SwipeLevelTests
 		return commands.ToArray();
 	}
 
-	/// <summary>A profile that has played the level once, so its first-play tutorial is skipped.</summary>
-	static PlayerRun WithProfile(string level)
-	{
-		var run = new PlayerRun();
-		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		save.playCount.Add(StringLookup.GetID(level), 1);
-		run.SetSaved(1, save);
-		return run;
-	}
-
 	[Fact]
 	public void Level11SwipesScoreAndTheRoundEndsAt30sWithTheSessionSaved()
 	{
-		var run = WithProfile("Level1-1");
+		var run = PlayerRun.WithPlayed("Level1-1");
 		string output = run.Run("--scene Level1-1", Strokes(40, 15));
 
 		Assert.DoesNotContain("[exception]", output);
@@ -70,7 +60,7 @@ public class SwipeLevelTests
 	[InlineData("Level3-2")]
 	public void EachSwipeLevelStartsSlicesAndEndsInResults(string level)
 	{
-		var run = WithProfile(level);
+		var run = PlayerRun.WithPlayed(level);
 		string output = run.Run("--scene " + level, Strokes(60, 40));
 
 		Assert.DoesNotContain("[exception]", output);

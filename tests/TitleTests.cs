@@ -18,26 +18,15 @@ public class TitleTests
 		return output.Split(new[] { "unknown command: " + Mark }, StringSplitOptions.None);
 	}
 
-	static void InOrder(string text, params string[] lines)
-	{
-		int at = 0;
-		foreach (var line in lines)
-		{
-			int i = text.IndexOf(line, at, StringComparison.Ordinal);
-			Assert.True(i >= 0, "missing, or out of order: " + line + "\n" + text);
-			at = i + line.Length;
-		}
-	}
-
 	[Fact]
 	public void PlayRunsTheLinesThenLoadsProfileSelectThroughTheLoadingScene()
 	{
 		var steps = Steps(new PlayerRun().Run("", "wait 12", "click Canvas/PlayButton", "wait 4.3", Mark, "wait 2.5", Mark));
-		InOrder(steps[0], "[scene] TitleScene", "TitleScreen_13", "TitleScreen_14", "TitleScreen_002", "TitleScreen_005",
+		PlayerRun.InOrder(steps[0], "[scene] TitleScene", "TitleScreen_13", "TitleScreen_14", "TitleScreen_002", "TitleScreen_005",
 			"click02", "TitleScreen_006", "[scene] LoadingScene");
 		// The bar's last fill takes what is left of the loading scene's 2 s, not 0.5 s.
 		Assert.DoesNotContain("[scene] ProfileSelectScene", steps[0]);
-		InOrder(steps[1], "[scene] ProfileSelectScene", "Unpausing.");
+		PlayerRun.InOrder(steps[1], "[scene] ProfileSelectScene", "Unpausing.");
 		Assert.DoesNotContain("[exception]", steps[0] + steps[1]);
 	}
 
@@ -48,7 +37,7 @@ public class TitleTests
 		Assert.Contains("[dialog] Quit?: Are you sure you want to quit?", steps[0]);
 		Assert.DoesNotContain("QUITTING", steps[0]);
 		Assert.Contains("TitleScreen_14", steps[0]);
-		InOrder(steps[1], "[dialog] Quit?", "QUITTING APP");
+		PlayerRun.InOrder(steps[1], "[dialog] Quit?", "QUITTING APP");
 		Assert.DoesNotContain("PlayButton", steps[1]);
 	}
 
@@ -85,9 +74,9 @@ public class TitleTests
 		// The sample's button (top left, 10..150 x 10..80 from the top): the first tap closes the page, the next opens the other.
 		var steps = Steps(run.Run("--scene LegalPages", "wait 0.5", Mark, "tap 80 718", "tap 80 718", "wait 0.2"));
 		string page = Path.Combine(run.DataDir, "eula.htm");
-		InOrder(steps[0], "Error loading URL", "[webview] file://" + page);
+		PlayerRun.InOrder(steps[0], "Error loading URL", "[webview] file://" + page);
 		Assert.Contains("placeholder page", File.ReadAllText(page));
-		InOrder(steps[1], "Error loading URL", "[webview] file://" + Path.Combine(run.DataDir, "pp.htm"));
+		PlayerRun.InOrder(steps[1], "Error loading URL", "[webview] file://" + Path.Combine(run.DataDir, "pp.htm"));
 	}
 
 	[Fact]

@@ -10,34 +10,13 @@ using Xunit;
 /// </summary>
 public class TutorialTests
 {
-	static PlayerRun WithProfile(params string[] played)
-	{
-		var run = new PlayerRun();
-		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		foreach (var level in played)
-			save.playCount[save.GetLevelID(level)] = 1;
-		run.SetSaved(1, save);
-		return run;
-	}
-
-	static void InOrder(string output, params string[] marks)
-	{
-		int at = 0;
-		foreach (var mark in marks)
-		{
-			int next = output.IndexOf(mark, at, StringComparison.Ordinal);
-			Assert.True(next >= 0, mark + " missing or out of order:\n" + output);
-			at = next + mark.Length;
-		}
-	}
-
 	[Fact]
 	public void Level11TutorialRunsOnTheFirstPlayHandsOverAndIsSkippedAfter()
 	{
-		var run = WithProfile();
+		var run = PlayerRun.WithPlayed();
 		string output = run.Run("--scene Level1-1", "wait 6", "look", "wait 54");
 		Assert.DoesNotContain("[exception]", output);
-		InOrder(output, "[sound] Level1-1Tutorial_001", "[sound] Level1-1Tutorial_006", "mouser(Clone)", "[sound] Level1-5Tutorial_10",
+		PlayerRun.InOrder(output, "[sound] Level1-1Tutorial_001", "[sound] Level1-1Tutorial_006", "mouser(Clone)", "[sound] Level1-5Tutorial_10",
 			"[sound] SFX/slice", "[sound] Level1-1Tutorial_011", "[sound] Level1-1Tutorial_020", "Tutorial complete",
 			"[sound] Level1-1Gameplay_140", "[scene] ResultsScene");
 		Assert.Equal(1, run.Saved(1).GetPlayCount("Level1-1"));
@@ -51,10 +30,10 @@ public class TutorialTests
 	[Fact]
 	public void ARecordingWrittenInRecordModeIsWhatTheTutorialPlaysBack()
 	{
-		var run = WithProfile();
+		var run = PlayerRun.WithPlayed();
 		// A stroke up through the frozen item (world x 1, from y -4 to 2).
 		string output = run.Run("--scene Level1-1 --record", "wait 8", "swipe 589 77 589 538", "wait 6");
-		InOrder(output, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
+		PlayerRun.InOrder(output, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
 		var bytes = File.ReadAllBytes(Path.Combine(run.DataDir, "Level1-1Tutorial.bytes"));
 		var samples = Enumerable.Range(0, bytes.Length / 16).Select(i => new
 		{
@@ -71,13 +50,13 @@ public class TutorialTests
 
 		string played = run.Run("--scene Level1-1", "wait 14");
 		Assert.DoesNotContain("[exception]", played);
-		InOrder(played, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
+		PlayerRun.InOrder(played, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
 	}
 
 	[Fact]
 	public void Level34PowerCellsSlicedAfterTheTimerFillThePortalAndEndTheLevel()
 	{
-		var run = WithProfile("Level3-4");
+		var run = PlayerRun.WithPlayed("Level3-4");
 		// After the 60 s round (and the intro), strokes back and forth through the height where the thrown items turn.
 		var commands = new List<string> { "wait 62" };
 		for (int i = 0; i < 160; i++)
@@ -89,7 +68,7 @@ public class TutorialTests
 		commands.Add("wait 10");
 		string output = run.Run("--scene Level3-4", commands.ToArray());
 		Assert.DoesNotContain("[exception]", output);
-		InOrder(output, "sliced", "[sound] Level3-4Gameplay_2", "ENDING GAME", "[sound] Level3-4Gameplay_1", "[scene] ResultsScene");
+		PlayerRun.InOrder(output, "sliced", "[sound] Level3-4Gameplay_2", "ENDING GAME", "[sound] Level3-4Gameplay_1", "[scene] ResultsScene");
 		Assert.Equal(2, run.Saved(1).GetPlayCount("Level3-4"));
 	}
 }
