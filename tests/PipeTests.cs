@@ -103,6 +103,21 @@ public class PipeTests
 		return manager;
 	}
 
+	[Fact]
+	public void InTheDojoTheTimerEndsThePipeGameIntoResultsWithTheDojoPipeSession()
+	{
+		var run = PlayerRun.WithPlayed("Level1-3");
+		string output = run.Run("--scene DojoSelectScene", "wait 3", "click Canvas/PipesButton", "wait 65");
+
+		Assert.DoesNotContain("[exception]", output);
+		// No tutorial in the dojo: its intro line, then nothing solved before the 45 s clock ends it.
+		Assert.Contains("Starting session: DojoPipe", output);
+		PlayerRun.InOrder(output, "[scene] Level1-3", "[sound] PipePUTutorial_15",
+			"[sound] PipePUGameplay_26", "[sound] PipePUGameplay_29_DUPL", "[scene] ResultsScene");
+		Assert.DoesNotContain("PipeScene_Tutorial", output);
+		Assert.Equal(1, run.Saved(1).GetPlayCount("DojoPipe"));
+	}
+
 	static string Path(SystemManager manager)
 	{
 		return string.Join(" ", manager.Get<PipeLayoutSystem>().queue.Select(n => n.name + (n.flipped ? "~" : "")));
