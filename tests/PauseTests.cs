@@ -61,6 +61,18 @@ public class PauseTests
 		Assert.Equal(1, run.Saved(1).GetPlayCount("Level1-1"));
 	}
 
+	[Fact]
+	public void QuitInTheDojoLoadsTheDojoMenuWithNoSessionSaved()
+	{
+		var run = PlayerRun.WithPlayed();
+		string output = run.Run("--scene DojoSelectScene", "wait 3", "click Canvas/SliceAThonButton", "wait 8",
+			"click CanvasOverlay/btnPause", "wait 2", "click " + Menu + "MainMenu/Quit", "wait 2", "click " + Menu + "ConfirmMenu/Yes", "wait 8");
+
+		Assert.DoesNotContain("[exception]", output);
+		PlayerRun.InOrder(output, "[scene] DojoSliceAThon", "[scene] DojoSelectScene");
+		Assert.Equal(0, run.Saved(1).GetPlayCount("DojoSliceAThon"));
+	}
+
 	/// <summary>
 	/// Escape pauses; pressing the button while paused opens no second menu; Escape on the confirmation goes back to
 	/// the main menu only (the main menu, enabled again in that frame, must not take the same key as resume); Escape
