@@ -14,13 +14,12 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour _owner;
-		internal readonly IEnumerator _routine;
 		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
 		internal object _wait;
 		internal int _yieldFrame;
 		internal float _resumeAt;
 		internal bool _done;
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { _owner = owner; _routine = routine; _stack.Push(routine); }
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { _owner = owner; _stack.Push(routine); }
 		internal void Stop() { _done = true; _stack.Clear(); }
 	}
 
@@ -57,8 +56,7 @@ namespace UnityEngine
 		public AssetBundle assetBundle { get; internal set; }
 	}
 
-	/// <summary>A bundle the player registered (Engine.RegisterBundle, AddAsset), or one over the files of a folder:
-	/// asset names are the files' paths below the folder, lower case.</summary>
+	/// <summary>A bundle over the files of a folder: asset names are the files' paths below the folder, lower case.</summary>
 	public sealed class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
@@ -68,19 +66,11 @@ namespace UnityEngine
 		public AssetBundle() { }
 		public AssetBundle(string name) { _name = name; }
 
-		/// <summary>Host hook: puts an asset in the bundle under the name.</summary>
-		public void AddAsset(string assetName, Object asset)
-		{
-			if (!_assets.ContainsKey(assetName) && !_files.ContainsKey(assetName)) _names.Add(assetName.ToLowerInvariant());
-			_assets[assetName] = asset;
-		}
-
 		public static AssetBundle LoadFromFile(string path)
 		{
-			if (path != null && Engine._bundles.TryGetValue(Path.GetFileName(path), out var b)) return b;
 			if (Directory.Exists(path))
 			{
-				b = new AssetBundle(Path.GetFileName(path));
+				var b = new AssetBundle(Path.GetFileName(path));
 				foreach (var f in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
 				{
 					if (f.EndsWith(".meta") || Path.GetFileName(f) == ".gitkeep") continue;
@@ -138,7 +128,7 @@ namespace UnityEngine
 			_path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url.Contains("://") ? null : url;
 			if (_path == null) error = "Cannot resolve destination host";
 			else if (File.Exists(_path)) _bytes = File.ReadAllBytes(_path);
-			else if (!Directory.Exists(_path) && !Engine._bundles.ContainsKey(Path.GetFileName(_path))) error = "Couldn't open file " + _path;
+			else if (!Directory.Exists(_path)) error = "Couldn't open file " + _path;
 		}
 		public string url { get; }
 		public string error { get; }

@@ -1,5 +1,5 @@
 // Host class of the engine stand-in (no Unity counterpart): the live objects, the frame loop and its messages,
-// coroutines, scenes, Instantiate's deep copy, and what the player registers (scenes, resources, bundles).
+// coroutines, scenes, Instantiate's deep copy, and what the player registers (scenes, resources).
 #pragma warning disable SYSLIB0050 // IsNotSerialized and TypeAttributes.Serializable stand for Unity's serialization rules here
 using System;
 using System.Collections;
@@ -21,7 +21,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, Object> _resources = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		internal static readonly Dictionary<string, Object> _blanks = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
-		internal static readonly Dictionary<string, AssetBundle> _bundles = new Dictionary<string, AssetBundle>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<SceneData> _scenes = new List<SceneData>();
 		static readonly SceneData _dontDestroy = new SceneData { name = "DontDestroyOnLoad", loaded = true, handle = -1 };
 		static SceneData _active, _building;
@@ -39,16 +38,10 @@ namespace UnityEngine
 		public static TextWriter Output = Console.Out;
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
-		/// <summary>Exceptions thrown by game code inside messages, coroutines and builders (each is also printed).</summary>
-		public static readonly List<Exception> Exceptions = new List<Exception>();
 		/// <summary>The live GameObjects (not prefabs, not destroyed), in creation order.</summary>
 		public static IReadOnlyList<GameObject> Objects => _live;
 		/// <summary>The registered scene names, in registration order.</summary>
 		public static IReadOnlyList<string> SceneNames => _sceneOrder;
-		/// <summary>Names of the loaded scenes.</summary>
-		public static IEnumerable<string> LoadedScenes { get { foreach (var s in _scenes) yield return s.name; } }
-		/// <summary>Seeds UnityEngine.Random (Reset seeds it with 0).</summary>
-		public static int Seed { set => Random.InitState(value); }
 
 		static Engine() { _active = new SceneData { name = "", loaded = true, handle = ++_sceneHandles }; _scenes.Add(_active); }
 
@@ -58,13 +51,12 @@ namespace UnityEngine
 			_inFrame = false;
 			foreach (var g in _live.ToArray()) if (g._transform._parent == null) DestroyNow(g);
 			_live.Clear(); _coroutines.Clear(); _starts.Clear(); _destroys.Clear(); _loads.Clear(); _deferred.Clear();
-			_builders.Clear(); _sceneOrder.Clear(); _resources.Clear(); _blanks.Clear(); _bundles.Clear(); _scenes.Clear();
+			_builders.Clear(); _sceneOrder.Clear(); _resources.Clear(); _blanks.Clear(); _scenes.Clear();
 			_buildDepth = 0; _building = null; _fixedAcc = 0;
 			_active = new SceneData { name = "", loaded = true, handle = ++_sceneHandles };
 			_scenes.Add(_active);
 			Time.Reset();
 			QuitRequested = false;
-			Exceptions.Clear();
 			Random.InitState(0);
 			Screen.Reset();
 			Application.internetReachability = NetworkReachability.NotReachable;
@@ -87,8 +79,6 @@ namespace UnityEngine
 			if (asset is GameObject g) MakePrefab(g);
 			_resources[path] = asset;
 		}
-		/// <summary>What AssetBundle.LoadFromFileAsync returns for a path ending in this file name.</summary>
-		public static void RegisterBundle(string fileName, AssetBundle bundle) => _bundles[fileName] = bundle;
 		/// <summary>A new prefab root: kept out of the scene, it gets no messages; Instantiate makes live copies.</summary>
 		public static GameObject Prefab(string name) { var g = new GameObject(name, false); g._asset = true; return g; }
 		static void MakePrefab(GameObject g)
@@ -161,24 +151,12 @@ namespace UnityEngine
 			foreach (var c in list) if (!c._destroyed && c._started && c._onEnabled) Call(c, message, null, 0);
 		}
 
-		/// <summary>Calls the message on every active, enabled component that declares it.</summary>
-		public static void Broadcast(string method, object arg)
-		{
-			_snap.Clear();
-			foreach (var g in _live) if (g.activeInHierarchy) _snap.AddRange(g._components);
-			foreach (var c in _snap.ToArray()) SendMessage(c, method, arg);
-		}
-
 		/// <summary>Calls target.method(arg) (or method()) if it declares it and is active and enabled; true if called.</summary>
 		public static bool SendMessage(Component target, string method, object arg)
 		{
 			if (target == null || target._go == null || !target._go.activeInHierarchy || target is Behaviour b && !b.enabled) return false;
-			var t = target.GetType();
-			var m = FindMethod(t, method, arg == null ? 0 : 1) ?? FindMethod(t, method, arg == null ? 1 : 0);
-			if (m == null) return false;
-			var r = Invoke(target, m, arg);
-			if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e);
-			return true;
+			int argc = arg == null ? 0 : 1;
+			return Call(target, method, arg, argc) || Call(target, method, arg, 1 - argc);
 		}
 
 		static bool Call(Component c, string message, object arg, int argc)
@@ -208,7 +186,6 @@ namespace UnityEngine
 
 		internal static void Report(Exception e)
 		{
-			Exceptions.Add(e);
 			string at = e.StackTrace?.Split('\n')[0].Trim() ?? "";
 			Print("[exception] " + e.GetType().Name + ": " + e.Message + (at.Length > 0 ? " " + at : ""));
 		}
@@ -263,7 +240,7 @@ namespace UnityEngine
 				c._onEnabled = false;
 				Call(c, "OnDisable", null, 0);
 			}
-			if (!active && c is MonoBehaviour m) StopCoroutines(m, null);
+			if (!active && c is MonoBehaviour m) StopCoroutines(m);
 		}
 
 		internal static void RefreshTree(GameObject g)
@@ -312,7 +289,7 @@ namespace UnityEngine
 				foreach (var x in all)
 				{
 					x._destroyed = true;
-					foreach (var c in x._components) { c._destroyed = true; if (c is MonoBehaviour m) StopCoroutines(m, null); }
+					foreach (var c in x._components) { c._destroyed = true; if (c is MonoBehaviour m) StopCoroutines(m); }
 					if (x._listed) { x._listed = false; _live.Remove(x); }
 				}
 				g._transform._parent?._children.Remove(g._transform);
@@ -325,7 +302,7 @@ namespace UnityEngine
 				if (c._awoken) Call(c, "OnDestroy", null, 0);
 				c._destroyed = true;
 				c._go?._components.Remove(c);
-				if (c is MonoBehaviour m) StopCoroutines(m, null);
+				if (c is MonoBehaviour m) StopCoroutines(m);
 			}
 			else o._destroyed = true;
 		}
@@ -405,9 +382,9 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
-			foreach (var co in _coroutines) if (co._owner == owner && (routine == null || co._routine == routine)) co.Stop();
+			foreach (var co in _coroutines) if (co._owner == owner) co.Stop();
 		}
 
 		static void Step(Coroutine co)
@@ -571,10 +548,7 @@ namespace UnityEngine
 			}
 			if (position.HasValue) rt.position = position.Value;
 			if (rotation.HasValue) rt.rotation = rotation.Value;
-			var all = new List<GameObject>();
-			Subtree(root, all);
 			root._scene = NewObjectScene;
-			foreach (var g in all) g._scene = root._scene;
 			SyncLive(root);
 			RefreshTree(root);
 			return (Object)map[original];

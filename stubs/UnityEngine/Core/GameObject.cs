@@ -35,10 +35,8 @@ namespace UnityEngine
 		public Transform transform => _transform;
 		public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
 		public int layer { get; set; }
-		public bool activeSelf => _activeSelf;
 		public bool activeInHierarchy => !_destroyed && _activeSelf && (_transform._parent == null || _transform._parent._go.activeInHierarchy);
 		public SceneManagement.Scene scene => new SceneManagement.Scene(Engine.SceneOf(this));
-		public bool CompareTag(string t) => _tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -89,12 +87,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (var c in _components.ToArray()) any |= Engine.SendMessage(c, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool any = false;
@@ -102,15 +94,9 @@ namespace UnityEngine
 				foreach (var c in t._go._components.ToArray()) any |= Engine.SendMessage(c, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var c in GetComponentsInChildren<Component>()) Engine.SendMessage(c, methodName, value);
-		}
 
 		/// <summary>The first active object named so, or at the path "A/B/C" ("/A/..." starts at a root).</summary>
 		public static GameObject Find(string name) => Engine.Find(name);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			var l = new List<GameObject>();
@@ -127,7 +113,6 @@ namespace UnityEngine
 		public GameObject gameObject => _go;
 		public Transform transform => _go?._transform;
 		public string tag { get => _go.tag; set => _go.tag = value; }
-		public bool CompareTag(string t) => _go.CompareTag(t);
 		public T GetComponent<T>() => _go.GetComponent<T>();
 		public Component GetComponent(Type type) => _go.GetComponent(type);
 		public T[] GetComponents<T>() => _go.GetComponents<T>();
@@ -138,10 +123,8 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
 		public T[] GetComponentsInParent<T>() => _go.GetComponentsInParent<T>();
 		public T[] GetComponentsInParent<T>(bool includeInactive) => _go.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _go.SendMessage(methodName, value, options);
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _go.SendMessageUpwards(methodName, value, options);
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) => _go.SendMessageUpwards(methodName, null, options);
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _go.BroadcastMessage(methodName, value, options);
 	}
 
 	public class Behaviour : Component
@@ -158,7 +141,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public static void print(object message) => Debug.Log(message);
-		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -168,9 +150,6 @@ namespace UnityEngine
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return StartCoroutine((IEnumerator)Engine.Invoke(this, m, value));
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 
 		public void Invoke(string methodName, float time) => StartCoroutine(Delayed(methodName, time));
 		IEnumerator Delayed(string methodName, float time)

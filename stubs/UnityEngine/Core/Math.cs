@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types: Vector2/3/4, Quaternion, Matrix4x4, Mathf, Color, Color32, Rect, Bounds, Ray,
+// Stand-in for Unity's math types: Vector2/3, Quaternion, Matrix4x4, Mathf, Color, Rect, Bounds, Ray,
 // Plane, Random, AnimationCurve and Keyframe, with Unity's formulas.
 using System;
 
@@ -20,11 +20,6 @@ namespace UnityEngine
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 d = target - current; float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
 		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -65,20 +60,8 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current; float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
-		public static Vector3 Project(Vector3 v, Vector3 n) { float s = Dot(n, n); return s < 1e-15f ? zero : n * (Dot(v, n) / s); }
-		public static float Angle(Vector3 a, Vector3 b)
-		{
-			float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
-			return d < 1e-15f ? 0f : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1f, 1f)) * Mathf.Rad2Deg;
-		}
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -92,16 +75,6 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
 		public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
 		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
-	}
-
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Vector4 zero => new Vector4(0, 0, 0, 0);
-		public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0);
-		public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
-		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1}, {w:F1})";
 	}
 
 	public struct Quaternion
@@ -138,49 +111,6 @@ namespace UnityEngine
 		static float Norm(float a) { a %= 360f; if (a < 0) a += 360f; return a; }
 		public static Quaternion Inverse(Quaternion q) { float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w; return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n); }
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		public static float Angle(Quaternion a, Quaternion b) { float d = Math.Min(Math.Abs(Dot(a, b)), 1f); return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg; }
-		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-		{
-			Vector3 axis = Vector3.Cross(from, to); float angle = Vector3.Angle(from, to);
-			if (axis.sqrMagnitude < 1e-12f)
-			{
-				if (Vector3.Dot(from, to) >= 0) return identity;
-				axis = Vector3.Cross(from, Vector3.right); if (axis.sqrMagnitude < 1e-12f) axis = Vector3.Cross(from, Vector3.up);
-			}
-			return AngleAxis(angle, axis);
-		}
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
-		{
-			Vector3 f = forward.normalized; if (f == Vector3.zero) return identity;
-			Vector3 r = Vector3.Cross(up, f).normalized; if (r == Vector3.zero) r = Vector3.right;
-			Vector3 u = Vector3.Cross(f, r);
-			float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z, t = m00 + m11 + m22;
-			Quaternion q;
-			if (t > 0) { float s = (float)Math.Sqrt(t + 1f) * 2f; q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s); }
-			else if (m00 > m11 && m00 > m22) { float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f; q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s); }
-			else if (m11 > m22) { float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f; q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s); }
-			else { float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f; q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s); }
-			return q;
-		}
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t); if (Dot(a, b) < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t); float d = Dot(a, b);
-			if (d < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Lerp(a, b, t);
-			double th = Math.Acos(d), s = Math.Sin(th); float wa = (float)(Math.Sin((1 - t) * th) / s), wb = (float)(Math.Sin(t * th) / s);
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float a = Angle(from, to); return a == 0f ? to : Slerp(from, to, Math.Min(1f, maxDegreesDelta / a));
-		}
-		static Quaternion Normalize(Quaternion q) { float m = (float)Math.Sqrt(Dot(q, q)); return m < 1e-6f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m); }
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
 			a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
@@ -199,17 +129,10 @@ namespace UnityEngine
 	public struct Matrix4x4
 	{
 		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
-		public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			Vector3 c0 = q * new Vector3(s.x, 0, 0), c1 = q * new Vector3(0, s.y, 0), c2 = q * new Vector3(0, 0, s.z);
 			return new Matrix4x4 { m00 = c0.x, m10 = c0.y, m20 = c0.z, m01 = c1.x, m11 = c1.y, m21 = c1.z, m02 = c2.x, m12 = c2.y, m22 = c2.z, m03 = pos.x, m13 = pos.y, m23 = pos.z, m33 = 1 };
-		}
-		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33; Vector3 r = MultiplyPoint3x4(p);
-			return w == 0 || w == 1 ? r : r / w;
 		}
 		public float this[int row, int col]
 		{
@@ -237,14 +160,8 @@ namespace UnityEngine
 		public static int Abs(int v) => Math.Abs(v);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
-		public static float Tan(float f) => (float)Math.Tan(f);
-		public static float Asin(float f) => (float)Math.Asin(f);
-		public static float Acos(float f) => (float)Math.Acos(f);
-		public static float Atan(float f) => (float)Math.Atan(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
-		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Exp(float p) => (float)Math.Exp(p);
 		public static float Log(float f) => (float)Math.Log(f);
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Min(float a, float b) => a < b ? a : b;
@@ -255,18 +172,14 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Ceil(float f) => (float)Math.Ceiling(f);
 		public static float Round(float f) => (float)Math.Round(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
-		public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
-		public static float SmoothStep(float from, float to, float t) { t = Clamp01(t); t = -2f * t * t * t + 3f * t * t; return to * t + from * (1f - t); }
 		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 
 		static readonly int[] _perm = MakePerm();
@@ -301,7 +214,6 @@ namespace UnityEngine
 		public static Color green => new Color(0, 1, 0, 1);
 		public static Color blue => new Color(0, 0, 1, 1);
 		public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f, 1);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
 		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
 		public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
@@ -309,17 +221,9 @@ namespace UnityEngine
 		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
 		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
 		public static bool operator !=(Color x, Color y) => !(x == y);
-		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		public override bool Equals(object o) => o is Color c && this == c;
 		public override int GetHashCode() => r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
 		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
-	}
-
-	public struct Color32
-	{
-		public byte r, g, b, a;
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color32(Color c) => new Color32((byte)Math.Round(Mathf.Clamp01(c.r) * 255f), (byte)Math.Round(Mathf.Clamp01(c.g) * 255f), (byte)Math.Round(Mathf.Clamp01(c.b) * 255f), (byte)Math.Round(Mathf.Clamp01(c.a) * 255f));
 	}
 
 	public struct Rect
@@ -348,29 +252,6 @@ namespace UnityEngine
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
 		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-		public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
-		public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
-		public float SqrDistance(Vector3 p) => (ClosestPoint(p) - p).sqrMagnitude;
-		public void Encapsulate(Vector3 p) { Vector3 a = Vector3.Min(min, p), b = Vector3.Max(max, p); center = (a + b) * 0.5f; extents = (b - a) * 0.5f; }
-		public void Encapsulate(Bounds o) { Encapsulate(o.min); Encapsulate(o.max); }
-		/// <summary>Slab test; distance is where the ray enters (0 when it starts inside).</summary>
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity; Vector3 a = min, b = max; distance = 0;
-			for (int i = 0; i < 3; i++)
-			{
-				float o = ray.origin[i], d = ray.direction[i];
-				if (Math.Abs(d) < 1e-8f) { if (o < a[i] || o > b[i]) return false; continue; }
-				float t1 = (a[i] - o) / d, t2 = (b[i] - o) / d;
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
-				if (tmin > tmax) return false;
-			}
-			if (tmax < 0) return false;
-			distance = Math.Max(tmin, 0f);
-			return true;
-		}
-		public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 		public override string ToString() => $"Center: {center}, Extents: {extents}";
 	}
 
@@ -390,7 +271,6 @@ namespace UnityEngine
 		public float distance;
 		public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
 		public Plane(Vector3 inNormal, float d) { normal = inNormal.normalized; distance = d; }
-		public float GetDistanceToPoint(Vector3 p) => Vector3.Dot(normal, p) + distance;
 		public bool Raycast(Ray ray, out float enter)
 		{
 			float a = Vector3.Dot(ray.direction, normal), n = -Vector3.Dot(ray.origin, normal) - distance;
@@ -400,7 +280,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Seedable random numbers (Engine.Seed or InitState).</summary>
+	/// <summary>Seedable random numbers (InitState; Engine.Reset seeds 0).</summary>
 	public static class Random
 	{
 		static System.Random _r = new System.Random();
@@ -408,9 +288,6 @@ namespace UnityEngine
 		public static float value => (float)_r.NextDouble();
 		public static float Range(float min, float max) => min + (float)_r.NextDouble() * (max - min);
 		public static int Range(int min, int max) => max <= min ? min : _r.Next(min, max);
-		public static Vector2 insideUnitCircle { get { float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
-		public static Vector3 onUnitSphere { get { float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), s = Mathf.Sqrt(1 - z * z); return new Vector3(s * Mathf.Cos(a), s * Mathf.Sin(a), z); } }
-		public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0);
 	}
 
 	public struct Keyframe

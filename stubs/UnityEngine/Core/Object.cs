@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object, ScriptableObject, HideFlags, SendMessageOptions, Space, UnityException and the
+// Stand-in for UnityEngine.Object, ScriptableObject, HideFlags, SendMessageOptions, UnityException and the
 // inspector attributes: identity, "== null" after destruction, Instantiate, Destroy, Find*.
 using System;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	public class Object
 	{
@@ -21,7 +20,6 @@ namespace UnityEngine
 			set { if (this is Component c && c._go != null) c._go._name = value; else _name = value; }
 		}
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => _id;
 		public override string ToString() => (name ?? "") + " (" + GetType().FullName + ")";
 		public override bool Equals(object o) => o is Object other ? this == other : o == null && _destroyed;
 		public override int GetHashCode() => _id;
@@ -49,8 +47,6 @@ namespace UnityEngine
 		/// <summary>Destroyed at the end of the frame in which the delay has passed (scaled time).</summary>
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 		public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

@@ -13,10 +13,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time;
 		public static float fixedDeltaTime { get; set; } = 1f / 60f;
-		public static float fixedTime => time;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Advance(float dt)
@@ -32,23 +29,16 @@ namespace UnityEngine
 	public static class Debug
 	{
 		static string S(object m) => m == null ? "Null" : m.ToString();
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => Engine.Print(S(message));
 		public static void Log(object message, Object context) => Log(message);
 		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogWarning(object message) => Engine.Print("[warning] " + S(message));
 		public static void LogWarning(object message, Object context) => LogWarning(message);
-		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
 		public static void LogError(object message) => Engine.Print("[error] " + S(message));
 		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 		public static void LogException(Exception exception) => Engine.Report(exception);
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
 	}
 
 	/// <summary>Kept in a small text file under persistentDataPath (one "type key value" line each, escaped);
@@ -85,9 +75,7 @@ namespace UnityEngine
 			}
 			File.WriteAllLines(_file, lines);
 		}
-		public static bool HasKey(string key) => _values.ContainsKey(key);
 		public static void DeleteKey(string key) => _values.Remove(key);
-		public static void DeleteAll() => _values.Clear();
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => _values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key) => GetFloat(key, 0f);
@@ -105,18 +93,13 @@ namespace UnityEngine
 	{
 		public static string persistentDataPath { get; internal set; }
 		public static string streamingAssetsPath { get; internal set; }
-		public static string temporaryCachePath => Path.GetTempPath();
 		/// <summary>Set by the player (--network); NotReachable by default.</summary>
 		public static NetworkReachability internetReachability { get; set; }
-		public static bool isMobilePlatform => false;
-		public static bool isEditor => false;
 		public static bool isPlaying => true;
 		public static string version => "1.0";
-		public static int targetFrameRate { get; set; } = 60;
 		public static void Quit() => Engine.QuitRequested = true;
 		/// <summary>True when the player registered a builder for the scene.</summary>
 		public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.HasScene(levelName);
-		public static void OpenURL(string url) => Engine.Print("[url] " + url);
 	}
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
@@ -139,7 +122,6 @@ namespace UnityEngine
 		public static bool autorotateToPortrait { get; set; }
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
 		internal static void Reset() { width = 1024; height = 768; dpi = 96f; orientation = ScreenOrientation.LandscapeLeft; sleepTimeout = SleepTimeout.SystemSetting; }
 		static Screen() { Reset(); }
 	}
@@ -147,8 +129,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel => "Stand-in";
-		public static string deviceUniqueIdentifier => "standin-0";
-		public static string operatingSystem => Environment.OSVersion.ToString();
 	}
 
 	public static class Caching
@@ -183,7 +163,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() => AsyncOperation.Done();
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		static bool IsArt(Type t) { for (; t != null; t = t.BaseType) if (_art.Contains(t.Name)) return true; return false; }
 

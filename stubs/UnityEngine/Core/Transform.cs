@@ -18,7 +18,6 @@ namespace UnityEngine
 		public int childCount => _children.Count;
 		public Transform GetChild(int index) => _children[index];
 		public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public virtual void SetParent(Transform p, bool worldPositionStays)
@@ -42,14 +41,12 @@ namespace UnityEngine
 		public void DetachChildren() { foreach (var c in _children.ToArray()) c.SetParent(null); }
 
 		public int GetSiblingIndex() => _parent == null ? Engine.RootIndex(this) : _parent._children.IndexOf(this);
-		public void SetSiblingIndex(int index)
+		public void SetAsFirstSibling()
 		{
 			if (_parent == null) return;
 			_parent._children.Remove(this);
-			_parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
+			_parent._children.Insert(0, this);
 		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		/// <summary>A child by name, or by a path "A/B" below this transform (inactive ones too).</summary>
 		public Transform Find(string name)
@@ -83,9 +80,9 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 forward => rotation * Vector3.forward;
 		public Matrix4x4 localToWorldMatrix => _parent == null ? Matrix4x4.TRS(_localPosition, _localRotation, _localScale) : _parent.localToWorldMatrix * Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -100,27 +97,11 @@ namespace UnityEngine
 			return new Vector3(Div(q.x, _localScale.x), Div(q.y, _localScale.y), Div(q.z, _localScale.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
+		public void Translate(Vector3 translation) => position += TransformDirection(translation);
 		public void Translate(Vector3 translation, Transform relativeTo) => position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			var q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) _localRotation = _localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-		public void LookAt(Transform target) => LookAt(target.position);
+		public void Rotate(Vector3 eulers) => _localRotation = _localRotation * Quaternion.Euler(eulers);
+		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
 	}
 
 	/// <summary>Layout on the parent's rect: anchors, pivot and sizeDelta as Unity computes them (no layout groups).</summary>
@@ -170,12 +151,6 @@ namespace UnityEngine
 			get => anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot);
 			set { Vector2 d = value - offsetMax; _sizeDelta += d; anchoredPosition += Vector2.Scale(d, _pivot); }
 		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-		}
 	}
 
 	/// <summary>Screen/rect conversions; a null camera means a screen-space overlay canvas (world = screen).</summary>
@@ -195,7 +170,5 @@ namespace UnityEngine
 			localPoint = rect.InverseTransformPoint(world);
 			return true;
 		}
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null)
-			=> ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 p) && rect.rect.Contains(p);
 	}
 }

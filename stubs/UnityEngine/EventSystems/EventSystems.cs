@@ -1,10 +1,7 @@
 // Stand-in for UnityEngine.EventSystems: UIBehaviour, the pointer handler interfaces and PointerEventData (the player sends the events).
 namespace UnityEngine.EventSystems
 {
-	public abstract class UIBehaviour : MonoBehaviour
-	{
-		public virtual bool IsActive() { return enabled && gameObject.activeInHierarchy; }
-	}
+	public abstract class UIBehaviour : MonoBehaviour { }
 
 	public class EventSystem : UIBehaviour
 	{
@@ -23,12 +20,9 @@ namespace UnityEngine.EventSystems
 		public void Use() { used = true; }
 	}
 
-	public enum PointerButton { Left, Right, Middle }
-
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
-		public PointerButton button;
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}

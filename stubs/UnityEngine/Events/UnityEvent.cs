@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 		public UnityEvent() { }
 		public void AddListener(UnityAction call) { _listeners.Add(call); }
 		public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-		public void RemoveAllListeners() { _listeners.Clear(); }
-		public int GetListenerCount() { return _listeners.Count; }
 
 		/// <summary>Calls the listeners present when it starts, in the order they were added.</summary>
 		public void Invoke()
@@ -29,8 +27,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
-		public void RemoveAllListeners() { _listeners.Clear(); }
-		public int GetListenerCount() { return _listeners.Count; }
 
 		public void Invoke(T0 arg0)
 		{

@@ -84,9 +84,6 @@ namespace UnityEngine
 			return this;
 		}
 
-		/// <summary>Host: the current state of a layer, or null.</summary>
-		public string CurrentState(int layer = 0) { return layer < _layers.Count ? _layers[layer].state : null; }
-
 		// ---- Unity API ----
 
 		public void Play(string stateName) { Play(stateName, 0, float.NegativeInfinity); }
@@ -118,7 +115,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { GetParam(name, true).value = value ? 1 : 0; }
 		public void SetInteger(string name, int value) { GetParam(name, true).value = value; }
 		public void SetFloat(string name, float value) { GetParam(name, true).value = value; }
-		public bool GetBool(string name) { var p = GetParam(name, false); return p != null && p.value != 0; }
 		public int GetInteger(string name) { var p = GetParam(name, false); return p == null ? 0 : (int)p.value; }
 		public float GetFloat(string name) { var p = GetParam(name, false); return p == null ? 0 : p.value; }
 

@@ -10,9 +10,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material sharedMaterial;
-		public Material[] sharedMaterials;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		// The instance made on first use of material/materials, per renderer (a copy of a renderer makes its own).
 		static readonly ConditionalWeakTable<Renderer, Material[]> _own = new ConditionalWeakTable<Renderer, Material[]>();
 
@@ -20,7 +18,7 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return materials[0]; }
-			set { sharedMaterial = value; sharedMaterials = null; _own.AddOrUpdate(this, new[] { value }); }
+			set { sharedMaterial = value; _own.AddOrUpdate(this, new[] { value }); }
 		}
 
 		public Material[] materials
@@ -30,9 +28,7 @@ namespace UnityEngine
 				Material[] own;
 				if (!_own.TryGetValue(this, out own))
 				{
-					var from = sharedMaterials != null && sharedMaterials.Length > 0 ? sharedMaterials : new[] { sharedMaterial };
-					own = new Material[from.Length];
-					for (int i = 0; i < from.Length; i++) own[i] = from[i] != null ? new Material(from[i]) : new Material((Shader)null);
+					own = new[] { sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null) };
 					_own.Add(this, own);
 					sharedMaterial = own[0];
 				}
@@ -53,8 +49,8 @@ namespace UnityEngine
 				for (int i = 0; i < 8; i++)
 				{
 					var w = transform.TransformPoint(new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f));
-					min = new Vector3(System.Math.Min(min.x, w.x), System.Math.Min(min.y, w.y), System.Math.Min(min.z, w.z));
-					max = new Vector3(System.Math.Max(max.x, w.x), System.Math.Max(max.y, w.y), System.Math.Max(max.z, w.z));
+					min = Vector3.Min(min, w);
+					max = Vector3.Max(max, w);
 				}
 				return new Bounds((min + max) * 0.5f, max - min);
 			}
@@ -70,7 +66,6 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		public Color color = new Color(1, 1, 1, 1);
-		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
@@ -81,7 +76,6 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;
 			foreach (var kv in source._values) _values[kv.Key] = kv.Value;
 			name = source.name;
@@ -90,10 +84,8 @@ namespace UnityEngine
 		public bool SetPass(int pass) { return true; }
 		public void SetFloat(string name, float value) { _values[name] = value; }
 		public void SetInt(string name, int value) { _values[name] = value; }
-		public void SetColor(string name, Color value) { if (name == "_Color") color = value; else _values[name] = value; }
 		public float GetFloat(string name) { object v; return _values.TryGetValue(name, out v) ? System.Convert.ToSingle(v) : 0f; }
 		public int GetInt(string name) { object v; return _values.TryGetValue(name, out v) ? System.Convert.ToInt32(v) : 0; }
-		public Color GetColor(string name) { object v; return name == "_Color" ? color : _values.TryGetValue(name, out v) ? (Color)v : new Color(0, 0, 0, 0); }
 	}
 
 	public sealed class Shader : Object

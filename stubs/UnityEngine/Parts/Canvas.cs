@@ -3,14 +3,12 @@ namespace UnityEngine
 {
 	public sealed class Canvas : Behaviour
 	{
-		public int sortingOrder;
 	}
 
 	public sealed class CanvasGroup : Component
 	{
 		public float alpha = 1f;
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 
 	public sealed class CanvasRenderer : Component

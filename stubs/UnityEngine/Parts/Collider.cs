@@ -22,9 +22,9 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float distance;
-			Vector3 normal;
-			if (!enabled || !Intersect(ray.origin, Vector3.Normalize(ray.direction), out distance, out normal) || distance > maxDistance) return false;
-			hitInfo.point = ray.origin + Vector3.Normalize(ray.direction) * distance;
+			Vector3 normal, dir = Vector3.Normalize(ray.direction);
+			if (!enabled || !Intersect(ray.origin, dir, out distance, out normal) || distance > maxDistance) return false;
+			hitInfo.point = ray.origin + dir * distance;
 			hitInfo.normal = normal;
 			hitInfo.distance = distance;
 			hitInfo.collider = this;
@@ -84,8 +84,8 @@ namespace UnityEngine
 				{
 					var c = new Vector3(center.x + ((i & 1) == 0 ? -0.5f : 0.5f) * size.x, center.y + ((i & 2) == 0 ? -0.5f : 0.5f) * size.y, center.z + ((i & 4) == 0 ? -0.5f : 0.5f) * size.z);
 					var w = transform.TransformPoint(c);
-					min = new Vector3(Math.Min(min.x, w.x), Math.Min(min.y, w.y), Math.Min(min.z, w.z));
-					max = new Vector3(Math.Max(max.x, w.x), Math.Max(max.y, w.y), Math.Max(max.z, w.z));
+					min = Vector3.Min(min, w);
+					max = Vector3.Max(max, w);
 				}
 				return new Bounds((min + max) * 0.5f, max - min);
 			}

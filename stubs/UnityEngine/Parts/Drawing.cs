@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public sealed class GL
 	{
-		public const int LINES = 1, TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7;
+		public const int TRIANGLE_STRIP = 5;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
 		public static void MultMatrix(Matrix4x4 m) { }

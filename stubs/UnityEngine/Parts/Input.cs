@@ -15,9 +15,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -38,7 +36,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return _keys.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && _held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
@@ -51,13 +48,12 @@ namespace UnityEngine
 			if (held != _held)
 			{
 				if (held) { _down = true; _touching = true; _touch = new Touch { position = pos, phase = TouchPhase.Began }; }
-				else { _up = true; _touch.phase = TouchPhase.Ended; _touch.deltaPosition = new Vector2(pos.x - last.x, pos.y - last.y); _touch.position = pos; }
+				else { _up = true; _touch.phase = TouchPhase.Ended; _touch.position = pos; }
 			}
 			else if (held)
 			{
 				bool moved = pos.x != last.x || pos.y != last.y;
 				_touch.phase = moved ? TouchPhase.Moved : TouchPhase.Stationary;
-				_touch.deltaPosition = new Vector2(pos.x - last.x, pos.y - last.y);
 				_touch.position = pos;
 			}
 			_held = held;
@@ -74,13 +70,6 @@ namespace UnityEngine
 			else if (key == KeyCode.Backspace && field.text.Length > 0) field.text = field.text.Substring(0, field.text.Length - 1);
 		}
 
-		/// <summary>Host: no finger and no button held, with no up event.</summary>
-		public static void ClearTouch()
-		{
-			_held = _down = _up = _touching = false;
-			_touch = new Touch();
-		}
-
 		/// <summary>End of frame: clears the down/up flags and keys; an ended touch goes away, a held one becomes stationary.</summary>
 		internal static void EndFrame()
 		{
@@ -88,7 +77,7 @@ namespace UnityEngine
 			_keys.Clear();
 			if (!_touching) return;
 			if (_touch.phase == TouchPhase.Ended || _touch.phase == TouchPhase.Canceled) _touching = false;
-			else { _touch.phase = TouchPhase.Stationary; _touch.deltaPosition = new Vector2(0, 0); }
+			else _touch.phase = TouchPhase.Stationary;
 		}
 	}
 

@@ -9,9 +9,7 @@ namespace UnityEngine.SceneManagement
 		readonly Engine.SceneData _data;
 		internal Scene(Engine.SceneData data) { _data = data; }
 		public string name => _data?.name;
-		public bool isLoaded => _data != null && _data.loaded;
 		public int handle => _data?.handle ?? 0;
-		public bool IsValid() => _data != null;
 		public static bool operator ==(Scene a, Scene b) => a._data == b._data;
 		public static bool operator !=(Scene a, Scene b) => a._data != b._data;
 		public override bool Equals(object o) => o is Scene s && s._data == _data;
@@ -23,9 +21,7 @@ namespace UnityEngine.SceneManagement
 	/// but the DontDestroyOnLoad ones.</summary>
 	public class SceneManager
 	{
-		public static int sceneCount { get { int n = 0; foreach (var s in Engine.LoadedScenes) n++; return n; } }
 		public static Scene GetActiveScene() => new Scene(Engine.ActiveScene);
-		public static Scene GetSceneByName(string name) => new Scene(Engine.LoadedScene(name));
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestLoad(sceneName, mode, null);
 		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
@@ -35,6 +31,5 @@ namespace UnityEngine.SceneManagement
 			return Engine.RequestLoad(sceneName, mode, op) ? op : null;
 		}
 		public static bool UnloadScene(string sceneName) => Engine.Unload(sceneName);
-		public static AsyncOperation UnloadSceneAsync(string sceneName) => Engine.Unload(sceneName) ? AsyncOperation.Done() : null;
 	}
 }

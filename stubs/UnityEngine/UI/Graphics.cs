@@ -9,7 +9,6 @@ namespace UnityEngine.UI
 		static Material _default;
 		protected Material m_Material;
 		Color _color = new Color(1, 1, 1, 1);
-		public bool raycastTarget = true;
 
 		public static Material defaultGraphicMaterial { get { return _default ?? (_default = new Material((Shader)null) { name = "Default UI Material" }); } }
 
@@ -52,15 +51,9 @@ namespace UnityEngine.UI
 		string _text = "";
 		public Font font;
 		public int fontSize = 14;
-		public TextAnchor alignment;
 		public HorizontalWrapMode horizontalOverflow;
 		public VerticalWrapMode verticalOverflow;
 
 		public virtual string text { get { return _text; } set { _text = value ?? ""; } }
 	}
-}
-
-namespace UnityEngine
-{
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }

@@ -31,7 +31,6 @@ namespace UnityEngine.UI
 	public class InputField : Selectable, IPointerClickHandler
 	{
 		public delegate char OnValidateInput(string text, int charIndex, char addedChar);
-		public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
 
 		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
@@ -44,7 +43,6 @@ namespace UnityEngine.UI
 		SubmitEvent _onEndEdit = new SubmitEvent();
 		OnChangeEvent _onValueChanged = new OnChangeEvent();
 		public OnValidateInput onValidateInput;
-		public CharacterValidation characterValidation;
 		public int characterLimit;
 		public TouchScreenKeyboardType keyboardType;
 		public bool shouldHideMobileInput;
@@ -97,30 +95,15 @@ namespace UnityEngine.UI
 			if (focused == this) focused = null;
 		}
 
-		/// <summary>Host: types each character as the keyboard would, through onValidateInput (or characterValidation) and characterLimit.</summary>
+		/// <summary>Host: types each character as the keyboard would, through onValidateInput and characterLimit.</summary>
 		public void TypeText(string typed)
 		{
 			if (!IsInteractable()) return;
 			foreach (char ch in typed)
 			{
-				char c = onValidateInput != null ? onValidateInput(_text, _text.Length, ch) : Validate(_text, ch);
+				char c = onValidateInput != null ? onValidateInput(_text, _text.Length, ch) : ch;
 				if (c == '\0' || (characterLimit > 0 && _text.Length >= characterLimit)) continue;
 				text = _text + c;
-			}
-		}
-
-		char Validate(string text, char c)
-		{
-			switch (characterValidation)
-			{
-				case CharacterValidation.Integer: return char.IsDigit(c) || (c == '-' && text.Length == 0) ? c : '\0';
-				case CharacterValidation.Decimal: return char.IsDigit(c) || (c == '-' && text.Length == 0) || (c == '.' && !text.Contains(".")) ? c : '\0';
-				case CharacterValidation.Alphanumeric: return char.IsLetterOrDigit(c) ? c : '\0';
-				case CharacterValidation.Name:
-					if (char.IsLetter(c)) return text.Length == 0 || text[text.Length - 1] == ' ' ? char.ToUpper(c) : char.ToLower(c);
-					return c == ' ' && text.Length > 0 && text[text.Length - 1] != ' ' ? c : '\0';
-				case CharacterValidation.EmailAddress: return char.IsLetterOrDigit(c) || "@.-_+".IndexOf(c) >= 0 ? c : '\0';
-				default: return c;
 			}
 		}
 	}
