@@ -34,7 +34,7 @@ public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 		// Mended: the !running check alone re-armed the end once its script ended (the timer stays
 		// out), and the second pass read the session EndSession had cleared and threw; _ended
 		// starts it once.
-		if (_timedGame.percentage <= 0 && !_script.running && !_ended)
+		if (_timedGame.percentage <= 0 && !_ended)
 		{
 			_ended = true;
 			// Board taps are blocked first so no more input gets in during the exit sequence.

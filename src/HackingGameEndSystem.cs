@@ -28,7 +28,7 @@ public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 	{
 		// Mended: guarded by !running alone, the exit re-armed once its script ended (gameComplete
 		// stays true), ending the session and going to the results again; _ended starts it once.
-		if (_saucerGenerator.gameComplete && !_script.running && !_ended)
+		if (_saucerGenerator.gameComplete && !_ended)
 		{
 			_ended = true;
 			SessionTrackingSystem track = _manager.Get<SessionTrackingSystem>(false);

@@ -43,8 +43,8 @@ public class PipeLevelTutorial2Systems : LevelSystems {
     protected override void AddSystems() {
         // PipeTutorialSystem is added first. It reads MouseInputSystem only in Initialize, which
         // presumably runs once all systems are added.
-        // Mended: PipeTutorialSystem.Initialize gets the CanvasTutorialHandSystem, which was not added here; added
-        // before it as in PipeLevelTutorialSystems.
+        // Mended: PipeTutorialSystem.Initialize gets the CanvasTutorialHandSystem, which was not added here; it now
+        // comes first, before PipeTutorialSystem, as in PipeLevelTutorialSystems.
         systems.Add<CanvasTutorialHandSystem>();
         systems.Get<CanvasTutorialHandSystem>().SetParent("CanvasOverlay");
         systems.Get<CanvasTutorialHandSystem>().SetScale(0.75f);

@@ -77,14 +77,7 @@ public class SystemManager : Disposable
 
 	public bool Has<T>() where T : ISystem
 	{
-		for (int i = 0; i < _systems.Count; i++)
-		{
-			if (_systems[i] is T)
-			{
-				return true;
-			}
-		}
-		return false;
+		return Get<T>(false) != null;
 	}
 
 	public SystemManager Initialize()

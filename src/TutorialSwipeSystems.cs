@@ -1,5 +1,3 @@
-using System.IO;
-using Bombe;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -19,7 +17,6 @@ public class TutorialSwipeSystems : LevelSystems
 	public string writePath;
 
 	protected bool _skipTutorial;
-	protected Disposable _completedConnection;
 
 	protected override void Awake()
 	{
@@ -104,7 +101,7 @@ public class TutorialSwipeSystems : LevelSystems
 			return;
 		}
 		systems.Get<SpawnSwipeableSystem>().ResetRandom(tutorial.spawnRandomSeed);
-		_completedConnection = systems.Get<TutorialPlaybackSystem>().completed.Connect(HandOver).Once();
+		systems.Get<TutorialPlaybackSystem>().completed.Connect(HandOver).Once();
 	}
 
 	/// <summary>
