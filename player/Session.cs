@@ -40,7 +40,7 @@ namespace Player
 			Scenes.Register();
 			// The game's global systems create themselves on first use; the player makes them at start.
 			GC.KeepAlive(GlobalSystems.instance);
-			string first = scene ?? (Engine.SceneNames.Count > 0 ? Engine.SceneNames[0] : "Boot");
+			string first = scene ?? Engine.SceneNames[0];
 			if (!Engine.HasScene(first))
 			{
 				Engine.Print("no builder for scene " + first);
@@ -160,16 +160,14 @@ namespace Player
 			Frame();
 		}
 
+		/// <summary>Answers the native dialog stand-in's open dialog (MobileNativeDialog.Answer).</summary>
 		static void Answer(string answer)
 		{
-			var a = Commands.Answer;
-			if (a == null)
+			Guard(() =>
 			{
-				Engine.Print("no dialog open");
-				return;
-			}
-			Commands.Answer = null;
-			Guard(() => a(answer.Trim().ToLowerInvariant() == "yes"));
+				if (!MobileNativeDialog.Answer(answer.Trim().ToLowerInvariant() == "yes"))
+					Engine.Print("no dialog open");
+			});
 			Frame();
 		}
 

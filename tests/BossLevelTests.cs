@@ -27,8 +27,7 @@ public class BossLevelTests
 	[InlineData("Level3-5", "krangPrimeCrate", "giantPizzaShake", "broPowerup")]
 	public void TheEndItemSlicedMakesTheBossVulnerableAndASwipeOnItEndsInResults(string level, string hazard, string endItem, string unlock)
 	{
-		var run = new PlayerRun();
-		run.SetSaved(1, new GlobalSession { playerID = 1, playerName = "APRIL" });
+		var run = PlayerRun.WithPlayed();
 		string output = run.Run("--scene " + level, Strokes());
 
 		Assert.DoesNotContain("[exception]", output);

@@ -14,15 +14,14 @@ public class DojoTests
 	/// <summary>A profile that has played the given levels once, each scored as given (0: no score).</summary>
 	static PlayerRun WithPlayed(params (string level, int score)[] played)
 	{
-		var run = new PlayerRun();
-		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		foreach (var p in played)
+		return PlayerRun.WithSave(save =>
 		{
-			save.playCount[save.GetLevelID(p.level)] = 1;
-			save.highScore[save.GetLevelID(p.level)] = p.score;
-		}
-		run.SetSaved(1, save);
-		return run;
+			foreach (var p in played)
+			{
+				save.playCount[save.GetLevelID(p.level)] = 1;
+				save.highScore[save.GetLevelID(p.level)] = p.score;
+			}
+		});
 	}
 
 	[Fact]
@@ -80,7 +79,7 @@ public class DojoTests
 	[Fact]
 	public void ThePoolAddsAreaEffectAt3GoesBackToCoreAt9AddsJuggleAt12BurstAt17AndAllAt25()
 	{
-		GameFixture.DataDir.ToString();
+		GameFixture.Start();
 		var core = new[] { Record("mouser") };
 		var spawn = new SpawnWaveSystem();
 		var systems = new SystemManager().Add<SimulatePhysicsSystem>().Add(spawn)
@@ -121,7 +120,7 @@ public class DojoTests
 	[Fact]
 	public void OnlyItemsLeavingTheScreenAreMissesNotHazardsBombsPowerupsOrTheBalloonAndShake()
 	{
-		Engine.Reset(GameFixture.DataDir, GameFixture.DataDir);
+		GameFixture.ResetEngine();
 		Player.Build.MainCamera();
 		MissRig.ui = Player.Build.Add<MissUI>("MissUI");
 		for (int i = 0; i < 3; i++)

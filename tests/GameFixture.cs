@@ -18,16 +18,28 @@ public static class GameFixture
 	{
 		get
 		{
-			lock (_lock)
+			Start();
+			return _dataDir;
+		}
+	}
+
+	/// <summary>The first time a process: resets the engine on a fresh data folder and makes the game's global systems.</summary>
+	public static void Start()
+	{
+		lock (_lock)
+		{
+			if (_dataDir == null)
 			{
-				if (_dataDir == null)
-				{
-					_dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-					Engine.Reset(_dataDir, _dataDir);
-					GC.KeepAlive(GlobalSystems.instance);
-				}
-				return _dataDir;
+				_dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+				Engine.Reset(_dataDir, _dataDir);
+				GC.KeepAlive(GlobalSystems.instance);
 			}
 		}
+	}
+
+	/// <summary>Resets the engine on the tests' data folder (the game's global systems, made once, stay).</summary>
+	public static void ResetEngine()
+	{
+		Engine.Reset(DataDir, DataDir);
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -20,9 +19,7 @@ public class HackingTests
 
 		public Live(PlayerRun run, string arguments)
 		{
-			var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + run.DataDir + "\" " + arguments)
-			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-			_process = Process.Start(info);
+			_process = Process.Start(run.StartInfo(arguments));
 		}
 
 		/// <summary>Runs the commands and returns what they printed (up to an unknown command used as a mark).</summary>

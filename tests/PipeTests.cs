@@ -31,8 +31,7 @@ public class PipeTests
 	[Fact]
 	public void TutorialPlaysItselfAWrongValveReloadsAndThreePuzzlesEndInResults()
 	{
-		var run = new PlayerRun();
-		run.SetSaved(1, new GlobalSession { playerID = 1, playerName = "APRIL" });
+		var run = PlayerRun.WithPlayed();
 		var commands = new List<string> { "wait 13" };
 		commands.AddRange(TurnEveryPipe());
 		commands.AddRange(new[] { Cell(ValveC, ValveR), "wait 6", Cell(ValveC, ValveR), "wait 8" });
@@ -90,7 +89,7 @@ public class PipeTests
 	/// <summary>The valve at x -2, a pipe at 0 in the given states, the end at x 2 (raised by endY); nothing scrambled.</summary>
 	static SystemManager Board(int[] pipeStates, float endY = 0)
 	{
-		Engine.Reset(GameFixture.DataDir, GameFixture.DataDir);
+		GameFixture.ResetEngine();
 		var valve = Node("Valve", -2, new[] { 0 });
 		Node("Pipe", 0, pipeStates);
 		var end = Node("End", 2, new[] { 0 }, endY);
@@ -177,7 +176,7 @@ public class PipeTests
 	[Fact]
 	public void OnlySwipedMousersCountAsMouserKills()
 	{
-		Engine.Reset(GameFixture.DataDir, GameFixture.DataDir);
+		GameFixture.ResetEngine();
 		var communicator = new GameObject("Communicator").AddComponent<SceneCommunicator>();
 		var manager = new SystemManager().Add<ProcessInputSystem>().Add<ProcessSwipesSystem>().Add<ProcessPipeMouserSwipeSystem>().Initialize();
 		var counted = new List<string>();

@@ -20,13 +20,8 @@ public class PlayerRun
 	/// <summary>Starts the player with the arguments (besides --data), feeds the commands, and returns its output.</summary>
 	public string Run(string arguments, params string[] commands)
 	{
-		var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + DataDir + "\" " + arguments)
-		{
-			RedirectStandardInput = true,
-			RedirectStandardOutput = true,
-			RedirectStandardError = true,
-			UseShellExecute = false,
-		};
+		var info = StartInfo(arguments);
+		info.RedirectStandardError = true;
 		using (var process = Process.Start(info))
 		{
 			var error = process.StandardError.ReadToEndAsync();
@@ -42,6 +37,17 @@ public class PlayerRun
 			Output = output.Result + error.Result;
 			return Output;
 		}
+	}
+
+	/// <summary>The player on this data folder with the arguments, its standard input and output redirected.</summary>
+	public ProcessStartInfo StartInfo(string arguments)
+	{
+		return new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + DataDir + "\" " + arguments)
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			UseShellExecute = false,
+		};
 	}
 
 	string PrefsFile { get { return Path.Combine(DataDir, "PlayerPrefs.txt"); } }
@@ -80,10 +86,19 @@ public class PlayerRun
 	/// <summary>A player whose profile (slot 1, the last chosen) has played each level once.</summary>
 	public static PlayerRun WithPlayed(params string[] levels)
 	{
+		return WithSave(save =>
+		{
+			foreach (var level in levels)
+				save.playCount[save.GetLevelID(level)] = 1;
+		});
+	}
+
+	/// <summary>A player whose profile (slot 1, the last chosen, "APRIL") is filled in as given.</summary>
+	public static PlayerRun WithSave(Action<GlobalSession> fill)
+	{
 		var run = new PlayerRun();
 		var save = new GlobalSession { playerID = 1, playerName = "APRIL" };
-		foreach (var level in levels)
-			save.playCount[save.GetLevelID(level)] = 1;
+		fill(save);
 		run.SetSaved(1, save);
 		return run;
 	}

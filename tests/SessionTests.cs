@@ -18,13 +18,13 @@ public class SessionTests
 	[Fact]
 	public void SavedPlayerIsReadBackByANewSessionSystem()
 	{
-		string dir = GameFixture.DataDir;
+		GameFixture.Start();
 		var first = new SystemManager().Add<SessionSystem>().Initialize().Get<SessionSystem>();
 		first.currentPlayer = 2;
 		first.saved.playerName = "CASEY";
 		first.SaveSession(Played("Level1-2", 40));
 
-		Engine.Reset(dir, dir);
+		GameFixture.ResetEngine();
 		var second = new SystemManager().Add<SessionSystem>().Initialize().Get<SessionSystem>();
 		Assert.True(second.HasPlayer(2));
 		second.currentPlayer = 2;
@@ -36,7 +36,7 @@ public class SessionTests
 	[Fact]
 	public void AddSessionMergesRatingBitsAndKeepsTheBestScoreAndWaves()
 	{
-		UseEngine();
+		GameFixture.Start();
 		var save = new GlobalSession();
 		var low = Played("Level2-1", 10, new ScoreAtLeast(5), new ScoreAtLeast(100));
 		low.waves = 7;
@@ -81,7 +81,7 @@ public class SessionTests
 	[Fact]
 	public void AchievementUnlocksOnlyWhenItsTestIsMet()
 	{
-		UseEngine();
+		GameFixture.Start();
 		var sessions = GlobalSystems.Get<SessionSystem>();
 		sessions.currentPlayer = 1;
 		var session = Played("Level1-3", 0);
@@ -94,10 +94,5 @@ public class SessionTests
 		Assert.DoesNotContain(StringLookup.GetName(20), unlocked);
 		Assert.True(sessions.saved.CollectedAchievementOrPowerup(StringLookup.GetName(55)));
 		Assert.Empty(GlobalSystems.Get<AchievementSystem>().TestNewAchievements());
-	}
-
-	static void UseEngine()
-	{
-		Assert.NotNull(GameFixture.DataDir);
 	}
 }

@@ -26,7 +26,7 @@ public class SoundTests
 
 	static SndMan Sounds(params (string id, int priority)[] clips)
 	{
-		GameFixture.DataDir.ToString();
+		GameFixture.Start();
 		var sounds = new GameObject("Sounds").AddComponent<SndMan>();
 		sounds.CreateChannel("vo", 1, true, true);
 		foreach (var c in clips)
@@ -107,7 +107,7 @@ public class SoundTests
 	[Fact]
 	public void LocalizeTextAndGetStringReadTheCollection()
 	{
-		GameFixture.DataDir.ToString();
+		GameFixture.Start();
 		LocalizationManager.SetAvailableLanguages(new[] { "en" });
 		string region = LocalizationManager.regionPrefix;
 		var collection = ScriptableObject.CreateInstance<LocalizationCollection>();

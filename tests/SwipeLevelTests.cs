@@ -82,7 +82,7 @@ public class SwipeLevelTests
 
 		public Rig()
 		{
-			Engine.Reset(GameFixture.DataDir, GameFixture.DataDir);
+			GameFixture.ResetEngine();
 			Player.Build.MainCamera();
 			systems = new SystemManager().Add<ProcessInputSystem>().Add<ProcessSwipesSystem>().Add<ProcessComboSystem>().Add<ProcessScoreSystem>().Initialize();
 			systems.stepDeltaTime = 0.02f;

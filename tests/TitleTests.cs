@@ -82,7 +82,7 @@ public class TitleTests
 	[Fact]
 	public void CancelledThrobSettlesBackToItsStartingScale()
 	{
-		GC.KeepAlive(GameFixture.DataDir);
+		GameFixture.Start();
 		var button = new GameObject("Throbbing", typeof(Image));
 		var throb = button.AddComponent<UIThrob>();
 		Engine.Frame(1f / 60f);

@@ -74,12 +74,7 @@ namespace Player
 			var record = SwipeLevels.Item(id);
 			record.type = SwipeType.Juggle;
 			record.minSwipes = record.maxSwipes = 3;
-			if (record.destructResource.GetComponent<AreaOfEffect>() == null)
-			{
-				var aoe = record.destructResource.AddComponent<AreaOfEffect>();
-				aoe.triggerName = "bossVulnerable";
-				aoe.radius = 1;
-			}
+			SwipeLevels.AreaEffect(record, 1, "bossVulnerable");
 			return record;
 		}
 	}

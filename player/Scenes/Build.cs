@@ -1,11 +1,13 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Player
 {
 	/// <summary>
-	/// Small helpers the scene builders share: objects by name under a parent, the Main Camera, and the plain UI pieces.
+	/// Small helpers the scene builders share: objects by name under a parent, the Main Camera, the levels' CanvasOverlay
+	/// and reaction manifests, and the plain UI pieces.
 	/// </summary>
 	public static class Build
 	{
@@ -24,6 +26,23 @@ namespace Player
 			return Object(name, parent).AddComponent<T>();
 		}
 
+		/// <summary>A new GameObject with a RectTransform, at the local position given.</summary>
+		public static GameObject Ui(string name, Transform parent, float x = 0, float y = 0)
+		{
+			var go = Object(name, parent);
+			go.AddComponent<RectTransform>().localPosition = new Vector3(x, y, 0);
+			return go;
+		}
+
+		/// <summary>The levels' "CanvasOverlay" (1024 by 768) holding "btnPause", its PauseButtonController's button.</summary>
+		public static GameObject CanvasOverlay()
+		{
+			var canvas = Object("CanvasOverlay", null, typeof(RectTransform), typeof(Canvas));
+			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
+			Button("btnPause", canvas.transform).gameObject.AddComponent<PauseButtonController>();
+			return canvas;
+		}
+
 		/// <summary>The Main Camera: tagged MainCamera, orthographic, 10 units high, looking down +z from z = -10.</summary>
 		public static Camera MainCamera()
 		{
@@ -33,6 +52,15 @@ namespace Player
 			camera.orthographicSize = 5;
 			camera.transform.position = new Vector3(0, 0, -10);
 			return camera;
+		}
+
+		/// <summary>A ScoreUI's reaction manifest: the portrait's turtle and its reactions to the level's lines.</summary>
+		public static TurtleReactionManifest Reactions(CameoTurtle portraitTurtle, params TurtleReactionData[] reactions)
+		{
+			var manifest = ScriptableObject.CreateInstance<TurtleReactionManifest>();
+			manifest.portraitTurtle = portraitTurtle;
+			manifest.reactions = new List<TurtleReactionData>(reactions);
+			return manifest;
 		}
 
 		/// <summary>A button with an Image, and a Text child named "Text" when a label is given.</summary>

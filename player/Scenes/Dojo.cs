@@ -62,12 +62,7 @@ namespace Player
 		static ItemRecord Splash(string id)
 		{
 			var record = SwipeLevels.Item(id);
-			if (record.destructResource.GetComponent<AreaOfEffect>() == null)
-			{
-				var aoe = record.destructResource.AddComponent<AreaOfEffect>();
-				aoe.radius = 2;
-				aoe.triggerName = id;
-			}
+			SwipeLevels.AreaEffect(record, 2, id);
 			return record;
 		}
 	}

@@ -32,9 +32,7 @@ namespace Player
 			var sounds = camera.gameObject.AddComponent<SndMan>();
 			var tutorialSounds = camera.gameObject.AddComponent<SndMan>();
 
-			var canvas = Player.Build.Object("CanvasOverlay", null, typeof(RectTransform), typeof(Canvas));
-			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
-			Player.Build.Button("btnPause", canvas.transform).gameObject.AddComponent<PauseButtonController>();
+			var canvas = Player.Build.CanvasOverlay();
 
 			var tiles = Tiles();
 			var userButton = UserButton();
@@ -178,12 +176,7 @@ namespace Player
 			spine.animationName = "Idle";
 			spine.loop = true;
 			record.destructResource = Engine.Prefab("hackingSaucerSliced");
-			for (int i = 0; i < 2; i++)
-			{
-				var half = SwipeLevels.Piece("hackingSaucerHalf", 1.2f);
-				half.AddComponent<SimPhysics>();
-				half.transform.SetParent(record.destructResource.transform, false);
-			}
+			SwipeLevels.Halves(record.destructResource, "hackingSaucer", 1.2f);
 			return record;
 		}
 
@@ -209,14 +202,9 @@ namespace Player
 		/// <summary>Donnie's portrait reacts to the intro; a cameo pops in on a slice with the shields down.</summary>
 		static TurtleReactionManifest Reactions()
 		{
-			var manifest = ScriptableObject.CreateInstance<TurtleReactionManifest>();
-			manifest.portraitTurtle = CameoTurtle.Donnie;
-			manifest.reactions = new List<TurtleReactionData>
-			{
+			return Player.Build.Reactions(CameoTurtle.Donnie,
 				new TurtleReactionData { voFile = "intro1", reaction = TurtleReaction.Happy, reactionType = TurtleReactionType.Portrait },
-				new TurtleReactionData { voFile = "slashedShieldsDown1", reaction = TurtleReaction.Battle, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Raph },
-			};
-			return manifest;
+				new TurtleReactionData { voFile = "slashedShieldsDown1", reaction = TurtleReaction.Battle, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Raph });
 		}
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using LANNEVAN.Sound;
 using UnityEngine;
@@ -82,9 +81,7 @@ namespace Player
 			logic.AddComponent<SndMan>().defaultChannel = "vo";
 			logic.AddComponent<AdditivePipeLogicLevelSystems>();
 
-			var canvas = Player.Build.Object("CanvasOverlay", null, typeof(RectTransform), typeof(Canvas));
-			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
-			Player.Build.Button("btnPause", canvas.transform).gameObject.AddComponent<PauseButtonController>();
+			var canvas = Player.Build.CanvasOverlay();
 
 			var transition = Player.Build.Object("Transition", canvas.transform, typeof(RectTransform), typeof(Animator));
 			foreach (var child in new[] { "Success", "Fail", "Spinner" })
@@ -93,12 +90,8 @@ namespace Player
 
 			var scoreUI = Player.Build.Object("ScoreUI", canvas.transform, typeof(RectTransform)).AddComponent<ScoreUI>();
 			scoreUI.systems = logic.GetComponent<AdditivePipeLogicLevelSystems>();
-			scoreUI.m_reactionManifest = ScriptableObject.CreateInstance<TurtleReactionManifest>();
-			scoreUI.m_reactionManifest.portraitTurtle = CameoTurtle.Raph;
-			scoreUI.m_reactionManifest.reactions = new List<TurtleReactionData>
-			{
-				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie },
-			};
+			scoreUI.m_reactionManifest = Player.Build.Reactions(CameoTurtle.Raph,
+				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie });
 			Player.Build.Text("Score", scoreUI.transform, "0").gameObject.AddComponent<PipeScoreController>();
 		}
 

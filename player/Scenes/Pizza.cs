@@ -85,11 +85,8 @@ namespace Player
 			pizzaLauncher.m_sfxLauncherBounce = Sound(launcher.transform, "SFX/launcher_bounce", false);
 			Player.Build.Object("ProjectileContainer");
 
-			var canvas = Player.Build.Object("CanvasOverlay", null, typeof(RectTransform), typeof(Canvas));
-			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
-			var pause = Player.Build.Button("btnPause", canvas.transform);
-			pause.transform.position = new Vector3(984, 728, 0);
-			pause.gameObject.AddComponent<PauseButtonController>();
+			var canvas = Player.Build.CanvasOverlay();
+			canvas.transform.Find("btnPause").position = new Vector3(984, 728, 0);
 
 			var scoreUI = Player.Build.Object("ScoreUIPizzaLauncher", canvas.transform, typeof(RectTransform));
 			Player.Build.Text("Score", scoreUI.transform, "0");
@@ -145,13 +142,8 @@ namespace Player
 		/// <summary>Mikey's face in the corner; a cameo pops in on the humorous line.</summary>
 		static TurtleReactionManifest Reactions()
 		{
-			var manifest = ScriptableObject.CreateInstance<TurtleReactionManifest>();
-			manifest.portraitTurtle = CameoTurtle.Mikey;
-			manifest.reactions = new System.Collections.Generic.List<TurtleReactionData>
-			{
-				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie },
-			};
-			return manifest;
+			return Player.Build.Reactions(CameoTurtle.Mikey,
+				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie });
 		}
 
 		/// <summary>

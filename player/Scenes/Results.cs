@@ -35,19 +35,12 @@ namespace Player
 
 		static void Popped(Transform parent)
 		{
-			Ui("Popped", parent).SetActive(false);
-		}
-
-		static GameObject Ui(string name, Transform parent)
-		{
-			var go = Player.Build.Object(name, parent);
-			go.AddComponent<RectTransform>();
-			return go;
+			Player.Build.Ui("Popped", parent).SetActive(false);
 		}
 
 		static Animator Animated(string name, Transform parent, bool pops = false)
 		{
-			var animator = Ui(name, parent).AddComponent<Animator>();
+			var animator = Player.Build.Ui(name, parent).AddComponent<Animator>();
 			if (pops)
 				animator.AddBehaviour("pop_Start", typeof(Pop));
 			return animator;
@@ -76,18 +69,18 @@ namespace Player
 			scene.sounds = sounds;
 			scene.m_playButtonAudioSource = click;
 			scene.m_manifest = Manifest();
-			scene.m_resultsBG = Ui("ResultsBG", canvas).AddComponent<Image>();
+			scene.m_resultsBG = Player.Build.Ui("ResultsBG", canvas).AddComponent<Image>();
 
 			var turtle = Animated("Turtle", canvas).transform;
 			foreach (var name in new[] { "Leo", "Mikey", "Raph", "Donnie" })
-				Ui(name, turtle).SetActive(false);
+				Player.Build.Ui(name, turtle).SetActive(false);
 			scene.m_turtles = turtle.gameObject;
 
 			Player.Build.Text("ResultsScore", canvas).gameObject.AddComponent<ResultsScore>();
 			Player.Build.Text("ResultsHighscore", canvas).gameObject.AddComponent<ResultsHighscore>();
 
 			var panel1 = Animated("Panel_1", canvas).transform;
-			Ui("ShellPrompt", panel1).AddComponent<UIThrob>();
+			Player.Build.Ui("ShellPrompt", panel1).AddComponent<UIThrob>();
 			for (int i = 1; i <= 3; i++)
 				Animated("Shell_" + i, panel1, true);
 
@@ -95,7 +88,7 @@ namespace Player
 			var awardsPanel = Animated("AwardsPanel", panel2).gameObject;
 			awardsPanel.AddComponent<Image>();
 			awardsPanel.AddComponent<ResultsAwardsPanel>();
-			var awards = Ui("Awards", panel2).transform;
+			var awards = Player.Build.Ui("Awards", panel2).transform;
 			for (int i = 1; i <= 5; i++)
 			{
 				var award = Animated("Award_" + i, awards, true);
@@ -113,9 +106,9 @@ namespace Player
 			Button("ReplayButton", dojo, click, scene.ReplayLevel);
 			Animated("PanelDojo_HighScore", canvas);
 
-			var hand = Ui("Hand", canvas);
-			Ui("TutorialHand", hand.transform).AddComponent<Image>();
-			Ui("TutorialHandPress", hand.transform).AddComponent<Image>();
+			var hand = Player.Build.Ui("Hand", canvas);
+			Player.Build.Ui("TutorialHand", hand.transform).AddComponent<Image>();
+			Player.Build.Ui("TutorialHandPress", hand.transform).AddComponent<Image>();
 			scene.m_hand = hand.AddComponent<CanvasTutorialHandResultsScreen>();
 		}
 

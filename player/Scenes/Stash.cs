@@ -18,8 +18,8 @@ namespace Player
 			Engine.RegisterScene("StashScene", Build);
 			var hand = Engine.Prefab("CanvasTutorialHandResource");
 			hand.AddComponent<RectTransform>();
-			Ui("TutorialHand", hand.transform).AddComponent<Image>();
-			Ui("TutorialHandPress", hand.transform).AddComponent<Image>();
+			Player.Build.Ui("TutorialHand", hand.transform).AddComponent<Image>();
+			Player.Build.Ui("TutorialHandPress", hand.transform).AddComponent<Image>();
 			Engine.RegisterResource("CanvasTutorialHandResource", hand);
 		}
 
@@ -40,17 +40,10 @@ namespace Player
 			protected override bool In { get { return true; } }
 		}
 
-		static GameObject Ui(string name, Transform parent, float x = 0, float y = 0)
-		{
-			var go = Player.Build.Object(name, parent);
-			go.AddComponent<RectTransform>().localPosition = new Vector3(x, y, 0);
-			return go;
-		}
-
 		/// <summary>A control of the stash: an Image with its Button, CanvasGroup (dimmed in the tour) and click sound.</summary>
 		static Image Control(string name, Transform parent, float x, float y, UnityEngine.Events.UnityAction action)
 		{
-			var go = Ui(name, parent, x, y);
+			var go = Player.Build.Ui(name, parent, x, y);
 			var image = go.AddComponent<Image>();
 			go.AddComponent<CanvasGroup>();
 			var click = go.AddComponent<AudioSource>();
@@ -72,10 +65,10 @@ namespace Player
 			scene.sounds = sounds;
 			scene.playbackFile = new TextAsset(File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, "stashscene.bytes")));
 
-			var canvas = Ui("Canvas", null);
+			var canvas = Player.Build.Ui("Canvas", null);
 			canvas.AddComponent<Canvas>();
 			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
-			var pages = Ui("StashPages", canvas.transform).AddComponent<StashPages>();
+			var pages = Player.Build.Ui("StashPages", canvas.transform).AddComponent<StashPages>();
 			pages.m_sndMan = sounds;
 			pages.m_manifest = Results.Manifest();
 
@@ -88,7 +81,7 @@ namespace Player
 			load.m_playButtonAudioSource = back.GetComponent<AudioSource>();
 			back.GetComponent<Button>().onClick.AddListener(load.OnClick);
 			pages.m_backButton = back;
-			var tabs = Ui("Tabs", canvas.transform, 0, -320);
+			var tabs = Player.Build.Ui("Tabs", canvas.transform, 0, -320);
 			pages.m_bottomBtnAnimator = tabs.AddComponent<Animator>();
 			pages.m_powerupButton = Control("PowerupTab", tabs.transform, -150, 0, pages.PowerupTabPressed).GetComponent<Button>();
 			pages.m_achievementButton = Control("AchievementTab", tabs.transform, 150, 0, pages.AchievementTabPressed).GetComponent<Button>();
@@ -99,7 +92,7 @@ namespace Player
 				count = Mathf.Max(count, data.page + 1);
 			for (int p = 0; p < count; p++)
 			{
-				var page = Ui("Page" + p, pages.transform).AddComponent<Animator>();
+				var page = Player.Build.Ui("Page" + p, pages.transform).AddComponent<Animator>();
 				page.AddBehaviour("StashPageLeft", typeof(Slide)).AddBehaviour("StashPageRight", typeof(Slide));
 				page.AddBehaviour("StashPageLeftIn", typeof(SlideIn)).AddBehaviour("StashPageRightIn", typeof(SlideIn));
 				int cells = 0;
@@ -109,7 +102,7 @@ namespace Player
 				for (int i = 0; i < cells; i++)
 				{
 					var data = pages.m_manifest.achievements.Find(a => a.page == p && a.index == i);
-					var cell = Ui(data != null ? data.name : "Cell" + i, page.transform);
+					var cell = Player.Build.Ui(data != null ? data.name : "Cell" + i, page.transform);
 					// Uncollected, an item shows greyed; StashPages clears both once it is collected.
 					var image = cell.AddComponent<Image>();
 					image.sprite = data != null ? data.sprite : null;
@@ -120,7 +113,7 @@ namespace Player
 				}
 			}
 
-			var blocker = Ui("TutorialRaycastBlocker", canvas.transform);
+			var blocker = Player.Build.Ui("TutorialRaycastBlocker", canvas.transform);
 			blocker.AddComponent<Image>().color = new Color(0, 0, 0, 0.01f);
 		}
 	}

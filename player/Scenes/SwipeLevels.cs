@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using LANNEVAN.Localization;
 using LANNEVAN.Sound;
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,9 +58,7 @@ namespace Player
 			level.characterUI = Character(character);
 			level.startingSwipeables = Array.ConvertAll(items, Item);
 
-			var canvas = Player.Build.Object("CanvasOverlay", null, typeof(RectTransform), typeof(Canvas));
-			canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1024, 768);
-			Player.Build.Button("btnPause", canvas.transform).gameObject.AddComponent<PauseButtonController>();
+			var canvas = Player.Build.CanvasOverlay();
 
 			var scoreUI = Player.Build.Object("ScoreUI", canvas.transform, typeof(RectTransform)).AddComponent<ScoreUI>();
 			scoreUI.systems = level;
@@ -89,15 +85,10 @@ namespace Player
 		/// <summary>The portrait (the character's face) reacts to the level's lines; a cameo pops in on the humorous one.</summary>
 		static TurtleReactionManifest Reactions(string character)
 		{
-			var manifest = ScriptableObject.CreateInstance<TurtleReactionManifest>();
-			manifest.portraitTurtle = character == "mikey" ? CameoTurtle.Mikey : character == "raph" ? CameoTurtle.Raph : CameoTurtle.Leo;
-			manifest.reactions = new List<TurtleReactionData>
-			{
+			return Player.Build.Reactions(character == "mikey" ? CameoTurtle.Mikey : character == "raph" ? CameoTurtle.Raph : CameoTurtle.Leo,
 				new TurtleReactionData { voFile = "intro", reaction = TurtleReaction.Happy },
 				new TurtleReactionData { voFile = "end_approaching", reaction = TurtleReaction.Battle },
-				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie },
-			};
-			return manifest;
+				new TurtleReactionData { voFile = "gameplay_humorous", reaction = TurtleReaction.Silly, reactionType = TurtleReactionType.Cameo, cameoTurtle = CameoTurtle.Donnie });
 		}
 
 		/// <summary>The item named by its StringLookup id, made once: its type, swipes, bursts and prefabs.</summary>
@@ -115,20 +106,10 @@ namespace Player
 			if (id.EndsWith("Powerup"))
 			{
 				record.type = SwipeType.Powerup;
-				var aoe = record.destructResource.AddComponent<AreaOfEffect>();
-				aoe.radius = 4;
-				aoe.setNumSwipesToZero = true;
-				aoe.triggerName = "Powerup";
+				AreaEffect(record, 4, "Powerup").setNumSwipesToZero = true;
 			}
 			else
-			{
-				for (int i = 0; i < 2; i++)
-				{
-					var half = Piece(id + "Half", 0.7f);
-					half.AddComponent<SimPhysics>();
-					half.transform.SetParent(record.destructResource.transform, false);
-				}
-			}
+				Halves(record.destructResource, id, 0.7f);
 			switch (id)
 			{
 				case "bomb": record.type = SwipeType.SmokeBomb; break;
@@ -147,6 +128,33 @@ namespace Player
 			record.burstables = Array.ConvertAll(ids, Item);
 			record.minBurstSpawn = min;
 			record.maxBurstSpawn = max;
+		}
+
+		/// <summary>
+		/// The area of effect on the item's destruct prefab, made with the radius and trigger name given unless it has one
+		/// (a record is made once, and its builders run again on each load).
+		/// </summary>
+		internal static AreaOfEffect AreaEffect(ItemRecord record, float radius, string triggerName)
+		{
+			var aoe = record.destructResource.GetComponent<AreaOfEffect>();
+			if (aoe == null)
+			{
+				aoe = record.destructResource.AddComponent<AreaOfEffect>();
+				aoe.radius = radius;
+				aoe.triggerName = triggerName;
+			}
+			return aoe;
+		}
+
+		/// <summary>The two halves, each of the given size, that a sliced item leaves: they fall (SimPhysics).</summary>
+		internal static void Halves(GameObject destructResource, string id, float size)
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				var half = Piece(id + "Half", size);
+				half.AddComponent<SimPhysics>();
+				half.transform.SetParent(destructResource.transform, false);
+			}
 		}
 
 		/// <summary>A prefab of the given size with a box collider and a renderer (the depth sort reads its bounds).</summary>

@@ -18,7 +18,6 @@ namespace Spine
 		// Public here (internal in the runtime): the game reads it.
 		public string name;
 		public EventData(string name) { this.name = name; }
-		public string Name { get { return name; } }
 	}
 
 	public class Event
@@ -39,11 +38,7 @@ namespace Spine
 
 	public class AnimationState
 	{
-		public delegate void StartEndDelegate(AnimationState state, int trackIndex);
-		public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
 		public delegate void EventDelegate(AnimationState state, int trackIndex, Event e);
-		public event StartEndDelegate Start, End;
-		public event CompleteDelegate Complete;
 		public event EventDelegate Event;
 
 		internal readonly Spine.Unity.SkeletonAnimation owner;
@@ -98,13 +93,10 @@ namespace Spine
 		void SetCurrent(int trackIndex, TrackEntry entry)
 		{
 			while (_tracks.Count <= trackIndex) _tracks.Add(null);
-			var old = _tracks[trackIndex];
 			_tracks[trackIndex] = entry;
-			if (old != null && End != null) End(this, trackIndex);
-			if (Start != null) Start(this, trackIndex);
 		}
 
-		// Fires the entry's events with a time in [from, to) and Complete at each end passed, loop by loop.
+		// Fires the entry's events with a time in [from, to), loop by loop.
 		void Advance(int trackIndex, TrackEntry entry, float from, float to)
 		{
 			float d = entry.EndTime;
@@ -121,8 +113,6 @@ namespace Spine
 						if (t >= from && t < to) Event(this, trackIndex, new Event(new EventData(k.name)));
 					}
 				}
-				float end = (n + 1) * d;
-				if (end > from && end <= to && Complete != null) Complete(this, trackIndex, n + 1);
 			}
 		}
 	}
