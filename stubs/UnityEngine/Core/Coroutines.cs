@@ -96,7 +96,7 @@ namespace UnityEngine
 			if (key == null) return null;
 			if (_assets.TryGetValue(key, out var o)) return type.IsInstanceOfType(o) ? o : null;
 			if (!_files.TryGetValue(key, out var file)) return null;
-			o = Resources.Blank(type, Path.GetFileNameWithoutExtension(file), file);
+			o = Resources.Blank(type, Path.GetFileNameWithoutExtension(file));
 			if (o != null) _assets[key] = o;
 			return o;
 		}

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -149,7 +148,7 @@ namespace UnityEngine
 			if (Engine._resources.TryGetValue(path, out var o) && !o._destroyed) return systemTypeInstance.IsInstanceOfType(o) ? o : null;
 			string key = systemTypeInstance.FullName + ":" + path;
 			if (Engine._blanks.TryGetValue(key, out o)) return o;
-			o = Blank(systemTypeInstance, path.Substring(path.LastIndexOf('/') + 1), null);
+			o = Blank(systemTypeInstance, path.Substring(path.LastIndexOf('/') + 1));
 			if (o != null) Engine._blanks[key] = o;
 			return o;
 		}
@@ -166,19 +165,12 @@ namespace UnityEngine
 
 		static bool IsArt(Type t) { for (; t != null; t = t.BaseType) if (_art.Contains(t.Name)) return true; return false; }
 
-		/// <summary>A new blank art asset of the type (null for other types); a TextAsset gets the file's text.</summary>
-		internal static Object Blank(Type type, string name, string file)
+		/// <summary>A new blank art asset of the type, named; null for other types.</summary>
+		internal static Object Blank(Type type, string name)
 		{
 			if (!IsArt(type) || type.IsAbstract) return null;
 			var o = (Object)Activator.CreateInstance(type, true);
 			o._name = name;
-			if (file != null && type.Name == "TextAsset")
-			{
-				string text = File.ReadAllText(file);
-				var p = type.GetProperty("text", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (p != null && p.CanWrite) p.SetValue(o, text);
-				else type.GetField("text", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(o, text);
-			}
 			return o;
 		}
 	}
