@@ -3,7 +3,7 @@ using Bombe;
 using UnityEngine;
 
 /// <summary>
-/// Runs Bombe actions side by side without a component; the owner calls Update. An action is
+/// Runs one Bombe script at a time without a component; the owner calls Update. The script is
 /// dropped once its Update returns 0 or more.
 /// </summary>
 public class ScriptRunner : Disposable
@@ -19,10 +19,11 @@ public class ScriptRunner : Disposable
 	}
 
 	/// <summary>
-	/// Adds the action beside those already running.
+	/// Stops what is running (as Stop does) and runs the action in its place.
 	/// </summary>
 	public void Run(IAction action)
 	{
+		Stop();
 		_actions.Add(action);
 	}
 

@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The rules of Bombe's actions that every script rests on: unused time carried from one action to the next,
-/// Repeat's count, Parallel's end.
+/// Repeat's count, Parallel's end, and a runner's one script at a time.
 /// </summary>
 public class BombeTests
 {
@@ -53,6 +53,20 @@ public class BombeTests
 		var endless = new Repeat(new CallFunction(() => runs++));
 		Assert.True(endless.Update(0.1f, null) < 0);
 		Assert.Equal(1, runs);
+	}
+
+	[Fact]
+	public void RunningAScriptStopsTheOneTheRunnerWasRunning()
+	{
+		int first = 0, second = 0;
+		var runner = new ScriptRunner();
+		runner.Run(new Repeat(new Sequence(new Delay(1), new CallFunction(() => first++)), -1));
+		runner.Update(1.5f);
+		runner.Run(new Sequence(new Delay(1), new CallFunction(() => second++)));
+		runner.Update(1.5f);
+		Assert.Equal(1, first);
+		Assert.Equal(1, second);
+		Assert.False(runner.running);
 	}
 
 	[Fact]

@@ -51,14 +51,15 @@ public class SwipeLevelTests
 	}
 
 	[Theory]
-	[InlineData("Level1-2")]
-	[InlineData("Level1-4")]
-	[InlineData("Level2-1")]
-	[InlineData("Level2-2")]
-	[InlineData("Level2-4")]
-	[InlineData("Level3-1")]
-	[InlineData("Level3-2")]
-	public void EachSwipeLevelStartsSlicesAndEndsInResults(string level)
+	[InlineData("Level1-2", null)]
+	[InlineData("Level1-4", null)]
+	[InlineData("Level2-1", null)]
+	[InlineData("Level2-2", null)]
+	[InlineData("Level2-4", null)]
+	[InlineData("Level3-1", null)]
+	// The kraang orbs rise into view: one sliced after half time plays the level's line.
+	[InlineData("Level3-2", "[sound] Level3-2Gameplay_7")]
+	public void EachSwipeLevelStartsSlicesAndEndsInResults(string level, string line)
 	{
 		var run = PlayerRun.WithPlayed(level);
 		string output = run.Run("--scene " + level, Strokes(60, 40));
@@ -69,6 +70,8 @@ public class SwipeLevelTests
 		var saved = run.Saved(1);
 		Assert.Equal(2, saved.GetPlayCount(level));
 		Assert.True(saved.GetHighScore(level) > 0, output);
+		if (line != null)
+			PlayerRun.InOrder(output, line, "[scene] ResultsScene");
 	}
 
 	/// <summary>A Main Camera and the input, swipe, combo and score systems, stepped by hand.</summary>

@@ -115,7 +115,7 @@ namespace Player
 				case "bomb": record.type = SwipeType.SmokeBomb; break;
 				case "footbot":
 				case "pizzaShake": record.type = SwipeType.Juggle; record.minSwipes = 3; record.maxSwipes = 4; break;
-				case "kraangOrb": record.type = SwipeType.KraangOrb; record.startResource.AddComponent<KraangOrb>(); break;
+				case "kraangOrb": record.type = SwipeType.KraangOrb; record.massMultiplyer = 0; record.startResource.AddComponent<KraangOrb>(); break;
 				case "giantWaterBalloon": Burst(record, 2, 4, "waterBalloon"); break;
 				case "crate": Burst(record, 2, 4, "mutagen", "kraangDroid"); break;
 			}
