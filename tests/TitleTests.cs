@@ -5,8 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The title screen's jobs from the start of the player: play (through the transition and LoadingScene), quit, the
-/// parents and privacy menus, the promo; the legal pages scene; and UIThrob's cancel.
+/// The title screen's jobs from the start of the player (or started at the title): play (through the transition and
+/// LoadingScene), quit, the buttons' labels, the parents and privacy menus, the promo; the legal pages scene; and UIThrob's
+/// cancel.
 /// </summary>
 public class TitleTests
 {
@@ -42,10 +43,14 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void MenusOpenPauseTheLinesAndEscapeClosesThem()
+	public void StartedAtTheTitleItsButtonsAreLabelledMenusOpenPauseTheLinesAndEscapeClosesThem()
 	{
-		var steps = Steps(new PlayerRun().Run("", "wait 0.5", "click Canvas/ParentsButton", "wait 3", "look", Mark,
+		var steps = Steps(new PlayerRun().Run("--scene TitleScene", "wait 0.5", "click Canvas/ParentsButton", "wait 3", "look", Mark,
 			"key Escape", "look", "wait 0.2", Mark, "click Canvas/PrivacyButton", "look", Mark, "key Escape", "look"));
+		Assert.DoesNotContain("[exception]", string.Join("", steps));
+		// The labels come from StreamingAssets/localization.txt, through each button's LocalizeText.
+		PlayerRun.InOrder(steps[0], "PlayButton", "Text text=\"Play\"", "ParentsButton", "Text text=\"Parents\"",
+			"PrivacyButton", "Text text=\"Privacy\"", "MoreGamesButton", "Text text=\"More Games\"");
 		Assert.Contains("ParentsMenu", steps[0]);
 		Assert.DoesNotContain("TitleScreen_14", steps[0]);
 		Assert.DoesNotContain("ParentsMenu", steps[1]);
@@ -56,15 +61,20 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void PromoNeedsTheNetworkAndDisablesTheMenuButtonsUntilEscape()
+	public void PromoNeedsTheNetworkAndDisablesTheMenuButtonsUntilEscapeAfterWhichAMenuClosesByItsButton()
 	{
 		Assert.Contains("[dialog] No Network Connection", new PlayerRun().Run("", "wait 0.5", "click Canvas/MoreGamesButton"));
 
-		var steps = Steps(new PlayerRun().Run("--network", "wait 0.5", "click Canvas/MoreGamesButton", "look", Mark, "key Escape", "look"));
+		var steps = Steps(new PlayerRun().Run("--network", "wait 0.5", "click Canvas/MoreGamesButton", "look", Mark, "key Escape", "look", Mark,
+			"click Canvas/PrivacyButton", "key Escape", "answer no", "click Canvas/PrivacyMenu/Menu/CloseButton", "look",
+			"click Canvas/PlayButton", "wait 7"));
 		Assert.Contains("[ad] billboard more_nick_click", steps[0]);
 		Assert.Contains("ParentsButton [button disabled]", steps[0]);
 		Assert.Contains("ParentsButton [button]", steps[1]);
 		Assert.DoesNotContain("[dialog]", steps[1]);
+		// Once the promo has closed, Escape in a menu asks to quit; the menu's close button hides it and Play works again.
+		PlayerRun.InOrder(steps[2], "[dialog] Quit?", "BackgroundMusic", "[scene] LoadingScene", "[scene] ProfileSelectScene");
+		Assert.DoesNotContain("PrivacyMenu", steps[2]);
 	}
 
 	[Fact]
@@ -73,10 +83,11 @@ public class TitleTests
 		var run = new PlayerRun();
 		// The sample's button (top left, 10..150 x 10..80 from the top): the first tap closes the page, the next opens the other.
 		var steps = Steps(run.Run("--scene LegalPages", "wait 0.5", Mark, "tap 80 718", "tap 80 718", "wait 0.2"));
-		string page = Path.Combine(run.DataDir, "eula.htm");
+		// The controller's default (isEULA false) opens the privacy page first.
+		string page = Path.Combine(run.DataDir, "pp.htm");
 		PlayerRun.InOrder(steps[0], "Error loading URL", "[webview] file://" + page);
 		Assert.Contains("placeholder page", File.ReadAllText(page));
-		PlayerRun.InOrder(steps[1], "Error loading URL", "[webview] file://" + Path.Combine(run.DataDir, "pp.htm"));
+		PlayerRun.InOrder(steps[1], "Error loading URL", "[webview] file://" + Path.Combine(run.DataDir, "eula.htm"));
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ namespace Player
 	/// <summary>
 	/// The legal pages scene (the web view sample): SampleWebViewSceneController with its WebViewFactory, above the two
 	/// PageUpdaters it reports through (eula.htm and pp.htm, shipped in StreamingAssets), and the WebViewPage object
-	/// with AutoCloseWebView. It opens on the EULA.
+	/// with AutoCloseWebView. It opens on the page that the controller's default names.
 	/// </summary>
 	public static class LegalPages
 	{
@@ -22,8 +22,6 @@ namespace Player
 			Player.Build.MainCamera();
 			var controller = Player.Build.Add<SampleWebViewSceneController>("WebViewSample");
 			controller.webViewFactory = controller.gameObject.AddComponent<WebViewFactory>();
-			// The page shown first; the sample's button flips it (a static, false when the app starts).
-			SampleWebViewSceneController.isEULA = true;
 			Updater("EulaUpdater", controller.transform, "eula.htm");
 			Updater("PrivacyUpdater", controller.transform, "pp.htm");
 			var page = Player.Build.Add<WebViewPage>("WebViewPage");
