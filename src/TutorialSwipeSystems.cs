@@ -4,10 +4,11 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The first-play tutorial of a slicing level, beside the level's own systems (kept disabled until the
 /// hand-over). Played before or in dojo mode it hands over at once and removes itself; otherwise it runs
-/// its TutorialRecord (spawns, prompts, animations, lines and pauses at their frames) while the recorded
-/// input slices, drawn by the tutorial hand, and when the record completes it enables mainGame and
-/// removes itself. With recordMode the player's own input drives it and is written to writePath, the
-/// file that playback reads.
+/// its TutorialRecord (spawns, prompts, animations, lines and pauses at their frames), whose
+/// PausePlaybackActions hold and let go the recorded input, drawn by the tutorial hand, and the
+/// player's own input, and when the record completes it enables mainGame and removes itself. With
+/// recordMode the player's own input drives it and is written to writePath, the file that playback
+/// reads.
 /// </summary>
 public class TutorialSwipeSystems : LevelSystems
 {
@@ -70,7 +71,7 @@ public class TutorialSwipeSystems : LevelSystems
 		}
 		else
 		{
-			systems.Add(new PlaybackInputSystem(tutorial.playbackDataFile != null ? tutorial.playbackDataFile.bytes : null)).Add<ProcessInputSystem>();
+			systems.Add<MouseInputSystem>().Add(new PlaybackInputSystem(tutorial.playbackDataFile != null ? tutorial.playbackDataFile.bytes : null)).Add<ProcessInputSystem>();
 		}
 		systems
 			.Add<SwordSystem>()

@@ -103,6 +103,15 @@ public class PlayerRun
 		return run;
 	}
 
+	/// <summary>A command the player doesn't know prints "unknown command: #": it marks where the output of one step ends.</summary>
+	public const string Mark = "#";
+
+	/// <summary>The output cut at each Mark command.</summary>
+	public static string[] Steps(string output)
+	{
+		return output.Split(new[] { "unknown command: " + Mark }, StringSplitOptions.None);
+	}
+
 	/// <summary>Asserts that the marks stand in the text, in this order.</summary>
 	public static void InOrder(string text, params string[] marks)
 	{

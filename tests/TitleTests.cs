@@ -1,8 +1,8 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>
 /// The title screen's jobs from the start of the player (or started at the title): play (through the transition and
@@ -11,14 +11,6 @@ using Xunit;
 /// </summary>
 public class TitleTests
 {
-	// A command the player doesn't know prints "unknown command: #": it marks where the output of one step ends.
-	const string Mark = "#";
-
-	static string[] Steps(string output)
-	{
-		return output.Split(new[] { "unknown command: " + Mark }, StringSplitOptions.None);
-	}
-
 	[Fact]
 	public void PlayRunsTheLinesThenLoadsProfileSelectThroughTheLoadingScene()
 	{

@@ -2,22 +2,32 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The first-play tutorials of the slicing levels (played, sliced by the recorded input, handed over, then skipped),
-/// recording a tutorial's input and playing it back, and Level3-4's portal finale, played in the player.
+/// The first-play tutorials of the slicing levels (the recorded input's demonstration, the player's turn at the prompt,
+/// the hand-over, then skipped), recording a tutorial's demonstration and playing it back, and Level3-4's portal finale,
+/// played in the player.
 /// </summary>
 public class TutorialTests
 {
 	[Fact]
-	public void Level11TutorialRunsOnTheFirstPlayHandsOverAndIsSkippedAfter()
+	public void Level11TutorialDemonstratesWaitsForThePlayersSwipeHandsOverAndIsSkippedAfter()
 	{
 		var run = PlayerRun.WithPlayed();
-		string output = run.Run("--scene Level1-1", "wait 6", "look", "wait 54");
-		Assert.DoesNotContain("[exception]", output);
-		PlayerRun.InOrder(output, "[sound] Level1-1Tutorial_001", "[sound] Level1-1Tutorial_006", "mouser(Clone)", "[sound] Level1-5Tutorial_10",
-			"[sound] SFX/slice", "[sound] Level1-1Tutorial_011", "[sound] Level1-1Tutorial_020", "Tutorial complete",
+		// At the prompt, a stroke that misses (world x -5.7), then one up through the frozen item (world x 1, y -4 to 2).
+		var steps = PlayerRun.Steps(run.Run("--scene Level1-1", "wait 6.5", "swipe 100 77 100 538", "wait 1", "look", PlayerRun.Mark,
+			"swipe 589 77 589 538", "wait 1", PlayerRun.Mark, "wait 50"));
+		Assert.DoesNotContain("[exception]", string.Join("", steps));
+		// The recorded input slices the demonstration wave before the "try" line; the stroke that misses leaves the item waiting.
+		PlayerRun.InOrder(steps[0], "[sound] Level1-1Tutorial_001", "[sound] Level1-1Tutorial_006", "[sound] SFX/slice",
+			"[sound] Level1-5Tutorial_10", "mouser(Clone)", "SwipePrompt(Clone)");
+		Assert.Single(Regex.Matches(steps[0], "SFX/slice"));
+		// The player's swipe cuts it, and the first closing line plays whole before the next.
+		PlayerRun.InOrder(steps[1], "[sound] SFX/slice", "[sound] Level1-1Tutorial_011");
+		Assert.DoesNotContain("Level1-1Tutorial_013", steps[1]);
+		PlayerRun.InOrder(steps[2], "[sound] Level1-1Tutorial_013", "[sound] Level1-1Tutorial_020", "Tutorial complete",
 			"[sound] Level1-1Gameplay_140", "[scene] ResultsScene");
 		Assert.Equal(1, run.Saved(1).GetPlayCount("Level1-1"));
 
@@ -28,12 +38,12 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void ARecordingWrittenInRecordModeIsWhatTheTutorialPlaysBack()
+	public void ARecordingWrittenInRecordModeIsTheDemonstrationPlayedBackAndThePromptClosesByItself()
 	{
 		var run = PlayerRun.WithPlayed();
-		// A stroke up through the frozen item (world x 1, from y -4 to 2).
-		string output = run.Run("--scene Level1-1 --record", "wait 8", "swipe 589 77 589 538", "wait 6");
-		PlayerRun.InOrder(output, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
+		// In the demonstration, a stroke up through the middle item of the wave (world x 0.1, from y -1 to 3) at the top of its rise.
+		string output = run.Run("--scene Level1-1 --record", "wait 3.2", "swipe 520 307 520 614", "wait 20");
+		PlayerRun.InOrder(output, "[sound] SFX/slice", "[sound] Level1-5Tutorial_10", "Tutorial complete");
 		var bytes = File.ReadAllBytes(Path.Combine(run.DataDir, "Level1-1Tutorial.bytes"));
 		var samples = Enumerable.Range(0, bytes.Length / 16).Select(i => new
 		{
@@ -43,14 +53,19 @@ public class TutorialTests
 		// The mouse's first sample (at rest, before the hold) comes first; then the stroke, pressed, and its release.
 		var stroke = samples.SkipWhile(s => s.state == 0).ToList();
 		Assert.True(stroke.Count > 3);
-		Assert.All(stroke, s => Assert.InRange(s.x, 0.9f, 1.1f));
-		Assert.InRange(stroke[0].y, -4.1f, -3.5f);
+		Assert.All(stroke, s => Assert.InRange(s.x, 0, 0.2f));
+		Assert.InRange(stroke[0].y, -1.1f, -0.9f);
 		Assert.Equal(0, stroke.Last().state);
-		Assert.True(stroke[0].frame > samples[0].frame + 100);
+		// The recording runs from the demonstration on (2.15 s in), so the stroke at 3.2 s is about its 64th frame.
+		Assert.InRange(stroke[0].frame, 55, 75);
 
-		string played = run.Run("--scene Level1-1", "wait 14");
-		Assert.DoesNotContain("[exception]", played);
-		PlayerRun.InOrder(played, "[sound] Level1-5Tutorial_10", "[sound] SFX/slice", "Tutorial complete");
+		// Played back, it cuts the middle item alone; with no swipe of the player's, the prompt closes after its time.
+		var played = PlayerRun.Steps(run.Run("--scene Level1-1", "wait 3.6", "look", PlayerRun.Mark, "wait 20"));
+		Assert.DoesNotContain("[exception]", string.Join("", played));
+		Assert.Equal(2, Regex.Matches(played[0], "\nmouser\\(Clone\\)").Count);
+		Assert.Contains("mouserHalf", played[0]);
+		PlayerRun.InOrder(played[1], "[sound] Level1-5Tutorial_10", "[sound] Level1-1Tutorial_011", "Tutorial complete", "[sound] Level1-1Gameplay_140");
+		Assert.DoesNotContain("SFX/slice", played[1]);
 	}
 
 	[Fact]

@@ -10,11 +10,12 @@ namespace Player
 	/// What the slicing levels add to SwipeLevels' objects. The first-play tutorials (Level1-1, 1-2, 1-4, 2-2, 3-1, 3-4):
 	/// a "Tutorial" object with its own SndMan (and LoadLevel12TutorialSounds for Level1-2) and the level's
 	/// TutorialSwipeSystems, the level's own systems disabled until it hands over. Each TutorialRecord is the same shape
-	/// with the level's lines and item: a title card, the intro lines, a demonstration wave, then one item frozen in the
-	/// air under a swipe prompt while the recorded input (StreamingAssets/SwipeTutorial.bytes, or the level's own
-	/// recording in the data folder) slices it, then the closing lines. The player's --record ticks the
-	/// tutorial's recordMode: the player's own input is written to the data folder's LEVELTutorial.bytes, played back
-	/// from then on. Level3-4: the PortalObject (its Animator states Portal_100 to Portal_20, each running
+	/// with the level's lines and item: a title card, the intro lines, a demonstration wave that the recorded input
+	/// (StreamingAssets/SwipeTutorial.bytes, or the level's own recording in the data folder) slices with the tutorial
+	/// hand, the "try" line, then one item frozen in the air under a swipe prompt until the player's own swipe cuts it
+	/// (the player's input is held until then) or the prompt closes after its time, then the closing lines. The player's
+	/// --record ticks the tutorial's recordMode: the player's own input in the demonstration is written to the data
+	/// folder's LEVELTutorial.bytes, played back as the demonstration from then on. Level3-4: the PortalObject (its Animator states Portal_100 to Portal_20, each running
 	/// SetPortalAnimationState) and the "powerCell" item that the waves after the timer throw.
 	/// </summary>
 	public static class Tutorials
@@ -66,7 +67,8 @@ namespace Player
 
 		/// <summary>
 		/// The record: frames are fixed steps of the tutorial's clock, which stops while a line holds the timeline.
-		/// The recorded input runs only from the prompt on (before it, input playback and recording are held).
+		/// The recorded input and the hand run only in the demonstration, through the wave before the "try" line (held
+		/// before and after it, and so is its recording); the player's input is held until the prompt.
 		/// </summary>
 		static TutorialRecord Record(string scene, byte[] input)
 		{
@@ -79,19 +81,23 @@ namespace Player
 			Action<PlaybackAction, int> at = (action, wait) => { frame += wait; action.frame = frame; record.actions.Add(action); };
 
 			at(Hold(true), 0);
+			at(HoldPlayer(true), 1);
 			at(new PlayAnimationAction { m_prefab = Card(), m_animation = "Show", m_position = new Vector3(0, 2, 0) }, 1);
 			foreach (var line in script[0])
 				at(new PlaySoundAction { soundID = line }, 1);
 			at(new SpawnWaveAction { item = item, numItems = 3 }, 1);
-			at(new SpawnAction { item = item }, 180);
+			at(Hold(false), 1);
+			at(Hold(true), 178);
+			at(new SpawnAction { item = item }, 1);
 			at(new PlaySoundAction { soundID = script[1][0], lockPlayback = false }, 60);
 			at(new CreatePrefabAction { prefab = Prompt(), m_startPosition = new Vector3(0, -3, 0) }, 1);
-			at(Hold(false), 1);
-			// The item hangs in the air, the timeline waits: the swipe (ProcessSuccessfulSwipeSystem) or the prompt
-			// closing (GeneratedPrefabSystem) lets both go on.
+			at(HoldPlayer(false), 1);
+			// The item hangs in the air, the timeline waits: the player's swipe (ProcessSuccessfulSwipeSystem) or the
+			// prompt closing (AutoCloseGeneratedPrefab) lets both go on, and GeneratedPrefabSystem resumes them again a
+			// step after the prompt is gone; the first closing line comes after that, so that its hold stands.
 			at(new PausePlaybackAction(), 1);
-			foreach (var line in script[2])
-				at(new PlaySoundAction { soundID = line }, 1);
+			for (int i = 0; i < script[2].Length; i++)
+				at(new PlaySoundAction { soundID = script[2][i] }, i == 0 ? 30 : 1);
 			// The last action waits for the halves to fall away before the hand-over.
 			at(new PausePlaybackAction { pause = false, tutorial = false }, 150);
 			return record;
@@ -101,6 +107,12 @@ namespace Player
 		static PausePlaybackAction Hold(bool hold)
 		{
 			return new PausePlaybackAction { pause = hold, tutorial = false, physics = false, inputPlayback = true, inputRecording = true, playbackHand = true };
+		}
+
+		/// <summary>Holds (or lets go) the player's input; with --record it is what is recorded, so it is never held.</summary>
+		static PausePlaybackAction HoldPlayer(bool hold)
+		{
+			return new PausePlaybackAction { pause = hold, tutorial = false, physics = false, userInput = !Session.RecordMode };
 		}
 
 		/// <summary>The swipe prompt: gone on the first swipe, or after ten seconds.</summary>
