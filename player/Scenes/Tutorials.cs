@@ -10,7 +10,7 @@ namespace Player
 	/// What the slicing levels add to SwipeLevels' objects. The first-play tutorials (Level1-1, 1-2, 1-4, 2-2, 3-1, 3-4):
 	/// a "Tutorial" object with its own SndMan (and LoadLevel12TutorialSounds for Level1-2) and the level's
 	/// TutorialSwipeSystems, the level's own systems disabled until it hands over. Each TutorialRecord is the same shape
-	/// with the level's lines and item: a title card, the intro lines, a demonstration wave that the recorded input
+	/// with the level's lines and items: a title card, the intro lines, a demonstration wave that the recorded input
 	/// (StreamingAssets/SwipeTutorial.bytes, or the level's own recording in the data folder) slices with the tutorial
 	/// hand, the "try" line, then one item frozen in the air under a swipe prompt until the player's own swipe cuts it
 	/// (the player's input is held until then) or the prompt closes after its time, then the closing lines. The player's
@@ -20,13 +20,16 @@ namespace Player
 	/// </summary>
 	public static class Tutorials
 	{
-		/// <summary>The lines before the demonstration, the line that asks the player to try, the closing lines, the item.</summary>
+		/// <summary>
+		/// The lines before the demonstration, the line that asks the player to try, the closing lines, the items: the
+		/// frozen one, then the wave's where the wave (a HorizontalWave, Standard items only) needs another.
+		/// </summary>
 		static readonly Dictionary<string, string[][]> _scripts = new Dictionary<string, string[][]>
 		{
 			{ "Level1-1", new[] { new[] { "tutorial_intro", "tutorial_intro3" }, new[] { "tutorial_youtry" }, new[] { "tutorial_yougotit", "tutorial_combo", "tutorial_end" }, new[] { "mouser" } } },
 			{ "Level1-2", new[] { new[] { "intro", "watchGreenOrbs" }, new[] { "sliceGreenOrbs" }, new[] { "smokeBomb", "end" }, new[] { "mouser" } } },
 			{ "Level1-4", new[] { new[] { "tutorial_intro", "tutorial_intro2", "tutorial_tuthand1", "tutorial_tuthand2" }, new[] { "tutorial_demonstrate" }, new[] { "tutorial_success" }, new[] { "waterBalloon" } } },
-			{ "Level2-2", new[] { new[] { "tutorial_intro", "tutorial_intro2", "tutorial_intro3" }, new[] { "tutorial_youtry" }, new[] { "tutorial_encourage1" }, new[] { "footbot" } } },
+			{ "Level2-2", new[] { new[] { "tutorial_intro", "tutorial_intro2", "tutorial_intro3" }, new[] { "tutorial_youtry" }, new[] { "tutorial_encourage1" }, new[] { "footbot", "mouser" } } },
 			{ "Level3-1", new[] { new[] { "tutorial_intro", "tutorial_tuthand" }, new[] { "tutorial_demonstrate" }, new[] { "tutorial_success" }, new[] { "crate" } } },
 			{ "Level3-4", new[] { new[] { "tutorial_intro", "tutorial_tuthand1", "tutorial_tuthand2" }, new[] { "tutorial_demonstrate" }, new[] { "tutorial_success", "tutorial_outro" }, new[] { "kraang" } } },
 		};
@@ -85,7 +88,7 @@ namespace Player
 			at(new PlayAnimationAction { m_prefab = Card(), m_animation = "Show", m_position = new Vector3(0, 2, 0) }, 1);
 			foreach (var line in script[0])
 				at(new PlaySoundAction { soundID = line }, 1);
-			at(new SpawnWaveAction { item = item, numItems = 3 }, 1);
+			at(new SpawnWaveAction { item = SwipeLevels.Item(script[3][script[3].Length - 1]), numItems = 3 }, 1);
 			at(Hold(false), 1);
 			at(Hold(true), 178);
 			at(new SpawnAction { item = item }, 1);
