@@ -69,7 +69,7 @@ public class BoardGeneratorSystem : Disposable, IEndLoopSystem, IStepSystem, ISy
 
 		if(view != null)
 		{
-			UnityEngine.Object.Destroy(view);
+			UnityEngine.Object.Destroy(view.gameObject);
 		}
 
 		// A sequence length or button count with no preset prefab gives a null prefab here.

@@ -84,8 +84,8 @@ public class BoardSolvedSystem : Disposable, IStepSystem, ISystem
 
 						saucers.HackCompleted();
 
-						// Emits true once the current round index has reached maxRounds.
-						solved.Emit(_gameBoard.currentRound >= _gameBoard.maxRounds);
+						// Emits true once the current round is the last of maxRounds.
+						solved.Emit(_gameBoard.currentRound + 1 >= _gameBoard.maxRounds);
 					}	
 					)
 				)

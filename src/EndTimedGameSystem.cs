@@ -113,8 +113,9 @@ public class EndTimedGameSystem : Bombe.Disposable, IStepSystem, ISystem
 	bool _paused;
 	public void PauseTime(bool shouldPause = true)
 	{
-		// Pausing is ignored once the round has ended, so the end sequence cannot be frozen.
-		if(!endGame)
+		// Pausing is ignored once the round has ended, so the end sequence cannot be frozen; unpausing always
+		// goes through.
+		if(!endGame || !shouldPause)
 		{
 			_paused = shouldPause;
 		}

@@ -70,17 +70,18 @@ public class PageUpdater : MonoBehaviour
 		else // Copy it...
 		{
 			string streamingPath = Application.streamingAssetsPath + "/" + pageName;
-			GetFile(streamingPath);
+			StartCoroutine(GetFile(streamingPath));
 		}
 	}
 	
 	/// <summary>
-	/// Reads the file without waiting for the WWW request; if it has not finished, the bytes may
-	/// not be ready. Refresh is tried whether or not the copy worked.
+	/// Waits for the WWW request before reading its bytes. Refresh is tried whether or not the copy
+	/// worked.
 	/// </summary>
-	void GetFile(string path)
+	IEnumerator GetFile(string path)
 	{
 		WWW w = new WWW(path);
+		yield return w;
 		
 		if(!string.IsNullOrEmpty(w.error))
 		{

@@ -28,9 +28,8 @@ public class PipeLevelSystems : LevelSystems {
 	protected override void AddSystems() {
 		systems.Add<SoundSystem>();
 
-		// Uses the communicator's last seed and not _seed, so this dereferences _sceneMessenger
-		// without the null check used elsewhere.
-		systems.Add( new PipeLayoutSystem(pipesToShuffle,_sceneMessenger.GetComponent<SceneCommunicator>().GetLastSeed()) );
+		// Uses the communicator's last seed, or _seed when the scene runs without a communicator.
+		systems.Add( new PipeLayoutSystem(pipesToShuffle,_sceneMessenger != null ? _sceneMessenger.GetComponent<SceneCommunicator>().GetLastSeed() : _seed) );
 
 		systems.Add<MouseInputSystem>();
 		systems.Add<ProcessInputSystem>();

@@ -41,10 +41,10 @@ protected SoundSystem _sound;
 	protected void InitSounds()
 	{
 		// Slice sounds come from the tutorial's records when a tutorial runs, otherwise from the
-		// spawn system's.
+		// spawn system's, and from none when there is neither.
 		List<ItemRecord> records = _tutorial != null
             ? _tutorial.GetItemRecordsToSpawn()
-            : _spawnSystem.records;
+            : _spawnSystem != null ? _spawnSystem.records : new List<ItemRecord>();
 
         _sound.manager.CreateChannel("sfx", 10, false, false);
 

@@ -73,6 +73,10 @@ public class PlayStartupSoundSystem : Disposable, IStepSystem, ISystem
 		{
 			Playback p = _manager.Get<SoundSystem>(true).manager.Play(_soundIDs[_index]);
 			_playbackListener = p.complete.changed.Connect(OnPlaybackDone);
+			// As in Step, a playback that is already complete never raises the change.
+			if(p.complete.@_) {
+				OnPlaybackDone(true, false);
+			}
 		}
 		else
 		{

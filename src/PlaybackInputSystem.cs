@@ -84,15 +84,14 @@ public class PlaybackInputSystem : Disposable, IStepSystem, ISystem {
 			bool playedFrame = false;
 			// At most one record is consumed per step, so several records sharing a frame number
 			// play on consecutive steps instead of together.
-			if(frame.frame == _frameNum) {
+			if(frame.frame <= _frameNum) {
 				_inputProcessor.AddInput(frame.x, frame.y, frame.state);
 				playedFrame = true;
 			}
 			
 			_frameNum ++;
 			// The pointer only advances when a record plays; the frame counter advances every
-			// enabled step, so a record whose frame number is already behind the counter is never
-			// played and stalls playback.
+			// enabled step, so a record behind the counter plays on the next step.
 			if(playedFrame) {
 				_pointer ++;
 				
@@ -113,10 +112,10 @@ public class PlaybackInputSystem : Disposable, IStepSystem, ISystem {
 		int newPointer = 0;
 		for (int i = 0; i < _frames.Length; i++)
 		{
-			// Picks the last record at or before the frame, or index 0 when none is; with frames
-			// 0, 5, 9 and frameNum 6 the pointer lands on 1, so record 5 is not replayed.
-			if(_frames[i].frame <= _frameNum) {
-				newPointer = i;
+			// Picks the first record at or after the frame (past the end when none is); with frames
+			// 0, 5, 9 and frameNum 6 the pointer lands on 2, so record 5 is not replayed.
+			if(_frames[i].frame < _frameNum) {
+				newPointer = i + 1;
 			}
 		}
 		_pointer = newPointer;

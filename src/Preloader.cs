@@ -73,6 +73,7 @@ public class Preloader : MonoBehaviour {
                 WWW www = new WWW(filePath);
                 yield return www;
                 _lastSceneBundle = www.assetBundle;
+                www.Dispose();
                 Debug.Log("Scene loaded from asset bundle.");
             }
             else
@@ -97,8 +98,9 @@ public class Preloader : MonoBehaviour {
 		// Activation is held back until the bar reaches 1 and the transition out is created.
 		async.allowSceneActivation = false;
 
-        // start the new level
-        yield return async;
+        // start the new level: held back, it stops at 0.9 and is done only once activated, when this
+        // object is gone, so the wait is for 0.9.
+        while (async.progress < 0.9f) yield return null;
 
 		// Unload(false) keeps the objects loaded from the bundle, so the pending scene load is not
 		// affected.

@@ -28,9 +28,7 @@ public class ProcessBoardTapSystem : Disposable, IEndLoopSystem, ISystem
 		{
 			if (_buttonListener != null) _buttonListener.Dispose();
 		
-			// The returned connection is not stored, so disposing _buttonListener never removes
-			// the earlier handlers.
-			_gameBoard.view.buttonTapped.Connect(OnButtonTapped);
+			_buttonListener = _gameBoard.view.buttonTapped.Connect(OnButtonTapped);
 		}
 	}
 	

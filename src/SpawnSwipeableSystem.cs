@@ -63,14 +63,16 @@ public class SpawnSwipeableSystem : Disposable, IStepSystem, ISystem
 		// Each item gets its own copy of the record, so changes to itemMeta do not reach the
 		// template.
 		swipable.itemMeta = UnityEngine.Object.Instantiate(template) as ItemRecord;
-		swipable.numSwipes = _random.Next(template.minSwipes, template.maxSwipes);
+		swipable.numSwipes = _random.Next(template.minSwipes, template.maxSwipes + 1);
 		swipable.type = template.type;
 		swipable.unswipeable = unswipeable;
 		Collider childCollider = go.GetComponent<Collider>();
 		childCollider.isTrigger = true;
 		swipable.SetSystem(_manager.Get<ProcessSwipesSystem>());
 		
-		SimPhysics phys = go.GetComponent<SimPhysics>() ?? go.AddComponent< SimPhysics >();
+		// An explicit null check: a missing component can be a fake null that ?? would take.
+		SimPhysics phys = go.GetComponent<SimPhysics>();
+		if (phys == null) phys = go.AddComponent< SimPhysics >();
 		// Mass is 0.5 plus a random part of up to 0.5 times massMultiplyer; with a multiplier of 2
 		// it falls between 0.5 and 1.5.
 		phys.mass = .5f +(float)_random.NextDouble()*.5f * template.massMultiplyer;

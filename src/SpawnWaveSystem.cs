@@ -158,7 +158,7 @@ public class SpawnWaveSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 		// Unlike SpawnSwipeableSystem, this shares the template record and does not copy it.
 		swipable.itemMeta = template;
 		swipable.variant = usedVariant;
-		swipable.numSwipes = random.Next(template.minSwipes, template.maxSwipes);
+		swipable.numSwipes = random.Next(template.minSwipes, template.maxSwipes + 1);
 		swipable.totalSwipes = swipable.numSwipes;
 		swipable.type = template.type;
 		

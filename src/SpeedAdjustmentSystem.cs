@@ -27,6 +27,8 @@ public class SpeedAdjustmentSystem : Disposable, IStepSystem, ISystem
 	}
 	
 	public void Step () {
+		// Holds only the adjustments that expired on this step.
+		expiredAdjustments.Clear();
 		newSpeed = 1;
 		if(_adjustments.Count > 0){
 			int i = _adjustments.Count;

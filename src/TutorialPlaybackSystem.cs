@@ -38,9 +38,9 @@ public class TutorialPlaybackSystem : Disposable, IStepSystem, ISystem
 		if(!_isRunning || _index > _record.actions.Count-1) return;
 		
 		
-		// Uses an exact match, so an action fires only on the frame that matches its shifted frame
-		// number.
-		if(_manager.frameNum - offsetFrames == _nextFrame){
+		// An action fires on the first step at or past its shifted frame number, so actions sharing a
+		// frame fire on consecutive steps.
+		if(_manager.frameNum - offsetFrames >= _nextFrame){
 			_record.actions[_index].Execute(_manager);
 			_index++;
 			if( _index < _record.actions.Count){

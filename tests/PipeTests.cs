@@ -106,15 +106,29 @@ public class PipeTests
 	public void InTheDojoTheTimerEndsThePipeGameIntoResultsWithTheDojoPipeSession()
 	{
 		var run = PlayerRun.WithPlayed("Level1-3");
-		string output = run.Run("--scene DojoSelectScene", "wait 3", "click Canvas/PipesButton", "wait 65");
+		// The valve opened on the unsolved puzzle just before the clock ends: its failed flow pauses the timer
+		// while the exit line plays, and the unpause after it still lets the round end.
+		string output = run.Run("--scene DojoSelectScene", "wait 3", "click Canvas/PipesButton", "wait 51.1", Cell(ValveC, ValveR), "wait 20");
 
 		Assert.DoesNotContain("[exception]", output);
 		// No tutorial in the dojo: its intro line, then nothing solved before the 45 s clock ends it.
 		Assert.Contains("Starting session: DojoPipe", output);
 		PlayerRun.InOrder(output, "[scene] Level1-3", "[sound] PipePUTutorial_15",
-			"[sound] PipePUGameplay_26", "[sound] PipePUGameplay_29_DUPL", "[scene] ResultsScene");
+			"[sound] PipePUGameplay_26", "[sound] PipePUGameplay_29_DUPL", "[sound] SFX/PipeFail", "[scene] ResultsScene");
 		Assert.DoesNotContain("PipeScene_Tutorial", output);
 		Assert.Equal(1, run.Saved(1).GetPlayCount("DojoPipe"));
+	}
+
+	[Fact]
+	public void APuzzleStartedOnItsOwnSetsUpWithoutLevel13AndItsValveFlows()
+	{
+		var commands = new List<string> { "wait 1" };
+		commands.AddRange(TurnEveryPipe());
+		commands.AddRange(new[] { Cell(ValveC, ValveR), "wait 5" });
+		string output = new PlayerRun().Run("--scene PipeScene_Easy_01", commands.ToArray());
+
+		Assert.DoesNotContain("[exception]", output);
+		Assert.Contains("Solving!", output);
 	}
 
 	static string Path(SystemManager manager)

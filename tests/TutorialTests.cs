@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -66,6 +67,54 @@ public class TutorialTests
 		Assert.Contains("mouserHalf", played[0]);
 		PlayerRun.InOrder(played[1], "[sound] Level1-5Tutorial_10", "[sound] Level1-1Tutorial_011", "Tutorial complete", "[sound] Level1-1Gameplay_140");
 		Assert.DoesNotContain("SFX/slice", played[1]);
+	}
+
+	/// <summary>A tutorial action that notes its frame when it runs.</summary>
+	public class Noted : PlaybackAction
+	{
+		public List<int> ran;
+		public override void Execute(SystemManager manager) { ran.Add(frame); }
+	}
+
+	[Fact]
+	public void RecordedInputAndActionsSharingAFramePlayInTurnAndAJumpResumesAtTheNextEntry()
+	{
+		GameFixture.Start();
+		var stream = new MemoryStream();
+		var writer = new BinaryWriter(stream);
+		foreach (var (frame, x) in new[] { (0, 1f), (0, 2f), (5, 5f), (9, 9f) })
+		{
+			writer.Write(frame); writer.Write(x); writer.Write(0f); writer.Write(1);
+		}
+		var playback = new PlaybackInputSystem(stream.ToArray());
+		var manager = new SystemManager().Add(playback).Add<ProcessInputSystem>().Initialize();
+		var input = manager.Get<ProcessInputSystem>();
+		var played = new List<float>();
+		Action<int> steps = n => { for (int i = 0; i < n; i++) { manager.Step(); if (input.changed) played.Add(input.current.x); } };
+		steps(6);
+		Assert.Equal(new[] { 1f, 2f, 5f }, played);
+		// Set between two entries, playback goes on from the next one without replaying the one before.
+		playback.frameNum = 6;
+		steps(4);
+		Assert.Equal(new[] { 1f, 2f, 5f, 9f }, played);
+
+		var record = ScriptableObject.CreateInstance<TutorialRecord>();
+		var ran = new List<int>();
+		foreach (int frame in new[] { 2, 2, 4 })
+		{
+			var action = ScriptableObject.CreateInstance<Noted>();
+			action.frame = frame;
+			action.ran = ran;
+			record.actions.Add(action);
+		}
+		var tutorial = new TutorialPlaybackSystem(record);
+		int completed = 0;
+		tutorial.completed.Connect(() => completed++);
+		manager = new SystemManager().Add(tutorial).Initialize();
+		for (int i = 0; i < 6; i++)
+			manager.Step();
+		Assert.Equal(new[] { 2, 2, 4 }, ran);
+		Assert.Equal(1, completed);
 	}
 
 	[Fact]

@@ -147,7 +147,11 @@ namespace Player
 			var end = Node(board, cell, _straight, new[] { Angle(_straight, Opposite(path[path.Length - 1]), path[path.Length - 1]) });
 			end.name = "End";
 			for (int i = 0; i + 1 < distractorCells.Length; i += 2)
-				Node(board, new Vector2(distractorCells[i], distractorCells[i + 1]), _elbow, new[] { 0, 90, 180, 270 }).m_distractorID = i / 2;
+			{
+				var distractor = Node(board, new Vector2(distractorCells[i], distractorCells[i + 1]), _elbow, new[] { 0, 90, 180, 270 });
+				distractor.m_distractorID = i / 2;
+				distractor.distractorEnabled = false;
+			}
 
 			if (systems is PipeLevelSystems level)
 			{
@@ -169,7 +173,8 @@ namespace Player
 			}
 		}
 
-		/// <summary>A pipe in its cell: collider, animator (its flow), the spouts shown where water spills.</summary>
+		/// <summary>A pipe in its cell: collider, animator (its flow), the spouts shown where water spills; shown when the
+		/// puzzle runs without Level1-3 (which picks the distractors to show).</summary>
 		static PipeNode Node(Transform board, Vector2 cell, PipeSize size, int[] states)
 		{
 			var go = Player.Build.Object("Pipe " + cell.x + "," + cell.y, board);
@@ -183,6 +188,7 @@ namespace Player
 			var node = go.AddComponent<PipeNode>();
 			node.pipeSize = size;
 			node.states = states;
+			node.distractorEnabled = true;
 			return node;
 		}
 

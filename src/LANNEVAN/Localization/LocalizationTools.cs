@@ -29,7 +29,8 @@ namespace LANNEVAN.Localization
 		static string _language;
 
 		/// <summary>
-		/// Reads the device locale through Android Java. On other platforms this call fails.
+		/// Reads the device locale through Android Java. On other platforms this call fails, and the
+		/// default region and language stand.
 		/// </summary>
 		static LocalizationTools()
 		{
@@ -40,21 +41,29 @@ namespace LANNEVAN.Localization
 		{
 			if(_region == null)
 			{
-				var c = new AndroidJavaClass("java.util.Locale");
-				var l = c.CallStatic<AndroidJavaObject>("getDefault");
-				var s = l.Call<String>("toString");
-
-				// A Java locale string like "en_US" becomes language "en" and region "en-US".
-				// Parts after the second underscore are dropped.
-				var locArray = s.Split('_');
-				_language = locArray[0];
-				
-				s = _language;
-				if(locArray.Length > 1)
+				try
 				{
-					s = _language + "-" + locArray[1];
+					var c = new AndroidJavaClass("java.util.Locale");
+					var l = c.CallStatic<AndroidJavaObject>("getDefault");
+					var s = l.Call<String>("toString");
+
+					// A Java locale string like "en_US" becomes language "en" and region "en-US".
+					// Parts after the second underscore are dropped.
+					var locArray = s.Split('_');
+					_language = locArray[0];
+				
+					s = _language;
+					if(locArray.Length > 1)
+					{
+						s = _language + "-" + locArray[1];
+					}
+					_region = s;
 				}
-				_region = s;
+				catch(Exception)
+				{
+					_language = _defaultLanguage;
+					_region = _defaultRegion;
+				}
 			}
 			return _region;
 		}

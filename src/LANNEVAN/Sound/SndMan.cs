@@ -147,7 +147,7 @@ namespace LANNEVAN.Sound {
 		public SndMan LoadToGroup(string id, string path) {
 			var clip = Resources.Load<AudioClip>(path);
 			
-			AddToGroup(id, LocalizationManager.LoadClip(path));
+			AddToGroup(id, clip);
 			return this;
 		}
 		
@@ -203,8 +203,11 @@ namespace LANNEVAN.Sound {
 		public SndMan LoadRandomGroupLocalized(string path, string id, int priority, string channelName = null) {
 			var clips = LocalizationManager.LoadClips(path);
 
-			// This group stores no path, priority or channel; each clip gets them directly below.
+			// The group keeps its path, priority and channel, as InternalCreateGroup's do, for AddToGroup.
 			var group = new RandomGroup();
+			group.path = path;
+			group.priority = priority;
+			group.channel = channelName;
 			for (int i = 0; i < clips.Length; i++) {
 				group.Add(AddClip(clips[i], path + "/item" + i, channelName).SetPriority(priority));
 			}
