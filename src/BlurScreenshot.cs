@@ -14,6 +14,8 @@ public class BlurScreenshot : MonoBehaviour {
 			RenderTexture.active = camera.targetTexture;
 			camera.Render();
 		}
+		// Back to the screen, which ReadPixels reads.
+		RenderTexture.active = null;
 
 		var outputTexture = new Texture2D(Screen.width , Screen.height);
 		outputTexture.ReadPixels(new Rect(0, 0, Screen.width , Screen.height), 0, 0);

@@ -276,9 +276,9 @@ public class BossView : MonoBehaviour {
             }
         }
 
-        // Uses the state read before the vulnerability check, so a switch to Vulnerable takes
-        // effect next step. Idle and Vulnerable do nothing.
-        switch (s) {
+        // Reads the state again, so a switch to Vulnerable just made is not run over by the state it
+        // left. Idle and Vulnerable do nothing.
+        switch (state._) {
             case State.JumpStart:
                 ProcessJumpStart(dt);
                 break;

@@ -64,6 +64,13 @@ public class DrawSword : MonoBehaviour {
     }
 
     /// <summary>
+    /// The material is hidden and not saved, so nothing else destroys it.
+    /// </summary>
+    void OnDestroy() {
+        Destroy(_mat);
+    }
+
+    /// <summary>
     /// Draws only for the main camera and only with at least two points. Width tapers from near
     /// full at the head to zero at the tail; colour lerps from color toward colorEnd.
     /// </summary>
@@ -88,9 +95,9 @@ public class DrawSword : MonoBehaviour {
             var nextCoord = currentCoord.next;
             currentCoord.CalcAboveBelow(halfHeightDelta * current);
             // Angles for middle points use the neighbours on both sides and are cached after first
-            // use.
-            if (prevCoord != null && nextCoord != null) {
-                if (!currentCoord.angleCalc) {
+            // use; the tail keeps its angle and, at zero width, ends the taper.
+            if (prevCoord != null) {
+                if (!currentCoord.angleCalc && nextCoord != null) {
                     currentCoord.angle = Mathf.Atan2(prevCoord.pos.y - nextCoord.pos.y, prevCoord.pos.x - nextCoord.pos.x);
                     currentCoord.angleCalc = true;
                 }

@@ -60,6 +60,7 @@ public class LocalizationLoader : Disposer
             WWW www = new WWW(filePath);
             yield return www;
             title = www.assetBundle;
+            www.Dispose();
             Debug.Log("Title loaded");
 
         }
@@ -84,6 +85,7 @@ public class LocalizationLoader : Disposer
 			WWW www = new WWW(filePath);
 			yield return www;
 			result = www.assetBundle;
+			www.Dispose();
 		}
 		else
 		{

@@ -234,7 +234,8 @@ public class PipeLayoutSystem: Disposable, IStepSystem, ISystem {
 			}
 		}
 		
-		if(maxIterations == 0) {
+		// The post-decrement leaves -1 only when the cap stopped the walk.
+		if(maxIterations < 0) {
 			Debug.Log("<color=red>RUNAWAY LOOP</color>");
 		}
 		

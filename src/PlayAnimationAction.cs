@@ -31,6 +31,7 @@ public class PlayAnimationAction : PlaybackAction
             // If no LoopDelay, add a PlayAnimationThenDestroy component, and set the animation
             var component = clone.AddComponent<PlayAnimationThenDestroy>();
             component._animName = m_animation;
+            component.m_delay = m_delay;
         }
     }
 }

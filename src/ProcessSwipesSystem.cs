@@ -135,8 +135,9 @@ public class ProcessSwipesSystem : Disposable, IEndLoopSystem, IStepSystem, ISys
 								}
 							}
 						}
+						// The index of this ray's point in _positions, which skips rays that missed.
 						if (isHit) {
-							prevHitIndex = j;
+							prevHitIndex = _positions.Count - 1;
 						}
 					}
 				}

@@ -97,7 +97,9 @@ public class SliceScore : MonoBehaviour
 	void Start ()
     {
         // Adding a Text component keeps the alpha update from reading a null label.
-        m_ScoreText = GetComponent<Text>() ?? gameObject.AddComponent<Text>();
+        // An explicit null check: a missing component can be a fake null that ?? would take.
+        m_ScoreText = GetComponent<Text>();
+        if (m_ScoreText == null) m_ScoreText = gameObject.AddComponent<Text>();
 
         // Captured once so that relative curves offset from the spawn point rather than
         // accumulating frame to frame.

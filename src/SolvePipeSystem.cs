@@ -55,7 +55,7 @@ public class SolvePipeSystem : Disposable, IStepSystem, ISystem {
 
 				if (i == 1 && GameObject.Find("StartupLogic"))
 				{
-					GameObject.Find("StartupLogic").GetComponent<AdditiveLoadPipes>().m_sfxWaterFlow.Play();
+					seq.Add(new CallFunction(() => GameObject.Find("StartupLogic").GetComponent<AdditiveLoadPipes>().m_sfxWaterFlow.Play()));
 				}
 
 				PipeNode node = _pipeLayout.queue[i];

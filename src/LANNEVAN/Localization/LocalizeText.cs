@@ -27,7 +27,8 @@ namespace LANNEVAN.Localization
 
 		void Awake()
 		{
-			// The region is fixed at Awake, and SetFont compares against this stored field.
+			// The region is set at Awake and by SetLocalization with a region; SetFont compares
+			// against this stored field.
 			region = LocalizationManager.regionPrefix;
 			SetLocalization(region, this.id);
 		}
@@ -40,6 +41,7 @@ namespace LANNEVAN.Localization
         /// <param name="key"></param>
 		public void SetLocalization(string reg, string key)
 		{
+			region = reg;
 			Text label = GetComponent<Text>();
 
 			if(label != null)

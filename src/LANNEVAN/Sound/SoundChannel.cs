@@ -82,7 +82,7 @@ namespace LANNEVAN.Sound {
 				if (_maxPlaybacks == 1 && usePriority) {
 					var highestPrio = GetHighestPriority();
 					// For example, with active priority 5, a new priority-5 sound plays only if
-					// overwriteSamePriority is set. With nothing active, the highest is 0.
+					// overwriteSamePriority is set. With nothing active, any priority plays.
 					var assignSound = overwriteSamePriority ? sound.priority >= highestPrio : sound.priority > highestPrio;
 					if (assignSound) {
 						// Stopping first completes the old playbacks and returns their sources
@@ -105,9 +105,10 @@ namespace LANNEVAN.Sound {
 			private Playback AssignPlayback (Sound sound, float volume, bool looping) {
 				var playback = new NormalPlayback(pool.Take(), sound, volume, looping);
 				_activePlaybacks.Add(playback);
-				// The connection is kept in _disposables so Dispose can cut it.
-				Action<bool, bool> onComplete = (to, from)=>OnPlaybackCompleted(playback);
-				var connection = playback.complete.changed.Connect(onComplete);
+				// The connection is kept in _disposables so Dispose can cut it, until the playback completes.
+				SignalConnection connection = null;
+				Action<bool, bool> onComplete = (to, from)=>{ OnPlaybackCompleted(playback); _disposables.Remove(connection); connection.Dispose(); };
+				connection = playback.complete.changed.Connect(onComplete);
 				_disposables.Add(connection);
 				return playback;
 			}
@@ -126,8 +127,8 @@ namespace LANNEVAN.Sound {
 
 
 			public int GetHighestPriority () {
-				// Starts at 0, so negative priorities never exceed it.
-				int prio = 0;
+				// Starts below every priority, so an idle channel takes negative ones too.
+				int prio = int.MinValue;
 				var i = _activePlaybacks.Count;
 				while (i-- > 0) {
 					var playback = _activePlaybacks[i];
