@@ -114,7 +114,7 @@ public class GenerateSaucerSystem : Bombe.Disposable, IEndLoopSystem, ISystem
 	{
 		// In dojo mode waves never run out; otherwise the game ends once totalWaves waves have
 		// been spawned.
-		if (GlobalSystems.Get<DojoSystem>().isDojo.data == true || currentWave < totalWaves)
+		if (GlobalSystems.Get<DojoSystem>().isDojo._ == true || currentWave < totalWaves)
 		{
 			_generateNew = true;
 		}

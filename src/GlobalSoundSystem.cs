@@ -65,7 +65,7 @@ public class GlobalSoundSystem : Disposable, IStepSystem, ISystem
 		backgroundMusic.clip = music;
 		backgroundMusic.volume = volume;
 		backgroundMusic.loop = true;
-		backgroundMusicVolume.value = volume;
+		backgroundMusicVolume._ = volume;
 
 		if(!backgroundMusic.isPlaying)
 		{
@@ -109,11 +109,11 @@ public class GlobalSoundSystem : Disposable, IStepSystem, ISystem
 		if(!isFocused)
 		{
 			_prevUnpausedMusicVolume = backgroundMusicVolume;
-			backgroundMusicVolume.value = 0f;
+			backgroundMusicVolume._ = 0f;
 		}
 		else
 		{
-			backgroundMusicVolume.value = _prevUnpausedMusicVolume;
+			backgroundMusicVolume._ = _prevUnpausedMusicVolume;
 		}
 	}
 

@@ -25,7 +25,7 @@ public class GlobalSystems : MonoBehaviour
 
 	void OnApplicationFocus(bool isFocused)
 	{
-		_systems.Get<FocusSystem>(true).hasFocus.value = isFocused;
+		_systems.Get<FocusSystem>(true).hasFocus._ = isFocused;
 	}
 
 	void Update()

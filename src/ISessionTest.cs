@@ -294,7 +294,7 @@ public class ScoreAtLeast : IAchievementTest, ISessionTest
 	{
 		// Adventure only tests never unlock while in the dojo.
 		if (_adventureOnly
-			&& GlobalSystems.Get<DojoSystem>().isDojo.isTrue)
+			&& GlobalSystems.Get<DojoSystem>().isDojo._)
 		{
 			return false;
 		}

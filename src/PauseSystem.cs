@@ -28,12 +28,12 @@ public class PauseSystem : Disposable, IStepSystem, ISystem
 				// The behavior is saved and restored too, so an animation running on timeScale
 				// carries on after unpause.
 				_timescaleBehavior = _timeSystem.timeScale.behavior;
-				_prevTimescale = _timeSystem.timeScale.value;
-				_timeSystem.timeScale.value = 0f;
+				_prevTimescale = _timeSystem.timeScale._;
+				_timeSystem.timeScale._ = 0f;
 			}
 			else
 			{
-				_timeSystem.timeScale.value = _prevTimescale;
+				_timeSystem.timeScale._ = _prevTimescale;
 				_timeSystem.timeScale.behavior = _timescaleBehavior;
 			}
 		}

@@ -37,7 +37,7 @@ public class PizzaLauncher : MonoBehaviour
 			_particleAim.startColor = new Color(_particleAim.startColor.r,
 			                                    _particleAim.startColor.g,
 			                                    _particleAim.startColor.b,
-			                                    _particleAlpha.value);
+			                                    _particleAlpha._);
 		});
 
 		shootPosition = transform.FindChild("ShootPosition");

@@ -24,7 +24,7 @@ public class PizzaLauncherFootbot : MonoBehaviour
 
 	public bool isDefeated { get { return _defeated; } }
 	public bool isInvulnerable { get { return _invulnerable; } }
-	public float speedScale { get { return _speedScale.value; } }
+	public float speedScale { get { return _speedScale._; } }
 
 	// Use this for initialization
 	void Awake ()
@@ -37,7 +37,7 @@ public class PizzaLauncherFootbot : MonoBehaviour
 
 	public void SetSpeed(float f)
     {
-		_speedScale.value = f;
+		_speedScale._ = f;
     }
 
 	public void Defeat()
@@ -65,7 +65,7 @@ public class PizzaLauncherFootbot : MonoBehaviour
 		// With timeToSlow 0 the robot leaves invulnerability on its first update.
 		if(_invulnerable && (timeToSlow == 0 ||Time.time - timeSinceSpawn > lifetime)) {
 			_invulnerable = false;
-			_speedScale.value = 1;
+			_speedScale._ = 1;
 		}
 
 		if(timeToSlow != 0 && !_slowed && Time.time - timeSinceSpawn > timeToSlow) {
@@ -74,7 +74,7 @@ public class PizzaLauncherFootbot : MonoBehaviour
 			// Eases to a quarter of the current speed over 1s, never below 0.25.
 			scr.Run(
 				new Sequence( 
-					new AnimateTo(_speedScale, Mathf.Max(0.25f*_speedScale.value, 0.25f), 1, Ease.QuadOut)
+					new AnimateTo(_speedScale, Mathf.Max(0.25f*_speedScale._, 0.25f), 1, Ease.QuadOut)
 				       	)
 				);
 		}

@@ -83,7 +83,7 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 			return;
 		}
 		_recoilAngle.Update(_manager.stepDeltaTime);
-		m_launcherRotation = Mathf.Clamp(_recoilAngle.value, MIN_ROTATION, MAX_ROTATION);
+		m_launcherRotation = Mathf.Clamp(_recoilAngle._, MIN_ROTATION, MAX_ROTATION);
 		signalInputSwipe.Emit(m_launcherRotation);
 	}
 
@@ -211,7 +211,7 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 	private void RecoilPosition()
 	{
 		_recoiling = true;
-		_recoilAngle.value = m_launcherRotation;
+		_recoilAngle._ = m_launcherRotation;
 		Script scr = Camera.main.gameObject.AddComponent<Script>().DestroyOnComplete();
 		scr.Run(
 			new Sequence( 

@@ -25,9 +25,9 @@ public class PreloadTransitionController : MonoBehaviour {
 	void Start () {
 		PauseSystem pauser = GlobalSystems.Get<PauseSystem>(true);
 		// Pausing sets timeScale to 0, so the animator and script run on unscaled time.
-		if(pauser.isPaused.value == false && isTransitionIn)
+		if(pauser.isPaused._ == false && isTransitionIn)
 		{
-			pauser.isPaused.value = true;
+			pauser.isPaused._ = true;
 		}
 
 		if(!isTransitionIn)
@@ -51,7 +51,7 @@ public class PreloadTransitionController : MonoBehaviour {
 			script.Add(new CallFunction(delegate() {
 				Debug.Log("Unpausing.");
 				// Unpausing here restores the time scale saved when the transition in paused.
-				GlobalSystems.Get<PauseSystem>(true).isPaused.value = false;
+				GlobalSystems.Get<PauseSystem>(true).isPaused._ = false;
 				if(rootObject != null)
 				{
 					Destroy(rootObject);

@@ -152,12 +152,12 @@ public class Preloader : MonoBehaviour {
 		
 		if(loadMarker != null)
 		{
-			loadMarker.transform.position = new Vector3(_startPosition+(_percent.value*(_finishPosition-_startPosition)), loadMarker.transform.position.y, loadMarker.transform.position.z);
-			loaderBarOverImage.fillAmount = _percent.value;
+			loadMarker.transform.position = new Vector3(_startPosition+(_percent._*(_finishPosition-_startPosition)), loadMarker.transform.position.y, loadMarker.transform.position.z);
+			loaderBarOverImage.fillAmount = _percent._;
 		}
 		
 		// _exiting makes sure that activation and the transition out happen only once.
-		if(_percent.value >= 1 && !_exiting)
+		if(_percent._ >= 1 && !_exiting)
 		{
 			_exiting = true;
 			GameObject prefab = Resources.Load<GameObject>("TransitionOut");

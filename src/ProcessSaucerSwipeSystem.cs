@@ -40,7 +40,7 @@ public class ProcessSaucerSwipeSystem : Disposable, IEndLoopSystem, ISystem
 		_scoreUI = GameObject.Find("ScoreUIHacking").GetComponent<ScoreUIHacking>();
 		_tracker = manager.Get<SessionTrackingSystem>(false);
 		
-		_isDojo = GlobalSystems.Get<DojoSystem>().isDojo.data;
+		_isDojo = GlobalSystems.Get<DojoSystem>().isDojo._;
 	}
 	
 	/// <summary>
@@ -100,7 +100,7 @@ public class ProcessSaucerSwipeSystem : Disposable, IEndLoopSystem, ISystem
 			if (_swipeSystem.swipeables.Count == 0)
 			{				
 				// A dojo game whose timer has already ended does not start another wave.
-				if (!GlobalSystems.Get<DojoSystem>().isDojo.data || !_manager.Get<EndTimedGameSystem>().endGame)
+				if (!GlobalSystems.Get<DojoSystem>().isDojo._ || !_manager.Get<EndTimedGameSystem>().endGame)
 				{
 					if (!_manager.Has<TutorialHandSystem>())
 					{

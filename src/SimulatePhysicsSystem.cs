@@ -39,7 +39,7 @@ public class SimulatePhysicsSystem : Disposable, IEndLoopSystem, IStepSystem, IS
 		// The time scale is animated first so this step already uses its new value.
 		timeScale.Update(_manager.stepDeltaTime);
 
-		float deltaTimeWithScale = _manager.stepDeltaTime * timeScale.current;
+		float deltaTimeWithScale = _manager.stepDeltaTime * timeScale._;
 		
 		Vector3 deltaScale = new Vector3 (deltaTimeWithScale,deltaTimeWithScale,deltaTimeWithScale);
 		Vector3 airResistance = new Vector3 (0.01f,0.01f,0.01f);

@@ -23,11 +23,6 @@ namespace Bombe
 			}
 		}
 
-		public float current
-		{
-			get { return _; }
-		}
-
 		/// <summary>
 		/// Null when nothing animates the value; setting it replaces the running behavior.
 		/// </summary>

@@ -5,7 +5,6 @@ namespace Bombe
 {
 	/// <summary>
 	/// A value that emits changed (new value, then old value) when set to something different.
-	/// _, value and data are the same value under the names its callers use.
 	/// </summary>
 	public class Value<T>
 	{
@@ -31,22 +30,6 @@ namespace Bombe
 					changed.Emit(value, old);
 				}
 			}
-		}
-
-		public T value
-		{
-			get { return _; }
-			set { _ = value; }
-		}
-
-		public T data
-		{
-			get { return _; }
-		}
-
-		public bool isTrue
-		{
-			get { return _value is bool && (bool)(object)_value; }
 		}
 
 		public static implicit operator T(Value<T> value)
