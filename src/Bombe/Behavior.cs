@@ -1,6 +1,3 @@
-using Bombe;
-using UnityEngine;
-
 namespace Bombe
 {
 	/// <summary>

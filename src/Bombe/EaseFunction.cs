@@ -1,9 +1,7 @@
-using UnityEngine;
-
 namespace Bombe
 {
 	/// <summary>
 	/// Any method taking and returning one float fits, including lambdas.
 	/// </summary>
-	public delegate float EaseFunction(float nValue);
+	public delegate float EaseFunction(float t);
 }
