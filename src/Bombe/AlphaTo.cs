@@ -5,10 +5,8 @@ namespace Bombe
 {
 	
 	/// <summary>
-	/// Alpha to.
-	/// 
-	/// This action will override the alpha value of both a CanvasRenderer and
-	/// renderer.material.
+	/// Fades to an alpha: a CanvasGroup's, or else that of the material of the first Renderer on
+	/// the transform or its children, or failing that of the first CanvasRenderer there.
 	/// </summary>
 	public class AlphaTo : IAction
 	{
@@ -63,7 +61,7 @@ namespace Bombe
 				if ( _canvasGroup == null )
 				{
 					// A Renderer found in the children takes precedence over a CanvasRenderer;
-					// only the first match of each is faded.
+					// only the first match is faded.
 					_renderer = _transform.GetComponentInChildren<Renderer>();
 					if ( _renderer != null )
 					{
