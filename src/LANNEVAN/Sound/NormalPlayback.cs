@@ -49,7 +49,7 @@ namespace LANNEVAN.Sound {
         /// Saves the caller's own pause state on game pause and restores it on resume, so a sound
         /// paused by the caller stays paused.
         /// </summary>
-        protected void OnGamePaused (bool isGamePaused, bool a) {
+        protected void OnGamePaused (bool isGamePaused, bool from) {
             if (isGamePaused) {
                 _wasPaused = paused._;
                 paused._ = true;

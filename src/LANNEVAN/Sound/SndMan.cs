@@ -119,8 +119,8 @@ namespace LANNEVAN.Sound {
 		public Sound AddClip(AudioClip clip, string id, string channelName = null) {
 			// A null channel name falls back to defaultChannel. An unknown name yields a null
 			// channel, so the channel must be created before its sounds are added.
-			SoundChannel SndChnl = channelName != null ? GetChannel(channelName) : GetChannel(defaultChannel);
-			Sound newSound = new Sound(clip, SndChnl);
+			SoundChannel channel = channelName != null ? GetChannel(channelName) : GetChannel(defaultChannel);
+			Sound newSound = new Sound(clip, channel);
 			newSound.id = id;
 			// Dictionary.Add throws on a duplicate id.
 			_sounds.Add(id, newSound);
@@ -161,7 +161,7 @@ namespace LANNEVAN.Sound {
 		public SndMan CreateGroup(string id, int priority, string channelName = null) {
 			
 			// For id "hit", items become "__grouphit/item0", "__grouphit/item1", and so on.
-			var group = InternalCreateGroup("__group" + id, id, priority, channelName);
+			InternalCreateGroup("__group" + id, id, priority, channelName);
 
 			return this;
 		}

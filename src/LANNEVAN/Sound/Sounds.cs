@@ -18,10 +18,7 @@ namespace LANNEVAN.Sound {
 		}
 
 		public Playback Play(float volume = 1) {
-
-			var backer = _channel.Play(this, volume, false);
-
-			return backer;
+			return _channel.Play(this, volume, false);
 		}
 
 		public Playback Loop(float volume = 1) {
