@@ -77,12 +77,12 @@ namespace LANNEVAN.Localization
 			// tried before .mp3.
 			string finalPath = localizationPath + "/" + regionPrefix + "/" + path;
 			// Throws if no bundle has been set yet.
-			System.Func<string, AudioClip> CheckExtension = loadedBundle.LoadAsset<AudioClip>; 
+			System.Func<string, AudioClip> loadAsset = loadedBundle.LoadAsset<AudioClip>; 
 			
-			AudioClip result = CheckExtension(finalPath + ".wav");
+			AudioClip result = loadAsset(finalPath + ".wav");
 			if(result == null)
 			{
-				result = CheckExtension(finalPath + ".mp3");
+				result = loadAsset(finalPath + ".mp3");
 			}
 
 			return result;

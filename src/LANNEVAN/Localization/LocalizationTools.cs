@@ -43,21 +43,21 @@ namespace LANNEVAN.Localization
 			{
 				try
 				{
-					var c = new AndroidJavaClass("java.util.Locale");
-					var l = c.CallStatic<AndroidJavaObject>("getDefault");
-					var s = l.Call<String>("toString");
+					var localeClass = new AndroidJavaClass("java.util.Locale");
+					var locale = localeClass.CallStatic<AndroidJavaObject>("getDefault");
+					var localeName = locale.Call<String>("toString");
 
 					// A Java locale string like "en_US" becomes language "en" and region "en-US".
 					// Parts after the second underscore are dropped.
-					var locArray = s.Split('_');
+					var locArray = localeName.Split('_');
 					_language = locArray[0];
 				
-					s = _language;
+					localeName = _language;
 					if(locArray.Length > 1)
 					{
-						s = _language + "-" + locArray[1];
+						localeName = _language + "-" + locArray[1];
 					}
-					_region = s;
+					_region = localeName;
 				}
 				catch(Exception)
 				{
