@@ -37,8 +37,5 @@ namespace Spine
 
 	public class ExposedList<T> : List<T> { }
 
-	public class AtlasPage
-	{
-		public string name;
-	}
+	public class AtlasPage { }
 }
