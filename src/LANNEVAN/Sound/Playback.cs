@@ -2,7 +2,7 @@ using Bombe;
 
 namespace LANNEVAN.Sound {
 	/// <summary>
-	/// Class to hold sound
+	/// A sound as it plays
 	/// </summary>
 	public interface Playback : Disposable {
 	/// <summary>
