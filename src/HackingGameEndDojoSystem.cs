@@ -31,9 +31,8 @@ public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 	public void Step ()
 	{
 		bool hasZeroScore = false;
-		// Mended: the !running check alone re-armed the end once its script ended (the timer stays
-		// out), and the second pass read the session EndSession had cleared and threw; _ended
-		// starts it once.
+		// _ended starts the end once: the timer stays out after its script ends, and a second pass
+		// would read the session that EndSession has cleared.
 		if (_timedGame.percentage <= 0 && !_ended)
 		{
 			_ended = true;
@@ -53,9 +52,8 @@ public class HackingGameEndDojoSystem : Disposable, IStepSystem, ISystem
 					new CallFunction(() =>
 					{
 						ScreenCapSystem screenCap = GlobalSystems.Get<ScreenCapSystem>();
-						// Once() lets the completion handler run a single time. Mended: Goto was
-						// also called straight after the capture request, so the results scene was
-						// asked for twice; the capture's completion goes there.
+						// Once() lets the completion handler run a single time; only the capture's
+						// completion goes to the results scene.
 						_screenCapHandle = screenCap.completed.Connect(() =>
 						{
 							Debug.Log ("Screen cap done!");

@@ -26,8 +26,7 @@ public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 	
 	public void Step ()
 	{
-		// Mended: guarded by !running alone, the exit re-armed once its script ended (gameComplete
-		// stays true), ending the session and going to the results again; _ended starts it once.
+		// _ended starts the exit once, as gameComplete stays true after its script ends.
 		if (_saucerGenerator.gameComplete && !_ended)
 		{
 			_ended = true;
@@ -45,8 +44,7 @@ public class HackingGameEndSystem : Disposable, IStepSystem, ISystem
 							Debug.Log ("Screen cap done!");
 							Preloader.Goto("ResultsScene");
 						}).Once();
-						// Mended: Goto was also called here, straight after the capture request, so
-						// the results were asked for twice; the capture's completion goes there.
+						// Only the capture's completion goes to the results scene.
 						screenCap.CaptureBlurred(6, 1);
 					})
 				)

@@ -46,8 +46,7 @@ public class Level21System
 
     void IsSwiped(Swipeable item)
     {
-        // Matches the item id exactly; an item with any other id never triggers the line. (Mended:
-        // it compared itemMeta.name, the asset's name, where every other place uses itemMeta.id.)
+        // Matches the item id exactly; an item with any other id never triggers the line.
         if (!_playedHumorous && item.itemMeta.id == "waterBalloon")
         {
             _playedHumorous = true;

@@ -32,8 +32,8 @@ public class PipeLevelTutorial2Systems : LevelSystems {
 
         // Tutorial lines on the "vo" channel use priorities 4 to 8, in teaching order.
         sounds.LoadLocalized("Level1-3Tutorial/Level1-3Tutorial_628", "tutorial_youtryit").SetPriority(4);
-        // Mended: loaded as "tutorial_inactive", while PipeTutorialSystem plays it as "tutorial_ifconnected", the
-        // name PipeLevelTutorialSystems gives the same line.
+        // PipeTutorialSystem plays this line as "tutorial_ifconnected", the name that
+        // PipeLevelTutorialSystems gives it too.
         sounds.LoadLocalized("Level1-3Tutorial/Level1-3Tutorial_629", "tutorial_ifconnected").SetPriority(5);
         sounds.LoadLocalized("Level1-3Tutorial/Level1-3Tutorial_630", "tutorial_inactivehint").SetPriority(6);
         sounds.LoadLocalized("Level1-3Tutorial/Level1-3Tutorial_631", "tutorial_youtryitalt").SetPriority(7);
@@ -41,10 +41,9 @@ public class PipeLevelTutorial2Systems : LevelSystems {
     }
 
     protected override void AddSystems() {
-        // PipeTutorialSystem is added first. It reads MouseInputSystem only in Initialize, which
-        // presumably runs once all systems are added.
-        // Mended: PipeTutorialSystem.Initialize gets the CanvasTutorialHandSystem, which was not added here; it now
-        // comes first, before PipeTutorialSystem, as in PipeLevelTutorialSystems.
+        // CanvasTutorialHandSystem is added before PipeTutorialSystem, as in PipeLevelTutorialSystems.
+        // PipeTutorialSystem reads it and MouseInputSystem only in Initialize, which runs once all
+        // systems are added.
         systems.Add<CanvasTutorialHandSystem>();
         systems.Get<CanvasTutorialHandSystem>().SetParent("CanvasOverlay");
         systems.Get<CanvasTutorialHandSystem>().SetScale(0.75f);

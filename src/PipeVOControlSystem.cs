@@ -80,8 +80,8 @@ public class PipeVOControlSystem : Disposable, IStepSystem, ISystem {
 			if (GlobalSystems.Get<DojoSystem> ().isDojo._) {
 				_clockSystem.enabled = true;
 			}
-			// Mended: OnSolved and OnFlowed were connected here a second time (Initialize connects them, and this
-			// system lives as long as the host), so each ran twice an event.
+			// OnSolved and OnFlowed stay connected from Initialize, as this system lives as long as
+			// the host.
 			if (!GlobalSystems.Get<DojoSystem> ().isDojo._) {
 				_isFirstLevel = true;
 			}
