@@ -65,34 +65,34 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 
 		if(item.itemMeta != null && item.itemMeta.destructResource != null)
 		{
-			GameObject 終わ = null;
+			GameObject remains = null;
 
 			// A valid variant uses its matching end prefab; otherwise the default destruct
 			// resource is used.
 			if(item.variant > -1 && item.itemMeta.endVariants.Length > item.variant) 
 			{
-				終わ = (GameObject)GameObject.Instantiate(item.itemMeta.endVariants[item.variant], iT.position, iT.rotation);
+				remains = (GameObject)GameObject.Instantiate(item.itemMeta.endVariants[item.variant], iT.position, iT.rotation);
 			}
 
-			if(終わ == null) 
+			if(remains == null) 
 			{
-				終わ = (GameObject)GameObject.Instantiate(item.itemMeta.destructResource, iT.position, iT.rotation);
+				remains = (GameObject)GameObject.Instantiate(item.itemMeta.destructResource, iT.position, iT.rotation);
 			}
 			
 
-			終わ.transform.localScale = iT.localScale;
+			remains.transform.localScale = iT.localScale;
 
 			if(item.itemMeta.burstables != null && item.itemMeta.burstables.Length > 0 && spawnBurstables == true) 
 			{
 				// Random.Next's upper bound is exclusive, so maxBurstSpawn itself is never drawn.
 				int numToSpawn = _rand.Next(item.itemMeta.minBurstSpawn, item.itemMeta.maxBurstSpawn);
-				float maxDistance = 60;
+				float spreadAngle = 60;
 				// Burst pieces fan over 60 degrees centred on straight up, from 60 to 120 degrees.
 				// With 3 pieces the angles are 60, 90 and 120.
-				float originAngle = 90 - maxDistance * 0.5f;
+				float originAngle = 90 - spreadAngle * 0.5f;
 				// With one piece this divides by zero, but that case uses the fixed upward
 				// velocity instead.
-				float angleIncrement = maxDistance / (numToSpawn - 1);
+				float angleIncrement = spreadAngle / (numToSpawn - 1);
 
 				for(int i = 0; i < numToSpawn; i++) 
 				{
@@ -131,7 +131,7 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 
 			if(_spineSystem != null && !item.type.Equals(SwipeType.Special)) 
 			{
-				SkeletonAnimation[] anims = 終わ.GetComponentsInChildren<SkeletonAnimation>();
+				SkeletonAnimation[] anims = remains.GetComponentsInChildren<SkeletonAnimation>();
 
 				for(int i = 0; i < anims.Length; i++)
 				{
@@ -144,7 +144,7 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 			AreaOfEffect aoe = null;
 			if(_aoeSystem != null) 
 			{
-				aoe = 終わ.GetComponent<AreaOfEffect>();
+				aoe = remains.GetComponent<AreaOfEffect>();
 				if(aoe != null)
 				{
 					aoe.SetSystem(_aoeSystem);
@@ -153,7 +153,7 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 			
 
 
-			SimPhysics[] children = 終わ.GetComponentsInChildren<SimPhysics>();
+			SimPhysics[] children = remains.GetComponentsInChildren<SimPhysics>();
 
 			for(int i = 0; i < children.Length; i++)
 			{
@@ -206,11 +206,10 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 					if(item.type == SwipeType.KraangOrb)
 					{
 						child.mass = 1.5f;
-						float concat = -5;
 						// The y value is the smaller of the hit-normal term and -5, so it is never
 						// above -5.
 						child.velocity = new Vector3(item.hit.Value.normal.x * 25,
-						                             Mathf.Min(Mathf.Abs(item.hit.Value.normal.y) * 200, concat),
+						                             Mathf.Min(Mathf.Abs(item.hit.Value.normal.y) * 200, -5),
 						                             0);
 					}
 					else 
@@ -249,18 +248,18 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 
 			if(_deadParticles != null) 
 			{
-				_deadParticles.AddParticleSystem(終わ.GetComponentsInChildren<ParticleSystem>());
-				_deadParticles.AddGameObject(終わ);
+				_deadParticles.AddParticleSystem(remains.GetComponentsInChildren<ParticleSystem>());
+				_deadParticles.AddGameObject(remains);
 			}	
 
 			// With several pieces they are detached and the empty shell is destroyed unless it
 			// carries an area of effect.
 			if(children.Length > 1)
 			{
-				終わ.transform.DetachChildren();
+				remains.transform.DetachChildren();
 				if(aoe == null) 
 				{
-					GameObject.Destroy(終わ);
+					GameObject.Destroy(remains);
 				}
 			}
 

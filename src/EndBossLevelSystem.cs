@@ -38,8 +38,8 @@ public class EndBossLevelSystem : Bombe.Disposable, IStepSystem, ISystem
 			// Any one boss swipe this step is enough; the scan stops at the first.
 			while(i --> 0)
 			{
-				Swipeable swip = _swipes.swipesTriggered[i];
-				if(swip.type.Equals(SwipeType.Boss))
+				Swipeable swipe = _swipes.swipesTriggered[i];
+				if(swipe.type.Equals(SwipeType.Boss))
 				{
 					swipedBoss = true;
 					break;

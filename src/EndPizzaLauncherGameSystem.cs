@@ -100,11 +100,11 @@ public class EndPizzaLauncherGameSystem : Disposable, IStepSystem, ISystem {
 								bool zeroScore = false;
 								// Score is read before EndSession so the zero-score outro can be
 								// chosen.
-								SessionTrackingSystem _sessionTracking = _manager.Get<SessionTrackingSystem>(false);
-								if (_sessionTracking != null)
+								SessionTrackingSystem sessionTracking = _manager.Get<SessionTrackingSystem>(false);
+								if (sessionTracking != null)
 								{
-									zeroScore = (_sessionTracking.session.score == 0);
-									_sessionTracking.EndSession();
+									zeroScore = (sessionTracking.session.score == 0);
+									sessionTracking.EndSession();
 								}
 
 								if (zeroScore)

@@ -39,7 +39,7 @@ public class HackingLevelSystems : LevelSystems {
 	// Add all systems you will use in your level
     protected override void AddSystems() {
 		// Dojo mode swaps in its own puzzle manifest.
-		var dojoBoard = _isDojo ? dojoPuzzles : standardPuzzles;
+		var puzzles = _isDojo ? dojoPuzzles : standardPuzzles;
 
 		// Systems are added in this order; the later input, board and cleanup steps depend on it.
 		systems
@@ -54,7 +54,7 @@ public class HackingLevelSystems : LevelSystems {
 			.Add<ProcessSaucerSwipeSystem>()
 			.Add<SaucerSwipedVOSystem>()
 			.Add<SaucerInactivityVOSystem>()
-			.Add(new BoardGeneratorSystem(dojoBoard, fourButtonBoards, sixButtonBoards, eightButtonBoards))
+			.Add(new BoardGeneratorSystem(puzzles, fourButtonBoards, sixButtonBoards, eightButtonBoards))
 			.Add<HighlightBoardPatternSystem>()
 			.Add<SimulatePhysicsSystem>()
 			.Add<DestructSwipeableSystem>()

@@ -79,8 +79,8 @@ public class HighlightBoardPatternSystem : Disposable, IStepSystem, ISystem
 				{
 					// Copied to a local so each closure captures its own highlight index rather
 					// than the shared counter.
-					int j2 = index;
-					highlightPattern.Add(new CallFunction(() => {_gameBoard.view.HighlightSequence(j2); }));
+					int highlightIndex = index;
+					highlightPattern.Add(new CallFunction(() => {_gameBoard.view.HighlightSequence(highlightIndex); }));
 					HackingLogic.Symbol symbol = _gameBoard.currentBoard.sequence[i];
 					AddSymbolSound(highlightPattern, symbol);
 					

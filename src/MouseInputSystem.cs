@@ -20,14 +20,14 @@ public class MouseInputSystem : Bombe.Disposable, IStepSystem, ISystem
 		if(enabled) {
 			int state = Input.GetMouseButton(0) ? 1 : 0;
 			// The camera's negated z is used as depth so the mouse maps onto the z 0 plane.
-			Vector3 shift = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y,  -Camera.main.transform.position.z));
+			Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y,  -Camera.main.transform.position.z));
 			// Input is only sent when the position or button state changes, so a still mouse adds
 			// nothing.
-			if(prevX != shift.x || prevY != shift.y || _prevState != state)
+			if(prevX != worldPos.x || prevY != worldPos.y || _prevState != state)
 			{
-				_inputProcessor.AddInput(shift.x, shift.y, state);
-				prevX = shift.x;
-				prevY = shift.y;
+				_inputProcessor.AddInput(worldPos.x, worldPos.y, state);
+				prevX = worldPos.x;
+				prevY = worldPos.y;
 			}
 			_prevState = state;
 		}

@@ -39,19 +39,19 @@ public class PipeLayoutSystem: Disposable, IStepSystem, ISystem {
 	
 		if (GameObject.Find ("StartupLogic") != null) {
 			AdditiveLoadPipes logic = GameObject.Find ("StartupLogic").GetComponent<AdditiveLoadPipes>();
-			foreach (PipeNode nodedd in nodes) {
+			foreach (PipeNode node in nodes) {
 				// Nodes with distractor ID -1 are always kept; others only if their ID is in the
 				// enabled list.
-				if(nodedd.m_distractorID != -1) {
+				if(node.m_distractorID != -1) {
 					for(int i = 0; i < logic.enableDistractorID.Length; i++) {
-						if (nodedd.m_distractorID == logic.enableDistractorID[i]) {
-							nodedd.distractorEnabled = true;
+						if (node.m_distractorID == logic.enableDistractorID[i]) {
+							node.distractorEnabled = true;
 							break;
 						}
 					}
 				}
 				else {
-					nodedd.distractorEnabled = true;
+					node.distractorEnabled = true;
 				}
 			}
 		}
@@ -96,11 +96,11 @@ public class PipeLayoutSystem: Disposable, IStepSystem, ISystem {
 		if (_lastSeed == -1)
 		{
 			System.Random seedGenerator = new System.Random();
-			int value = seedGenerator.Next(1, int.MaxValue);
+			int seed = seedGenerator.Next(1, int.MaxValue);
 			
-			_random = new System.Random(value);
+			_random = new System.Random(seed);
 			
-			_communicator.lastSeed = value;
+			_communicator.lastSeed = seed;
 		}
 		else {
 			_random = new System.Random(_lastSeed);
@@ -139,39 +139,39 @@ public class PipeLayoutSystem: Disposable, IStepSystem, ISystem {
 		rotated = new PipeNode[m];
 		
 		while(m-- > 0) {
-			int value2 = _random.Next(0, pipes.Count);
-			PipeNode node2 = pipes[value2];
+			int index = _random.Next(0, pipes.Count);
+			PipeNode pipe = pipes[index];
 			
-			rotated[m] = node2;
+			rotated[m] = pipe;
 			
-			int value3 = -1;
+			int newState = -1;
 			// Ends because the node has at least two states, so a state other than the initial one
 			// always exists.
 			do {
-				value3 = _random.Next(0, node2.states.Length);
-			} while(value3 == node2.initialState);
+				newState = _random.Next(0, pipe.states.Length);
+			} while(newState == pipe.initialState);
 
-			node2.state._ = value3;
+			pipe.state._ = newState;
 			
-			node2.transform.rotation = Quaternion.Euler(
+			pipe.transform.rotation = Quaternion.Euler(
 				new Vector3(
-					node2.transform.rotation.eulerAngles.x,
-					node2.transform.rotation.eulerAngles.y,
-					node2.states[value3]
+					pipe.transform.rotation.eulerAngles.x,
+					pipe.transform.rotation.eulerAngles.y,
+					pipe.states[newState]
 				)
 			);
 		
-			Swipeable swipeable = node2.gameObject.AddComponent<Swipeable>();
+			Swipeable swipeable = pipe.gameObject.AddComponent<Swipeable>();
 			swipeable.SetSystem(swipeSystem);
 			// int.MaxValue effectively lets the player swipe without limit.
 			swipeable.numSwipes = int.MaxValue;
 		
 			if(tapSystem != null) {
-				Tappable tappable = node2.gameObject.AddComponent<Tappable>();
+				Tappable tappable = pipe.gameObject.AddComponent<Tappable>();
 				tapSystem.AddItem(tappable);
 			}
 
-			pipes.RemoveAt(value2);
+			pipes.RemoveAt(index);
 		}
 		
 		// The start node is the valve; it must be assigned before Initialize or this line throws.
