@@ -31,7 +31,7 @@ public class CanvasTutorialHandSystem : Disposable, IStepSystem, ISystem {
         }
 
         if (_tutorialHand == null) {
-            _tutorialHand = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("CanvasTutorialHandResource"));
+            _tutorialHand = GameObject.Instantiate(Resources.Load<GameObject>("CanvasTutorialHandResource"));
             // Parent is looked up by name, defaulting to "Canvas"; SetParent and SetScale only
             // affect a hand not yet created.
             _tutorialHand.transform.SetParent(GameObject.Find(_parent == null ? "Canvas" : _parent).transform );

@@ -71,12 +71,12 @@ public class DestructSwipeableSystem : Disposable, IStepSystem, ISystem
 			// resource is used.
 			if(item.variant > -1 && item.itemMeta.endVariants.Length > item.variant) 
 			{
-				remains = (GameObject)GameObject.Instantiate(item.itemMeta.endVariants[item.variant], iT.position, iT.rotation);
+				remains = GameObject.Instantiate(item.itemMeta.endVariants[item.variant], iT.position, iT.rotation);
 			}
 
 			if(remains == null) 
 			{
-				remains = (GameObject)GameObject.Instantiate(item.itemMeta.destructResource, iT.position, iT.rotation);
+				remains = GameObject.Instantiate(item.itemMeta.destructResource, iT.position, iT.rotation);
 			}
 			
 

@@ -54,9 +54,7 @@ public class DisplayScoreSystem : Bombe.Disposable, IEndLoopSystem, IStepSystem,
 			}
 			
 		}
-		var swipes = _swipeSystem.swipesTriggered;
-		int score = _scoreSystem.pointsTriggered;
-		_scoreToAdd += score;
+		_scoreToAdd += _scoreSystem.pointsTriggered;
 		if(_scoreToAdd != 0 &&  _scoreUI != null)
 		{
 			_scoreUI.SetScore(_scoreSystem.score);
@@ -75,17 +73,16 @@ public class DisplayScoreSystem : Bombe.Disposable, IEndLoopSystem, IStepSystem,
 
 	private void DisplaySwipeScore(int score)
 	{
-		GameObject go = GameObject.Instantiate(_prefab) as GameObject;
+		GameObject go = GameObject.Instantiate(_prefab);
 		go.name = "Score_" + score;
 		go.transform.SetParent(_canvas.transform);
-		RectTransform comRect = _canvas.GetComponent<RectTransform>();
+		RectTransform canvasRect = _canvas.GetComponent<RectTransform>();
 		
 		// The hit is projected at z 0 to viewport space (0..1), then scaled by the canvas size and
 		// scale to give an overlay position.
-		Vector2 shift = Camera.main.WorldToViewportPoint(new Vector3(_lastPosition.x, _lastPosition.y, 0));
-		Vector2 rel = new Vector2(shift.x,shift.y);
+		Vector2 viewportPos = Camera.main.WorldToViewportPoint(new Vector3(_lastPosition.x, _lastPosition.y, 0));
 
-		go.GetComponent<RectTransform>().position = new Vector2(rel.x * comRect.sizeDelta.x * comRect.transform.localScale.x, rel.y * comRect.sizeDelta.y * comRect.transform.localScale.y);
+		go.GetComponent<RectTransform>().position = new Vector2(viewportPos.x * canvasRect.sizeDelta.x * canvasRect.transform.localScale.x, viewportPos.y * canvasRect.sizeDelta.y * canvasRect.transform.localScale.y);
 		
 		UnityEngine.UI.Text t = go.GetComponent<UnityEngine.UI.Text>();
 		t.horizontalOverflow = HorizontalWrapMode.Overflow;

@@ -60,10 +60,10 @@ public class EndTimedGameSystem : Bombe.Disposable, IStepSystem, ISystem
 		
 		// The dojo timer prefab is only created for the pipe voice or saucer modes; other dojo
 		// rounds get no HUD timer, which is why Step checks _HUDImage for null.
-		if(GlobalSystems.Get<DojoSystem>(true).isDojo.@_)
+		if(GlobalSystems.Get<DojoSystem>(true).isDojo._)
 		{
 			if(_manager.Has<PipeVOControlSystem>()){
-				_HUDtimer = GameObject.Instantiate(Resources.Load("TimerTextDojoPrefab") as GameObject) as GameObject;
+				_HUDtimer = GameObject.Instantiate(Resources.Load("TimerTextDojoPrefab") as GameObject);
 				_HUDtimer.transform.SetParent(GameObject.Find("CanvasOverlay").transform);
 				_HUDtimer.transform.SetAsFirstSibling();
 				_HUDImage = _HUDtimer.transform.FindChild("Fill").GetComponent<UnityEngine.UI.Image>();
@@ -73,7 +73,7 @@ public class EndTimedGameSystem : Bombe.Disposable, IStepSystem, ISystem
         
 			}else if(_manager.Has<ProcessSaucerSwipeSystem>()){
 				_saucerGenerator = manager.Get<GenerateSaucerSystem>(true);
-				_HUDtimer = GameObject.Instantiate(Resources.Load("TimerTextDojoPrefab") as GameObject) as GameObject;
+				_HUDtimer = GameObject.Instantiate(Resources.Load("TimerTextDojoPrefab") as GameObject);
 				_HUDtimer.transform.SetParent(GameObject.Find("CanvasOverlay").transform);
 				_HUDtimer.transform.SetAsFirstSibling();
 				_HUDImage = _HUDtimer.transform.FindChild("Fill").GetComponent<UnityEngine.UI.Image>();
@@ -85,7 +85,7 @@ public class EndTimedGameSystem : Bombe.Disposable, IStepSystem, ISystem
 		}
 		else
 		{
-			_HUDtimer = GameObject.Instantiate(Resources.Load("HUDTimer") as GameObject) as GameObject;
+			_HUDtimer = GameObject.Instantiate(Resources.Load("HUDTimer") as GameObject);
 			_HUDtimer.transform.SetParent(GameObject.Find("ScoreUI").transform);
 			_HUDImage = _HUDtimer.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>();
 			RectTransform r = _HUDtimer.GetComponent<RectTransform>();
@@ -193,7 +193,7 @@ public class EndTimedGameSystem : Bombe.Disposable, IStepSystem, ISystem
 						_exitPlayback = SndMan.DUMMY_PLAYBACK;
 					}
 				}
-				else if(_exitPlayback.complete.@_ &&  _screenCapHandle == null) 
+				else if(_exitPlayback.complete._ &&  _screenCapHandle == null) 
 				{
 					
 					// Set before the capture so Step returns early from now on and the session

@@ -41,10 +41,10 @@ public class GameClockSystem : Bombe.Disposable, IStepSystem, ISystem
 		dt = _manager.stepDeltaTime;
 		if(_timeSystem != null)
 		{
-			dt *= _timeSystem.timeScale.@_;
+			dt *= _timeSystem.timeScale._;
 		}
 		timeScale.Update(dt);
-		dt *= timeScale.@_;
+		dt *= timeScale._;
 		if(enabled) {
 			elapsedSeconds += dt;
 		}

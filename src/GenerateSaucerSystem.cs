@@ -94,14 +94,14 @@ public class GenerateSaucerSystem : Bombe.Disposable, IEndLoopSystem, ISystem
 			{
 				ItemRecord record = _saucerRecords[_rand.Next(_saucerRecords.Length)];
 	           	
-	           	GameObject obj = GameObject.Instantiate(record.startResource) as GameObject;
+	           	GameObject obj = GameObject.Instantiate(record.startResource);
 	           	Swipeable swipeable = obj.AddComponent<Swipeable>();
 				// With shields up the swipe count cannot realistically reach zero, so the saucer
 				// survives until the shields drop.
 				swipeable.numSwipes = Int32.MaxValue;
 				// Each saucer gets its own copy of the record, so changes to its metadata never
 				// reach the shared asset.
-				swipeable.itemMeta = GameObject.Instantiate(record) as ItemRecord;
+				swipeable.itemMeta = GameObject.Instantiate(record);
 				
 				obj.transform.position = new Vector3(-3.56f + i * 3.7f, UnityEngine.Random.Range(8.0f, 8.5f), 5.0f);
 	           	
