@@ -178,8 +178,8 @@ public class PipeLayoutSystem: Disposable, IStepSystem, ISystem {
 		start.gameObject.AddComponent<Swipeable>().SetSystem(swipeSystem);
 		
 		if(tapSystem != null) {
-			Tappable tappable2 = start.gameObject.AddComponent<Tappable>();
-			tapSystem.AddItem(tappable2);
+			Tappable tappable = start.gameObject.AddComponent<Tappable>();
+			tapSystem.AddItem(tappable);
 		}
 
 	}
