@@ -70,8 +70,7 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 
 	public Vector3 MousePosition()
 	{
-		// Mended: read current as viewport points (ViewportToScreenPoint), but every input source
-		// gives world points, so a finger's move of one unit counted as a screen width of pixels.
+		// Every input source gives world points, so current is taken from world to screen points.
 		return Camera.main.WorldToScreenPoint(new Vector3(_inputSystem.current.x, _inputSystem.current.y, 0f));
 	}
 

@@ -22,8 +22,8 @@ public class ProcessPipeMouserSwipeSystem: Disposable, IStepSystem, ISystem {
 			return;
 		}
 	
-		// Each triggered swipe on a mouser is forwarded with a count of 1. Mended: every swipe was forwarded, pipes
-		// and the valve included, so turning pipes counted as mouser kills.
+		// Each triggered swipe on a mouser is forwarded with a count of 1; swipes on pipes and the
+		// valve are not, so turning pipes does not count as mouser kills.
 		if(_swipeSystem.swipesTriggered.Count > 0) {
 			int i = _swipeSystem.swipesTriggered.Count;
 			while(i-- > 0) {

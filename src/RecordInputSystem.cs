@@ -41,7 +41,6 @@ public class RecordInputSystem : Disposable, IStepSystem, ISystem
 		{
 			_records.Close();
 		}
-		// Mended: the writer was never opened, so Step wrote nothing and no file was ever saved.
 		_records = new BinaryWriter(new MemoryStream());
 		if (resetFrameNum)
 		{

@@ -146,7 +146,7 @@ public class SessionSystem : Disposable, IStepSystem, ISystem {
 				savedPlayers.Add(value, saved);
 			}
 			_currentPlayer = value;
-			// Mended: "lastPlayer" was read in Initialize but written nowhere; the chosen slot is kept here.
+			// The chosen slot is kept for Initialize to read on the next start.
 			PlayerPrefs.SetInt("lastPlayer", value);
 		}
 	}
