@@ -177,9 +177,9 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 
 			// Releases in the area up and right of the pause button, less a 40 pixel margin, are
 			// ignored as pause taps.
-			Vector2 pausePos2 = Camera.main.ScreenToViewportPoint(new Vector2(pauseBtn.transform.position.x-40, pauseBtn.transform.position.y-40));
+			Vector2 pausePos = Camera.main.ScreenToViewportPoint(new Vector2(pauseBtn.transform.position.x-40, pauseBtn.transform.position.y-40));
 
-			if (Camera.main.ScreenToViewportPoint(Input.mousePosition).x >= pausePos2.x && Camera.main.ScreenToViewportPoint(Input.mousePosition).y >= pausePos2.y)
+			if (Camera.main.ScreenToViewportPoint(Input.mousePosition).x >= pausePos.x && Camera.main.ScreenToViewportPoint(Input.mousePosition).y >= pausePos.y)
 			{
 				Debug.Log("IN RANGE");
 				return;

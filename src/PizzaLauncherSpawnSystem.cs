@@ -133,8 +133,8 @@ public class PizzaLauncherSpawnSystem : Disposable, IStepSystem, ISystem
     {
         foreach (GameObject go in items)
         {
-            PizzaLauncherFootbot phone = go.GetComponent<PizzaLauncherFootbot>();
-            if (!phone.isDefeated)
+            PizzaLauncherFootbot footbot = go.GetComponent<PizzaLauncherFootbot>();
+            if (!footbot.isDefeated)
                 return false;
         }
         return true;

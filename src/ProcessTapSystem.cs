@@ -79,9 +79,9 @@ public class ProcessTapSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 		{
 			// The ray starts from the press point, not the release point, and goes towards -z
 			// through everything it meets.
-			RaycastHit[] hit = Physics.RaycastAll(_touchStart, -Vector3.forward);
+			RaycastHit[] hits = Physics.RaycastAll(_touchStart, -Vector3.forward);
 
-			for (int j = 0; j < hit.Length; j++)
+			for (int j = 0; j < hits.Length; j++)
 			{
 				counter = _tappables.Count;
 				// Going backwards lets the list shrink safely; a tappable with several matching
@@ -90,7 +90,7 @@ public class ProcessTapSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 				{
 					var tap = _tappables[counter];
 					Collider c = tap.GetComponent<Collider>();
-					if (c != null && hit[j].collider.Equals(c))
+					if (c != null && hits[j].collider.Equals(c))
 					{
 						tapped.Add(tap);
 						tappedOne = true;

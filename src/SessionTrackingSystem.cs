@@ -143,14 +143,14 @@ public class SessionTrackingSystem : Disposable, IStepSystem, ISystem
 	{
 		if (session != null)
 		{
-			SessionSystem systems = GlobalSystems.Get<SessionSystem>(false);
-			if (systems == null)
+			SessionSystem system = GlobalSystems.Get<SessionSystem>(false);
+			if (system == null)
 			{
 				UnityEngine.Debug.LogWarning("No GlobalSystem<SessionSystem> found.");
 			}
 			else
 			{	
-				systems.SaveSession(session);
+				system.SaveSession(session);
 			}
 		}
 		// The session is cleared even when it could not be saved, so Step stops recording after

@@ -48,14 +48,14 @@ public class SimulatePhysicsSystem : Disposable, IEndLoopSystem, IStepSystem, IS
 			
 			SimPhysics item = items[i];
 
-			Vector3 airResistance2 = new Vector3 (item.velocity.x * -1, item.velocity.y * -1, item.velocity.z * -1);
+			Vector3 drag = new Vector3 (item.velocity.x * -1, item.velocity.y * -1, item.velocity.z * -1);
 			// A zero velocity stays zero after normalising, so an item at rest gets no drag.
-			airResistance2.Normalize();
+			drag.Normalize();
 
-			airResistance2.Scale(airResistance);
+			drag.Scale(airResistance);
 			
 
-			item.ApplyForce(airResistance2);
+			item.ApplyForce(drag);
 			item.ApplyForce(gravity);
 
 	
@@ -75,10 +75,10 @@ public class SimulatePhysicsSystem : Disposable, IEndLoopSystem, IStepSystem, IS
 			// degrees.
 			float durationMultiplier = deltaTimeWithScale * 100.0f;
 
-			Vector3 groundAngles = item.transform.localEulerAngles;
-			Vector3 angles = new Vector3(groundAngles.x + item.angularVelocity.x * durationMultiplier, 
-			                             groundAngles.y + item.angularVelocity.y * durationMultiplier ,
-				                         groundAngles.z + item.angularVelocity.z * durationMultiplier );
+			Vector3 currentAngles = item.transform.localEulerAngles;
+			Vector3 angles = new Vector3(currentAngles.x + item.angularVelocity.x * durationMultiplier, 
+			                             currentAngles.y + item.angularVelocity.y * durationMultiplier ,
+				                         currentAngles.z + item.angularVelocity.z * durationMultiplier );
 			item.transform.localRotation = Quaternion.Euler(angles);
 			
 			item.transform.Translate(vel, item.transform.parent);

@@ -88,16 +88,16 @@ public class SpawnBossEndItemSystem : Disposable, IStepSystem, ISystem {
 			
 				Sequence seq = new Sequence();
 				SndMan snd = _manager.Get<SoundSystem>().manager;
-				int snds = 1;
+				int soundNum = 1;
 				Sound currentSound = null;
 				// Walks the numbered sounds from spawnItem1 upward. The first spawn queues every
 				// one of them; later spawns queue only the highest-numbered one found.
-				while(snd.HasSound("spawnItem"+snds)){
-					currentSound = snd.GetSound("spawnItem"+snds);
+				while(snd.HasSound("spawnItem"+soundNum)){
+					currentSound = snd.GetSound("spawnItem"+soundNum);
 					if(spawnCount < 1){
 						seq.Add(new PlaySndMan(currentSound));
 					}
-					snds++;
+					soundNum++;
 				}
 				if(spawnCount >= 1){
 					seq.Add(new PlaySndMan(currentSound));
@@ -139,7 +139,7 @@ public class SpawnBossEndItemSystem : Disposable, IStepSystem, ISystem {
 		
 		// The offset from the spawn point to the camera is added to the x velocity so the item
 		// heads toward the screen centre.
-		Vector3 pos = Camera.main.transform.position - spawnPos;
+		Vector3 posOffset = Camera.main.transform.position - spawnPos;
 		
 		GameObject go = spawnWave.GenerateSwipeable(_endItem, spawnPos, true);
 		
@@ -148,7 +148,7 @@ public class SpawnBossEndItemSystem : Disposable, IStepSystem, ISystem {
 		if(spawnCount > 2) physicsItem.mass = .2f;
 		Vector3 velocity = new Vector3();
 		float xPos = spawnWave.minSpawnPos.x / 2.0f + spawnWave.random.NextFloat() * spawnWave.maxSpawnPos.x;
-		velocity.x = xPos + pos.x;
+		velocity.x = xPos + posOffset.x;
 		velocity.y = spawnWave.GetVelocityForHeight(spawnWave.random.Next(spawnWave.minHeight, spawnWave.maxHeight), physicsItem.mass);
 		physicsItem.velocity = velocity;
 		

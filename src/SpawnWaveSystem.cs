@@ -65,9 +65,9 @@ public class SpawnWaveSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 	public T AddWave<T>(int weight = 1) where T : Wave
 	{
 		// Wave subclasses must have a constructor that takes this system.
-		T test = (T)Activator.CreateInstance(typeof(T), new object[] { this });
-		AddWave(test, weight);
-		return (T)test;
+		T wave = (T)Activator.CreateInstance(typeof(T), new object[] { this });
+		AddWave(wave, weight);
+		return wave;
 	}
 
 	public bool RemoveWave<T>() where T : Wave

@@ -56,12 +56,12 @@ public class TutorialPlaybackSystem : Disposable, IStepSystem, ISystem
 		
 		List<ItemRecord> found = new List<ItemRecord>();
 		for(int i = 0 ; i < _record.actions.Count; i++){
-			PlaybackAction item = _record.actions[i];
+			PlaybackAction action = _record.actions[i];
 			ItemRecord rec = null;
-			if(item is SpawnWaveAction){
-				rec = (item as SpawnWaveAction).item;
-			}else if(item is SpawnAction){
-				rec = (item as SpawnAction).item;
+			if(action is SpawnWaveAction){
+				rec = (action as SpawnWaveAction).item;
+			}else if(action is SpawnAction){
+				rec = (action as SpawnAction).item;
 			}
 			// Lists each item once, no matter how many actions spawn it.
 			if(rec != null && found.IndexOf(rec) < 0){
