@@ -35,7 +35,7 @@ public class ProcessSuccessfulSwipeSystem : Disposable, IStepSystem, ISystem
 		}
 	}
 
-	public new void Dispose()
+	public void Dispose()
 	{
 		_manager = null;
 		_physics = null;

@@ -47,12 +47,12 @@ public class ProcessSwipesSystem : Disposable, IEndLoopSystem, IStepSystem, ISys
 			forcedItem = null;
 		}
 		
-		bool isDown = _input.changed && _input.current.state == (int) MouseButtonState.Down && !cancelSwipe;
+		bool isDown = _input.changed && _input.current.state == MouseButtonState.Down && !cancelSwipe;
 		
 		
 		// Releasing or cancelling drops the ray history, so a new press never joins a segment to
 		// the previous stroke.
-		if (_input.current.state == (int) MouseButtonState.Up || cancelSwipe)
+		if (_input.current.state == MouseButtonState.Up || cancelSwipe)
 		{
 			_rays.Clear();	
 		}

@@ -45,7 +45,7 @@ public class ProcessTapSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 	{
 		if (_input.changed)
 		{
-			bool isDown = _input.current.state == (int) MouseButtonState.Down;
+			bool isDown = _input.current.state == MouseButtonState.Down;
 			// z is set to the negated camera z so the point lies on the plane where z is zero,
 			// given the camera sits on the negative z side.
 			Vector3 touch = new Vector3(_input.current.x, _input.current.y, -Camera.main.transform.position.z);

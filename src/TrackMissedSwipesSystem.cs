@@ -31,7 +31,7 @@ public class TrackMissedSwipesSystem : Disposable, IStepSystem, ISystem
 	{
 		if (_input.changed)
 		{	
-			if (_input.current.state == (uint)ProcessInputSystem.State.dragging)
+			if (_input.current.state == (int)ProcessInputSystem.State.dragging)
 			{
 				// Hits are totalled across every changed input frame while dragging, not only the
 				// first.
@@ -40,13 +40,13 @@ public class TrackMissedSwipesSystem : Disposable, IStepSystem, ISystem
 			
 			if (_prevState != _input.current.state)
 			{
-				if (_input.current.state == (uint)ProcessInputSystem.State.dragging)
+				if (_input.current.state == (int)ProcessInputSystem.State.dragging)
 				{
 					// The start point is taken only on the change into dragging.
 					_start = new Vector2(_input.current.x, _input.current.y);
 				}
 				
-				if (_input.current.state == (uint)ProcessInputSystem.State.up)
+				if (_input.current.state == (int)ProcessInputSystem.State.up)
 				{
 					float dist = Vector2.Distance(_start, new Vector2(_input.current.x, _input.current.y));
 					// The distance check keeps plain taps from counting as misses.

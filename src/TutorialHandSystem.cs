@@ -71,7 +71,7 @@ public class TutorialHandSystem : Disposable, IStepSystem, ISystem
 		}
 	}
 
-	public new void Dispose()
+	public void Dispose()
 	{
 		_input = null;
 		Object.Destroy(_tutorialHand);
