@@ -56,8 +56,7 @@ public class PlaySaucerIntroVOSystem : Disposable, IStepSystem, ISystem
 						// The mouse stays off until the hack is completed, so the saucers cannot
 						// be swiped while shields are up.
 						_manager.Get<MouseInputSystem>().enabled = false;
-						BoardGeneratorSystem gameboard = _manager.Get<BoardGeneratorSystem>();
-						gameboard.GenerateNext();
+						_manager.Get<BoardGeneratorSystem>().GenerateNext();
 					})
 				    );
 				

@@ -65,7 +65,7 @@ public class PlayStartupSoundSystem : Disposable, IStepSystem, ISystem
 	/// Each finished clip disposes its listener and starts the next; after the last, _resume lets
 	/// Step re-enable the paused systems.
 	/// </summary>
-	protected void OnPlaybackDone(bool isComplete, bool a)
+	protected void OnPlaybackDone(bool isComplete, bool wasComplete)
 	{
 		_playbackListener.Dispose();
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Bombe;
 
 public class ProcessSuccessfulSwipeSystem : Disposable, IStepSystem, ISystem
@@ -20,8 +19,7 @@ public class ProcessSuccessfulSwipeSystem : Disposable, IStepSystem, ISystem
 	/// </summary>
 	public void Step()
 	{
-		List<Swipeable> swipesTriggered = _swipeSystem.swipesTriggered;
-		int i = swipesTriggered.Count;
+		int i = _swipeSystem.swipesTriggered.Count;
 		while (i-- > 0)
 		{
 			_physics.Resume();

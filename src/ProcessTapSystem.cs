@@ -56,8 +56,7 @@ public class ProcessTapSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 			}
 			else if (wasDown && !isDown)
 			{
-				float d = Vector3.Distance(touch, _touchStart);
-				if (d < 1f) 
+				if (Vector3.Distance(touch, _touchStart) < 1f) 
 				{
 					CheckForTapsAtLocation(touch);
 				}

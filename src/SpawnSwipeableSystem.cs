@@ -66,8 +66,7 @@ public class SpawnSwipeableSystem : Disposable, IStepSystem, ISystem
 		swipable.numSwipes = _random.Next(template.minSwipes, template.maxSwipes + 1);
 		swipable.type = template.type;
 		swipable.unswipeable = unswipeable;
-		Collider childCollider = go.GetComponent<Collider>();
-		childCollider.isTrigger = true;
+		go.GetComponent<Collider>().isTrigger = true;
 		swipable.SetSystem(_manager.Get<ProcessSwipesSystem>());
 		
 		// An explicit null check: a missing component can be a fake null that ?? would take.

@@ -162,8 +162,7 @@ public class SpawnWaveSystem : Disposable, IEndLoopSystem, IStepSystem, ISystem
 		swipable.totalSwipes = swipable.numSwipes;
 		swipable.type = template.type;
 		
-		Collider childCollider = go.GetComponent<Collider>();
-		childCollider.isTrigger = true;
+		go.GetComponent<Collider>().isTrigger = true;
 		swipable.SetSystem(_manager.Get<ProcessSwipesSystem>());
 		
 		if(usePhysics){

@@ -165,9 +165,7 @@ public class StashSceneSystem : Bombe.Disposable, IStepSystem, ISystem
 				
 						new Bombe.CallFunction(()=> {
 							_stashPages.LayoutTutorial(false);
-							var sts = _manager.Get<SessionTrackingSystem>();
-
-							sts.EndSession();
+							_manager.Get<SessionTrackingSystem>().EndSession();
 
 							// The raycast blocker stays on through the tutorial, so the user
 							// cannot tap until this hides it.
