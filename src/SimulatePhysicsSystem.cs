@@ -64,7 +64,7 @@ public class SimulatePhysicsSystem : Disposable, IEndLoopSystem, IStepSystem, IS
 			accel.Scale(deltaScale);
 
 			// Displacement is v·dt plus half of a·dt·dt, since accel already holds a·dt; with dt
-			// 0.02 and a -9.81, that is about -0.002 added to v before scaling.
+			// 0.02 and a -9.81, that is about -0.098 added to v before scaling.
 			Vector3 vel = item.velocity + new Vector3 (accel.x / 2.0f, accel.y / 2.0f, accel.z / 2.0f);
 			vel.Scale(deltaScale);
 

@@ -19,7 +19,7 @@ public class SortPhysicsSystem : Disposable, IStepSystem, ISystem
 			// Items are stacked along z in list order from 0.5, each taking its depth extent plus
 			// a 0.1 gap; incoming hazards keep their own z.
 			float zpos = 0.5f;
-			float testzpos = zpos;
+			float nextzpos = zpos;
 			for (int i=0;i<_physics.items.Count;i++)
 			{
 				SimPhysics p = _physics.items[i];
@@ -32,8 +32,8 @@ public class SortPhysicsSystem : Disposable, IStepSystem, ISystem
 				Bounds b = r.bounds;
 				Transform t = p.transform;
 
-				zpos = testzpos + b.extents.z;
-				testzpos = zpos + b.extents.z + 0.1f;
+				zpos = nextzpos + b.extents.z;
+				nextzpos = zpos + b.extents.z + 0.1f;
 				t.position = new Vector3(t.position.x, t.position.y, zpos);
 			}
 		}

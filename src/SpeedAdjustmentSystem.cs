@@ -46,9 +46,8 @@ public class SpeedAdjustmentSystem : Disposable, IStepSystem, ISystem
 			i = _adjustments.Count;
 			while(i-->0){
 				SpeedAdjustment adjust = _adjustments[i];
-				// While the game is frozen by a non-zero scale, which can only mean a product that
-				// went to zero, timers hold; a zero-scale adjustment keeps counting down so the
-				// freeze can end.
+				// While the product is zero the game is frozen and the timers of non-zero
+				// adjustments hold; a zero-scale adjustment keeps counting down so the freeze can end.
 				adjust.duration = newSpeed == 0 && adjust.timeScale != 0? adjust.duration : adjust.duration - _manager.stepDeltaTime;
 			}
 		}
