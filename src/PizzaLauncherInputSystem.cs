@@ -96,10 +96,10 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 			_stepsIdleSwipe++;
 		}
 
-		if(_inputSystem.current.state == 0) {
+		if(_inputSystem.current.state == MouseButtonState.Up) {
 			_currPos = MousePosition();
 			_pressDown = false;
-		} else if(_inputSystem.current.state == 1) {
+		} else if(_inputSystem.current.state == MouseButtonState.Down) {
 			if(!_pressDown) {
 				_pressDown = true;
 				_currPos = MousePosition();
@@ -166,12 +166,12 @@ public class PizzaLauncherInputSystem : Disposable, IStepSystem, ISystem {
 
 
 		// A shot arms on press and fires on release.
-		if(_shotReady && _inputSystem.changed && _inputSystem.current.state == 1) {
+		if(_shotReady && _inputSystem.changed && _inputSystem.current.state == MouseButtonState.Down) {
 			_shotReady = false;
 			_lastShootPos = MousePosition();
 		}
 
-		if(!_shotReady && _inputSystem.changed && _inputSystem.current.state == 0) 
+		if(!_shotReady && _inputSystem.changed && _inputSystem.current.state == MouseButtonState.Up) 
 		{
 			_shotReady = true;
 

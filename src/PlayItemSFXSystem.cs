@@ -101,7 +101,7 @@ protected SoundSystem _sound;
 		}
 		// Releasing the button resets the cooldown so the next stroke can play a generic slice
 		// sound at once.
-		if(_inputSystem.changed && _inputSystem.current.state == 0)
+		if(_inputSystem.changed && _inputSystem.current.state == MouseButtonState.Up)
 		{
 			_elapsed = 0;
 		}

@@ -48,10 +48,10 @@ public class SwordSystem : Disposable, IStepSystem, ISystem
 		
 		if( _input.changed ){
 			// A fresh press clears the old trail so separate swipes do not join up.
-			if( _input.current.state == 1 && _lastState == 0){
+			if( _input.current.state == MouseButtonState.Down && _lastState == MouseButtonState.Up){
 				_sword.Clear();
 			}
-			if(_input.current.state == 1){
+			if(_input.current.state == MouseButtonState.Down){
 				// A longer trail life while touching; after release, a shorter life makes the
 				// trail fade quickly.
 				_sword.maxTime = .6f;
