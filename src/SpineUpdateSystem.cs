@@ -38,10 +38,10 @@ public class SpineUpdateSystem : Disposable, IStepSystem, ISystem
 		}
 	}
 
-	public void AddAnimation(SkeletonAnimation[] animation){
-		for (int i = 0; i < animation.Length; i++) {
-			if (animation[i] != null) {
-				AddAnimation (animation [i]);
+	public void AddAnimation(SkeletonAnimation[] animations){
+		for (int i = 0; i < animations.Length; i++) {
+			if (animations[i] != null) {
+				AddAnimation (animations [i]);
 			}
 		}
 	}
