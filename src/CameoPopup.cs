@@ -40,8 +40,6 @@ public class CameoPopup : Disposer {
 
     protected void OnSndManSoundTriggered(string id) {
         foreach (TurtleReactionData turtle in _manifest.reactions) {
-            // Mended: compared with TurtleReactionType.Sequence, a member the enum lacks; Cameo is
-            // the cameo's type, as Portrait is PortraitReaction's.
             if (id == turtle.voFile && turtle.reactionType == TurtleReactionType.Cameo) {
                 PlayCameo(m_sndMan.GetSound(id).duration, turtle.cameoTurtle, turtle.reaction);
             }

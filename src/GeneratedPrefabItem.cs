@@ -11,8 +11,6 @@ public class GeneratedPrefabItem : MonoBehaviour {
     public void SetManager(SystemManager manager) {
         this.manager = manager;
         _prefabSystem = this.manager.Get<GeneratedPrefabSystem>(false);
-        // Mended: it found the system but never added itself, so the system never saw a prompt close
-        // and never resumed playback.
         if (_prefabSystem != null) {
             _prefabSystem.AddItem(this);
         }
