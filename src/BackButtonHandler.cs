@@ -12,17 +12,17 @@ public class BackButtonHandler : MonoBehaviour {
 		// back button is actually esc on PC
 		if(Input.GetKeyDown(KeyCode.Escape)) {
 			
-			//Are any subever menus active? If so, let them handle closing themselves and dont do anything
-			bool subeverCondition = false;
+			//Are any sub menus active? If so, let them handle closing themselves and dont do anything
+			bool subMenuActive = false;
 			// Every entry must be assigned; a null entry throws here.
 			foreach(var menu in m_SubMenus) {
 				if(menu.activeInHierarchy) {
-					subeverCondition = true;
+					subMenuActive = true;
 					break;
 				}
 			}
 			
-			if(!subeverCondition) {
+			if(!subMenuActive) {
 				// exit game when this active
 				if(m_ExitGameOnMenuClose) {
 					// The app quits only on a YES result. Any other answer keeps the game running

@@ -94,8 +94,8 @@ public class BossView : MonoBehaviour {
     /// Expects a "CharacterPaths" child holding at least one spline.
     /// </summary>
     protected void Awake() {
-        var cameraPaths = transform.FindChild("CharacterPaths");
-        _availablePaths = cameraPaths.GetComponentsInChildren<Spline>();
+        var characterPaths = transform.FindChild("CharacterPaths");
+        _availablePaths = characterPaths.GetComponentsInChildren<Spline>();
         for (var i = 0; i < _availablePaths.Length; i++) {
             var spline = _availablePaths[i];
             var pointA = GetOrAddPoint(spline.GetPointAtIndex(0));

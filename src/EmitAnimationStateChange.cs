@@ -8,8 +8,8 @@ public class EmitAnimationStateChange : StateMachineBehaviour {
    override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
       ProfileSelectNameButton psnb = animator.GetComponent<ProfileSelectNameButton>();
       if(psnb != null) {
-         string[] c = { "Normal", "Highlighted", "Pressed", "Disabled" };
-         foreach(string name in c) {
+         string[] stateNames = { "Normal", "Highlighted", "Pressed", "Disabled" };
+         foreach(string name in stateNames) {
             // States with other names emit nothing; break stops after the first match.
             if(stateInfo.IsName(name)) {
                psnb.stateChanged.Emit(psnb, name);

@@ -52,9 +52,9 @@ public class GlobalSession
 			for(int i = 0; i < 3; ++i)
 			{
 				bool current = (currentRating & (1 << i)) != 0;
-				bool session2 = (session.rating & (1 << i)) != 0;
+				bool inSession = (session.rating & (1 << i)) != 0;
 				
-				if (current || session2)
+				if (current || inSession)
 				{
 					newRating |= (1 << i);
 				}

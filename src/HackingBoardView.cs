@@ -12,7 +12,7 @@ public class HackingBoardView : MonoBehaviour {
 	protected Image[]  _topSequenceImages;
 
     protected HackingLogic.Symbol[] _buttonIndexToSymbol;
-    protected int _symbolOptions;
+    protected int _sequenceLength;
 
     public Image timerFill;
     public Image mainTimerFill;
@@ -164,14 +164,12 @@ public class HackingBoardView : MonoBehaviour {
 	}
     public void SetupPieces(HackingLogic logic) {
         // Stores the sequence length, which SetSelection uses to find the first user slot.
-        this._symbolOptions = logic.sequence.Count;
+        this._sequenceLength = logic.sequence.Count;
 
         //Setup buttons
 		for (int i = 0; i < logic.symbolOptions.Count; ++i) {
-			var newSymbol = i;
-
 			this._buttonImages[i].sprite = this.tileSprites.GetSprite(logic.symbolOptions[i]);
-			this._buttonIndexToSymbol[newSymbol] = logic.symbolOptions[i];	
+			this._buttonIndexToSymbol[i] = logic.symbolOptions[i];	
 		}
 
         //Setup sequence
@@ -205,7 +203,7 @@ public class HackingBoardView : MonoBehaviour {
     //A visual update of what the user has selected
     public void SetSelection(int position, HackingLogic.Symbol symbol) {
         // User slots follow the two example copies. With a length of 3, position 0 maps to slot 6.
-        var index         = Mathf.RoundToInt(this._symbolOptions * 2) + position;
+        var index         = Mathf.RoundToInt(this._sequenceLength * 2) + position;
         var originalImage = this._topSequenceImages[index];
 
         originalImage.sprite = this.tileSprites.GetSprite(symbol);
