@@ -36,7 +36,7 @@ public abstract class AbstractPowerup : Bombe.Disposable
 	{
 		var prefab = Resources.Load<GameObject>(resourcePath);
 		
-		var instance = Object.Instantiate(prefab) as GameObject;
+		var instance = Object.Instantiate(prefab);
 		var item = instance.AddComponent<GeneratedPrefabItem>();
 		item.SetManager(manager);
 		

@@ -157,10 +157,7 @@ public class BossView : MonoBehaviour {
 
         bone.localToWorld(0, 0, out x, out y);
 
-        var p = new Vector3(character.transform.position.x + x, character.transform.position.y + y, character.transform.position.z);
-
-
-        return p;
+        return new Vector3(character.transform.position.x + x, character.transform.position.y + y, character.transform.position.z);
     }
 
     public void SetToVulnerable() {

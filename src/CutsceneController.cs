@@ -29,7 +29,7 @@ public class CutsceneController : MonoBehaviour {
 			CutsceneScriptItem item = items[i];
             // A NextGroup entry only opens a new group; its sound, animation and delay are
             // ignored.
-            if(item.type.Equals((CutsceneScriptItem.SequenceType.NextGroup))) {
+            if(item.type.Equals(CutsceneScriptItem.SequenceType.NextGroup)) {
                 currentGroup = new Parallel();
                 masterSequence.Add(currentGroup);
             } else

@@ -70,8 +70,7 @@ public class GlobalSession
 		}
 		else
 		{
-			int newHighScore = Mathf.Max(session.score, currentHighScore);
-			highScore[id] = newHighScore;
+			highScore[id] = Mathf.Max(session.score, currentHighScore);
 		}
 		
 		// Wave count keeps the best, not the sum.
@@ -82,8 +81,7 @@ public class GlobalSession
 		}
 		else
 		{
-			int newWaveCount = Mathf.Max(session.waves, currentWaveCount);
-			waveCount[id] = newWaveCount;
+			waveCount[id] = Mathf.Max(session.waves, currentWaveCount);
 		}
 		
 		// Swipes, juggles, destructions and combos are added to the totals.
@@ -149,32 +147,27 @@ public class GlobalSession
 	/// </summary>
 	public int GetLevelID(string name)
 	{
-		int id = StringLookup.GetID(name);
-		return id;
+		return StringLookup.GetID(name);
 	}
 	
 	public int GetItemID(string name)
 	{
-		int id = StringLookup.GetID(name);
-		return id;
+		return StringLookup.GetID(name);
 	}
 	
 	public int GetDestructID(string name)
 	{
-		int id = StringLookup.GetID(name);
-		return id;
+		return StringLookup.GetID(name);
 	}
 
 	public string GetLevelName(int id)
 	{
-		string name = StringLookup.GetName(id);
-		return name;
+		return StringLookup.GetName(id);
 	}
 	
 	public string GetItemName(int id)
 	{
-		string name = StringLookup.GetName(id);
-		return name;
+		return StringLookup.GetName(id);
 	}
 	
 	public bool CollectedAchievementOrPowerup(string name)

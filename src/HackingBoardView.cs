@@ -182,7 +182,7 @@ public class HackingBoardView : MonoBehaviour {
 		}
 
         // Shows the sequence twice, in the two example rows. A length of 3 fills slots 0 to 5.
-        var times = Mathf.RoundToInt(logic.sequence.Count * 2);
+        var times = logic.sequence.Count * 2;
 		for (int i = 0; i < times; ++i) {
 			var image = this._topSequenceImages[i]; 
 
@@ -203,7 +203,7 @@ public class HackingBoardView : MonoBehaviour {
     //A visual update of what the user has selected
     public void SetSelection(int position, HackingLogic.Symbol symbol) {
         // User slots follow the two example copies. With a length of 3, position 0 maps to slot 6.
-        var index         = Mathf.RoundToInt(this._sequenceLength * 2) + position;
+        var index         = this._sequenceLength * 2 + position;
         var originalImage = this._topSequenceImages[index];
 
         originalImage.sprite = this.tileSprites.GetSprite(symbol);
@@ -229,8 +229,7 @@ public class HackingBoardView : MonoBehaviour {
 			var image = this._buttonImages[index];
             RectTransform from = image.transform as RectTransform;
 
-			var point = SwitchToRectTransform(from, target);
-            return point;
+			return SwitchToRectTransform(from, target);
 		}
 		return Vector3.zero;
     }
@@ -241,9 +240,9 @@ public class HackingBoardView : MonoBehaviour {
     /// </summary>
     Vector2 SwitchToRectTransform(RectTransform from, RectTransform to) {
         Vector2 localPoint;
-        Vector2 fromPivotDerivedOffset = new Vector2(@from.rect.width * @from.pivot.x + @from.rect.xMin, @from.rect.height * @from.pivot.y + @from.rect.yMin);
+        Vector2 fromPivotDerivedOffset = new Vector2(from.rect.width * from.pivot.x + from.rect.xMin, from.rect.height * from.pivot.y + from.rect.yMin);
          
-        Vector2 screenP = RectTransformUtility.WorldToScreenPoint(null, @from.position);
+        Vector2 screenP = RectTransformUtility.WorldToScreenPoint(null, from.position);
         
         screenP += fromPivotDerivedOffset;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(to, screenP, null, out localPoint);

@@ -76,8 +76,7 @@ public class KraangOrbWave : Wave
 			
 			
 			var physics = item.GetComponent<SimPhysics>();
-			Vector3 velocity;
-			velocity = new Vector3();
+			Vector3 velocity = new Vector3();
 			velocity.x = 0;
 			velocity.y = 5;
 			physics.velocity = velocity;
