@@ -12,8 +12,7 @@ public class Level22Tutorial : TutorialSwipeSystems
 		//call main method before add/overwrite stuff, eg. the tutorial levels
 		base.SetupSounds();
 
-        // One voice at a time on vo, the higher priority line winning. Written with channelAllowedVoices,
-        // resolveAllowance and clearOnLoadLevel, which SndMan names maxPlaybacks, usePriority and setAsDefault.
+        // One voice at a time on vo, the higher priority line winning; vo is not made the default channel.
         sounds.CreateChannel("vo", maxPlaybacks: 1, usePriority: true, setAsDefault: false);
 		// Priorities rise from 0 to 6 in the order of the tutorial steps.
 		sounds.LoadLocalized("Level2-2Tutorial/Level2-2Tutorial_154", "tutorial_intro").SetPriority(0);

@@ -73,7 +73,7 @@ public class Level24 : SwipeLevelSystems
 	}
 
 	/// <summary>
-	/// characterPlayedAs is set here as in the other levels (it was missing: mended below).
+	/// characterPlayedAs is set here as in the other levels.
 	/// </summary>
 	protected override void AfterSystemsInitialized()
 	{
@@ -83,7 +83,6 @@ public class Level24 : SwipeLevelSystems
 		sessionTracking.AddRatingCriteria(new ScoreAtLeast(35));
 		// The top threshold is 60, where Level2-1 and Level2-2 use 50.
 		sessionTracking.AddRatingCriteria(new ScoreAtLeast(60));
-		// Mended: characterPlayedAs was never set here, as every other level sets it.
 		sessionTracking.session.characterPlayedAs = characterUI.characterName;
 		
 		base.AfterSystemsInitialized();

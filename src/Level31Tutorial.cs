@@ -13,8 +13,7 @@ public class Level31Tutorial : TutorialSwipeSystems
 		//call main method before add/overwrite stuff, eg. the tutorial levels
 		base.SetupSounds();
 
-        // One voice at a time on vo, the higher priority line winning. Written with channelAllowedVoices,
-        // resolveAllowance and clearOnLoadLevel, which SndMan names maxPlaybacks, usePriority and setAsDefault.
+        // One voice at a time on vo, the higher priority line winning; vo is not made the default channel.
         sounds.CreateChannel("vo", maxPlaybacks: 1, usePriority: true, setAsDefault: false);
 		sounds.LoadLocalized("Level3-1Tutorial/Level3-1Tutorial_1", "tutorial_intro").SetPriority(0);
         sounds.LoadLocalized("Level3-1Tutorial/Level3-1Tutorial_2", "tutorial_tuthand").SetPriority(1);

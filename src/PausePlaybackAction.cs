@@ -31,8 +31,7 @@ public class PausePlaybackAction : PlaybackAction {
                 // Physics eases to zero over 0.3 s here and back to full speed over 0.1 s on
                 // resume.
                 manager.Get<SimulatePhysicsSystem>().timeScale.AnimateTo(0, 0.3f, Ease.QuadIn);
-                // Mended: the hazard system was fetched and thrown away, so hazards kept flying while
-                // the physics beside them paused.
+                // Incoming hazards stop with the physics beside them.
                 if (manager.Has<ProcessIncomingHazardSystem>()) manager.Get<ProcessIncomingHazardSystem>().enabled = false;
             }
 

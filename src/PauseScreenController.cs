@@ -74,8 +74,7 @@ public class PauseScreenController : Disposer
 	{
 		// One voice channel; the priorities on the two tap prompts decide which wins on that
 		// channel.
-		// Made the default channel: the sounds below name none, and a SndMan made here has no default, so they had
-		// no channel to play on.
+		// It is the default channel, since the sounds below name none.
 		sounds.CreateChannel("vo", 1, true, true);
 
 		sounds.LoadLocalized("PauseScreen/PauseScreen_001", "intro");

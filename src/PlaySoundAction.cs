@@ -13,7 +13,6 @@ public class PlaySoundAction : PlaybackAction
     public override void Execute(SystemManager manager)
     {
         var sndMan  = manager.Get<SoundSystem>(true).manager;
-        // Mended: it played at 1 and ignored its own volume.
         _playback   = sndMan.Play(soundID, volume);
         
         if(lockPlayback)

@@ -70,7 +70,7 @@ public class PreloadTransitionController : MonoBehaviour {
 	{
 		if(_script.running)
 		{
-			// The frame's unscaled delta (it passed Time.unscaledTime, the time since start, which jumped the transition to its end).
+			// The frame's unscaled delta, as the game is paused during the transition.
 			_script.Update(Time.unscaledDeltaTime, gameObject);
 		}
 	}

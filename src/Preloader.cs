@@ -145,7 +145,7 @@ public class Preloader : MonoBehaviour {
 		{
 			var finalTime = total-progress;
 			if(finalTime<0) finalTime = 0.3f;
-			// The final fill takes what is left of total (0.3 s once past it); it took 0.5 s whatever finalTime said.
+			// The final fill takes what is left of total (0.3 s once past it).
 			_percent.AnimateTo(1, finalTime);
 			_finishTrigger = true;
 		}
