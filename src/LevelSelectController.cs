@@ -130,9 +130,9 @@ public class LevelSelectController : Bombe.Disposer {
 			_tutorialRunning = true;
 			Connect(firstTimeTutorial.completed.changed, (done, wasDone) => {
 				if (done) {
-					var ss = new Session();
-					ss.levelName = "LevelSelectScene";
-					GlobalSystems.Get<SessionSystem>().SaveSession(ss);
+					var sceneSession = new Session();
+					sceneSession.levelName = "LevelSelectScene";
+					GlobalSystems.Get<SessionSystem>().SaveSession(sceneSession);
 					StopTutorial();
 					StartInactivityPrompts();
 				}
@@ -141,16 +141,16 @@ public class LevelSelectController : Bombe.Disposer {
 			firstTimeTutorial.gameObject.SetActive(true);
 
 		} else {
-			var playCount2 = session.GetPlayCount("Level3-5");
+			var finalLevelPlayCount = session.GetPlayCount("Level3-5");
 			// For a name like "Level2-3" this gives ["2","3"], so worldNumUnlocked is 1, matching
 			// the zero-based currentSelection.
-			var foolArray = _levelSelect.lastLevelUnlocked.levelName.Replace("Level", string.Empty).Split('-');
-			var worldNumUnlocked = int.Parse(foolArray[0]) - 1;
+			var levelNumbers = _levelSelect.lastLevelUnlocked.levelName.Replace("Level", string.Empty).Split('-');
+			var worldNumUnlocked = int.Parse(levelNumbers[0]) - 1;
 
 			// While the last level has not been played and the map shows the newest unlocked
 			// world, the newest level throbs and the "continue" prompt plays; otherwise the
 			// game-complete prompt plays.
-			if (playCount2 == 0 && worldNumUnlocked == _levelSelect.currentSelection) {
+			if (finalLevelPlayCount == 0 && worldNumUnlocked == _levelSelect.currentSelection) {
 				Debug.Log(_levelSelect.currentSelection);
 				if (_levelSelect.currentSelection == worldNumUnlocked) {
 					Debug.Log("Play next.");
@@ -168,7 +168,7 @@ public class LevelSelectController : Bombe.Disposer {
 					new Bombe.PlaySndMan(sound.GetSound("continueTapHere")),
 					new Bombe.CallFunction(StartInactivityPrompts)
 				));
-			} else if (playCount2 > 0 || (worldNumUnlocked != _levelSelect.currentSelection)) {
+			} else if (finalLevelPlayCount > 0 || (worldNumUnlocked != _levelSelect.currentSelection)) {
 				Debug.Log("Play last.");
 				_script.Run(new Bombe.Sequence(
 					new Bombe.PlaySndMan(sound.GetSound("gameCompleteTapMission")),

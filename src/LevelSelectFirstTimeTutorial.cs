@@ -72,9 +72,9 @@ public class LevelSelectFirstTimeTutorial : MonoBehaviour {
 				rect.rotation = Quaternion.identity;
 				
 
-				var pos2 = SwitchToRectTransform(scene.GetShellTransform(0, 1), rect);
+				var pos = SwitchToRectTransform(scene.GetShellTransform(0, 1), rect);
 				// Moved 40 units down so the hand sits below the shell instead of covering it.
-				rect.anchoredPosition = new Vector3(pos2.x, pos2.y - 40f, 0f);
+				rect.anchoredPosition = new Vector3(pos.x, pos.y - 40f, 0f);
 
 				tutorialHand.gameObject.SetActive(true);
 			}),
@@ -94,9 +94,9 @@ public class LevelSelectFirstTimeTutorial : MonoBehaviour {
 				rect.rotation = Quaternion.identity;
 				
 
-				var pos3 = SwitchToRectTransform(scene.GetButtonTransform(0), rect);
-				Debug.Log("Position: " + pos3.ToString());
-				rect.anchoredPosition = new Vector3(pos3.x, pos3.y, 0f);
+				var pos = SwitchToRectTransform(scene.GetButtonTransform(0), rect);
+				Debug.Log("Position: " + pos.ToString());
+				rect.anchoredPosition = new Vector3(pos.x, pos.y, 0f);
 
 				tutorialHand.gameObject.SetActive(true);
 			}),

@@ -271,7 +271,7 @@ public class LevelSelectScene : Disposer {
 			Animator oldAnimator = m_levelSections[oldSelection].GetComponent<Animator>();
 			Animator newAnimator = m_levelSections[newSelection].GetComponent<Animator>();
 
-			string levelName = "World" + (oldSelection + 1) + "_to_World" + (newSelection + 1);
+			string transitionName = "World" + (oldSelection + 1) + "_to_World" + (newSelection + 1);
 
 			newAnimator.gameObject.SetActive(true);
 			
@@ -282,7 +282,7 @@ public class LevelSelectScene : Disposer {
 				seq.Add(new Parallel(new Sequence(
 						new Parallel(new Sequence(new Delay(0.6f), new AlphaTo(oldAnimator.GetComponent<CanvasGroup>(), 0f, 0.3f)),
 								new PlayAnimation(oldAnimator, "out")),
-						new PlayAnimation(mapScene, levelName, 0),
+						new PlayAnimation(mapScene, transitionName, 0),
 						new Parallel(new Sequence(new Delay(0.1f), new AlphaTo(newAnimator.GetComponent<CanvasGroup>(), 1f, 0.1f)),
 								new PlayAnimation(newAnimator, "in")))));
 
@@ -303,7 +303,7 @@ public class LevelSelectScene : Disposer {
 			{							
 				oldAnimator.Play("out", 0, normalizedTime);
 				newAnimator.Play("in", 0, normalizedTime);
-				mapScene.Play(levelName, 0, normalizedTime);
+				mapScene.Play(transitionName, 0, normalizedTime);
 				newAnimator.GetComponent<CanvasGroup>().alpha = 1f;
 
 				upArrow.gameObject.SetActive(newSelection < m_levelSections.Length - 1);

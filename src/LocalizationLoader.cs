@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class LocalizationLoader : Disposer
 {
-    private AssetBundle result;
+    private AssetBundle locale;
     private AssetBundle title;
 
     public string[] availableLocalizations;
@@ -32,10 +32,10 @@ public class LocalizationLoader : Disposer
     {
         yield return null;
 
-        if (result != null)
+        if (locale != null)
         {
-            result.Unload(true);
-            result = null;
+            locale.Unload(true);
+            locale = null;
         }
 
 		// Locale first, then title. OnLocalizationLoaded hands over only the locale bundle.
@@ -47,7 +47,7 @@ public class LocalizationLoader : Disposer
 
 	protected void OnLocalizationLoaded()
 	{
-		LocalizationManager.SetLoadedBundle(result);
+		LocalizationManager.SetLoadedBundle(locale);
 		SceneHelper.LoadScene("TitleScene");
 	}
 
@@ -84,7 +84,7 @@ public class LocalizationLoader : Disposer
 			// There's no manual way.
 			WWW www = new WWW(filePath);
 			yield return www;
-			result = www.assetBundle;
+			locale = www.assetBundle;
 			www.Dispose();
 		}
 		else
@@ -92,7 +92,7 @@ public class LocalizationLoader : Disposer
             // There's no manual way.
             AssetBundleCreateRequest bundleLoadRequest = AssetBundle.LoadFromFileAsync(filePath);
 			yield return bundleLoadRequest;
-			result = bundleLoadRequest.assetBundle;
+			locale = bundleLoadRequest.assetBundle;
 		}
 	}
 }

@@ -8,7 +8,7 @@ using Bombe;
 public class PizzaLauncher : MonoBehaviour
 {
 	private bool addedSystems = false;
-	private PizzaLauncherInputSystem pizzaLauncherSystem;
+	private PizzaLauncherInputSystem pizzaLauncherInputSystem;
 	private PizzaLauncherSpawnSystem pizzaLauncherSpawnSystem;
 	private SystemManager manager;
 
@@ -68,11 +68,11 @@ public class PizzaLauncher : MonoBehaviour
 		if(!addedSystems && Camera.main.GetComponent<PizzaLauncherLevelSystems>() != null && Camera.main.GetComponent<PizzaLauncherLevelSystems>().enabled)
 		{
 			addedSystems = true;
-			pizzaLauncherSystem = Camera.main.GetComponent<PizzaLauncherLevelSystems>().systems.Get<PizzaLauncherInputSystem>();
+			pizzaLauncherInputSystem = Camera.main.GetComponent<PizzaLauncherLevelSystems>().systems.Get<PizzaLauncherInputSystem>();
 			pizzaLauncherSpawnSystem = Camera.main.GetComponent<PizzaLauncherLevelSystems>().systems.Get<PizzaLauncherSpawnSystem>();
 			manager = Camera.main.GetComponent<PizzaLauncherLevelSystems>().systems;
-			pizzaLauncherSystem.signalInputSwipe.Connect (OnSwiped);
-			pizzaLauncherSystem.signalInputShoot.Connect (OnShoot);
+			pizzaLauncherInputSystem.signalInputSwipe.Connect (OnSwiped);
+			pizzaLauncherInputSystem.signalInputShoot.Connect (OnShoot);
 			pizzaLauncherSpawnSystem.signalSetAimAssist.Connect (SetAimAssist);
 			// Starts the aim pose at its midpoint.
 			m_pizzaAnimator.Play("Aim", 0, 0.5f);
@@ -119,10 +119,10 @@ public class PizzaLauncher : MonoBehaviour
 	/// </summary>
 	public void ResetInput(LevelSystems levelSystem)
 	{
-		pizzaLauncherSystem = levelSystem.systems.Get<PizzaLauncherInputSystem>();
+		pizzaLauncherInputSystem = levelSystem.systems.Get<PizzaLauncherInputSystem>();
 		manager = levelSystem.systems;
-		pizzaLauncherSystem.signalInputSwipe.Connect (OnSwiped);
-		pizzaLauncherSystem.signalInputShoot.Connect (OnShoot);
+		pizzaLauncherInputSystem.signalInputSwipe.Connect (OnSwiped);
+		pizzaLauncherInputSystem.signalInputShoot.Connect (OnShoot);
 	}
 
 	public Animator m_pizzaAnimator;

@@ -97,25 +97,24 @@ public class PizzaProjectile : MonoBehaviour {
 
             // Create the score icons.
 
-            GameObject scoreGO = Resources.Load<GameObject>("ScoreTextPrefab");
+            GameObject scorePrefab = Resources.Load<GameObject>("ScoreTextPrefab");
 
             GameObject target = GameObject.Find("CanvasOverlay");
 
 
-            GameObject spawnObj2 = GameObject.Instantiate(scoreGO);
-            spawnObj2.name = "Score_" + _combo;
-            spawnObj2.transform.SetParent(target.transform);
+            GameObject scoreObject = GameObject.Instantiate(scorePrefab);
+            scoreObject.name = "Score_" + _combo;
+            scoreObject.transform.SetParent(target.transform);
 
             RectTransform quadRect = target.GetComponent<RectTransform>();
 
             Vector2 screenPos = Camera.main.WorldToViewportPoint(new Vector3(other.transform.position.x, other.transform.position.y, other.transform.position.z));
-            Vector2 vec2 = new Vector2(screenPos.x, screenPos.y);
 
             // Viewport coordinates (0 to 1) are scaled by the canvas size and scale to place the
             // text over the footbot.
-            spawnObj2.GetComponent<RectTransform>().position = new Vector2(vec2.x * quadRect.sizeDelta.x * quadRect.localScale.x, vec2.y * quadRect.sizeDelta.y * quadRect.localScale.y);
+            scoreObject.GetComponent<RectTransform>().position = new Vector2(screenPos.x * quadRect.sizeDelta.x * quadRect.localScale.x, screenPos.y * quadRect.sizeDelta.y * quadRect.localScale.y);
 
-            Text text = spawnObj2.GetComponent<Text>();
+            Text text = scoreObject.GetComponent<Text>();
             text.horizontalOverflow = HorizontalWrapMode.Overflow;
             text.verticalOverflow = VerticalWrapMode.Overflow;
 
@@ -127,10 +126,10 @@ public class PizzaProjectile : MonoBehaviour {
 
             // Font size grows with the combo: 1 gives 64, 2 gives 96, and 3 or more is held at
             // 128.
-            int combo = 32 * _combo + 32;
-            text.fontSize = (combo <= MAX_FONT_SIZE) ? combo : MAX_FONT_SIZE;
+            int fontSize = 32 * _combo + 32;
+            text.fontSize = (fontSize <= MAX_FONT_SIZE) ? fontSize : MAX_FONT_SIZE;
 
-            SliceScore sliceScore = spawnObj2.AddComponent<SliceScore>();
+            SliceScore sliceScore = scoreObject.AddComponent<SliceScore>();
             sliceScore.m_Animation = SliceScore.ScoreAnimaiton.Splatter();
 
             _scores.Add(sliceScore);

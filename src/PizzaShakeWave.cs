@@ -60,7 +60,7 @@ public class PizzaShakeWave : Wave
 				isComplete = true;
 			}
 
-            ItemRecord itemRecord = _waveSystem.GetRecordForId("footbot"); ;
+            ItemRecord footbotRecord = _waveSystem.GetRecordForId("footbot");
             ItemRecord pizzaRecord = _waveSystem.GetRecordForId("pizzaShake");
             // The bound Next(2,4) is drawn again on each pass of the loop condition, so the burst
             // size varies from burst to burst.
@@ -75,7 +75,7 @@ public class PizzaShakeWave : Wave
                 
 
                 // The first item of every burst is the pizza shake, and the rest are footbots.
-                var record = (i == 0) ? pizzaRecord : itemRecord;
+                var record = (i == 0) ? pizzaRecord : footbotRecord;
                 GameObject item = _waveSystem.GenerateSwipeable(record, position, true);
 
                 var physics = item.GetComponent<SimPhysics>();

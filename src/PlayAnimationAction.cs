@@ -10,7 +10,7 @@ public class PlayAnimationAction : PlaybackAction
     public override void Execute(SystemManager manager)
     {
         // Instantiate from prefab
-        var clone = (GameObject)Object.Instantiate(m_prefab);
+        var clone = Object.Instantiate(m_prefab);
 
         // Add GeneratedPrefabItem component
         clone.AddComponent<GeneratedPrefabItem>().SetManager(manager);

@@ -31,7 +31,7 @@ public class PlaySoundAction : PlaybackAction
     /// <summary>
     /// Only reached after Pause, because it is connected just then.
     /// </summary>
-    protected void PlaybackCompleted(bool isComplete, bool a)
+    protected void PlaybackCompleted(bool isComplete, bool wasComplete)
     {
         _playbackCompleted.Dispose();
         _tutorial.Resume();

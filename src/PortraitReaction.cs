@@ -93,12 +93,12 @@ public class PortraitReaction : Disposer {
 			(
 				new CallFunction(()=>
 				{
-					GetComponent<Image>().overrideSprite = (Sprite)Resources.Load<Sprite>(turtleStr + reaction.ToString());
+					GetComponent<Image>().overrideSprite = Resources.Load<Sprite>(turtleStr + reaction.ToString());
 		        }),
 		        new Delay(duration - 0.25f),
 		        new CallFunction(()=>
 				{
-		        	GetComponent<Image>().overrideSprite = (Sprite)Resources.Load<Sprite>(turtleStr + "Default");
+		        	GetComponent<Image>().overrideSprite = Resources.Load<Sprite>(turtleStr + "Default");
 		        })
 		    )
 		);

@@ -161,7 +161,7 @@ public class Preloader : MonoBehaviour {
 		{
 			_exiting = true;
 			GameObject prefab = Resources.Load<GameObject>("TransitionOut");
-			var transitionOutObject = Instantiate(prefab);
+			Instantiate(prefab);
 			async.allowSceneActivation = true;
 		}
 	}
