@@ -72,9 +72,6 @@ public class Level24 : SwipeLevelSystems
             .LoadToGroupLocalized("footbotHit", "Level2-2Gameplay/Level2-2Gameplay_171");
 	}
 
-	/// <summary>
-	/// characterPlayedAs is set here as in the other levels.
-	/// </summary>
 	protected override void AfterSystemsInitialized()
 	{
 		var sessionTracking = systems.Get<SessionTrackingSystem>(true);

@@ -149,10 +149,8 @@ public class LevelSelectScene : Disposer {
 
 
 			// Bring the LevelSection out of view
-			CanvasGroup view = o.GetComponent<CanvasGroup>();
-			view.alpha = 0f;
-			Animator animation = o.GetComponent<Animator>();
-			animation.Play("out", 0, 1f);
+			o.GetComponent<CanvasGroup>().alpha = 0f;
+			o.GetComponent<Animator>().Play("out", 0, 1f);
 
 			o.SetActive(false);
 		}
@@ -316,14 +314,12 @@ public class LevelSelectScene : Disposer {
 
 	public RectTransform GetButtonTransform( int level )
 	{
-		Image img = _buttons[ _currentSection, level ];
-		return img.transform as RectTransform;
+		return _buttons[ _currentSection, level ].transform as RectTransform;
 	}
 
 	public RectTransform GetShellTransform( int level, int shell )
 	{
-		Image img = _shellButtons[ _currentSection, level, shell ];
-		return img.transform as RectTransform;
+		return _shellButtons[ _currentSection, level, shell ].transform as RectTransform;
 	}
 
 	protected void OnAnimationCompleted()

@@ -35,7 +35,6 @@ public class PhysicsHelper
 	// based on f = ma [Force = mass*acceleration]
 	public static Vector3 ApplyForceWithMass(Vector3 acceleration, Vector3 force, float mass)
 	{
-		Vector3 result = new Vector3(acceleration.x + force.x*mass, acceleration.y + force.y*mass, acceleration.z + force.z*mass);
-		return result;
+		return new Vector3(acceleration.x + force.x*mass, acceleration.y + force.y*mass, acceleration.z + force.z*mass);
 	}
 }
