@@ -518,10 +518,6 @@ public class ResultsScene : MonoBehaviour {
 			for(int i = 0; i < 3; i++) {
 				var localI = i;
 
-
-				// The shell buttons are made once, in the loop above; this copy of it made a second,
-				// unplaced button under each shell and gave the first a second listener (its line twice a tap).
-
 				GlobalSession savedSession = GlobalSystems.Get<SessionSystem>().saved;
 				var earnedRating = savedSession.HasRatingInSlot(session.lastLevel, localI);
 				if(earnedRating){

@@ -7,8 +7,7 @@ using UnityEngine.UI;
 public class ScoreUIHacking : ScoreUI
 {
 	/// <summary>
-	/// Replaces the base Start, so SetScore isn't called. Mended: the popup was never handed its
-	/// manifest (ScoreUI and ScoreUIPizzaLauncher do), so no cameo ever showed.
+	/// Replaces the base Start, so SetScore isn't called.
 	/// </summary>
 	protected override void Start()
 	{

@@ -28,7 +28,7 @@ public class SetPortalAnimationState : StateMachineBehaviour {
         if (stateInfo.IsName("Portal_40") && Camera.main.GetComponent<LevelSystems>().enabled 
 			&& animator.GetInteger("portalDirection") > 0)
         {
-			//play approach audio (PlaySndMan plays once and has no loop parameter, so loop: false is dropped)
+			//play approach audio
 
 			Script audioScript = GameObject.Find("PortalObject").gameObject.AddComponent<Script>().UseFixedUpdate(true).DestroyOnComplete(true);
 			audioScript.Run(

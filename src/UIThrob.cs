@@ -56,10 +56,9 @@ public class UIThrob:MonoBehaviour
     {
         // Unscaled time keeps the pulse running while Time.timeScale is zero, such as on a pause
         // screen.
-        // Cancel's settle back is written too: the scale was written only while the script ran, so a cancelled
-        // throb kept whatever size it had.
         bool settling = _scale.behavior != null;
         _scale.Update(Time.unscaledDeltaTime);
+        // The scale is written to the transform while the script runs or Cancel settles it back.
         if (_script.running || settling)
         {
             _script.Update(Time.unscaledDeltaTime, gameObject);
