@@ -175,8 +175,8 @@ public class TitleScene : MonoBehaviour
 	void Update()
 	{
 		// Each flag is true when its menu is missing or hidden.
-		bool isParentsMenu = m_privacyMenu == null || !m_privacyMenu.activeInHierarchy;
-		bool isPrivacyMenu = m_parentsMenu == null || !m_parentsMenu.activeInHierarchy;
+		bool privacyMenuClosed = m_privacyMenu == null || !m_privacyMenu.activeInHierarchy;
+		bool parentsMenuClosed = m_parentsMenu == null || !m_parentsMenu.activeInHierarchy;
 
 		// Back first closes the promo, and asks to quit only when no menu is open; with a menu
 		// open, Back is left to that menu.
@@ -187,7 +187,7 @@ public class TitleScene : MonoBehaviour
 				Upsight.destroyBillboard("more_nick_click");
 				OnBillboardDismiss("more_nick_click");
 			}
-			else if (isParentsMenu && isPrivacyMenu)
+			else if (privacyMenuClosed && parentsMenuClosed)
 			{
 				Debug.Log("Exited!");
 
@@ -197,7 +197,7 @@ public class TitleScene : MonoBehaviour
 		}
 
 		// Narration pauses while any menu or the promo is open and resumes where it stopped.
-		if (_script.running && isParentsMenu && isPrivacyMenu && billboardOpen == false)
+		if (_script.running && privacyMenuClosed && parentsMenuClosed && billboardOpen == false)
 		{
 			_script.Update (Time.deltaTime, this.gameObject);
 		}
