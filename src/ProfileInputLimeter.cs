@@ -11,7 +11,7 @@ public class ProfileInputLimeter : MonoBehaviour {
 
 	void Start ()
 	{
-		_inputField = GetComponent<UnityEngine.UI.InputField>() as UnityEngine.UI.InputField;
+		_inputField = GetComponent<UnityEngine.UI.InputField>();
 		_inputField.onValidateInput += delegate(string input, int charIndex, char addedChar) { return ValidateKeyboardInput(addedChar); };
 		_inputField.shouldHideMobileInput = true;
 	}

@@ -15,8 +15,7 @@ public class ResultsHighscore : MonoBehaviour
 			{
 				// Shows the saved high score for the last session's level; with no session the
 				// text is left as is.
-				string highScore = GlobalSystems.Get<SessionSystem>(true).saved.GetHighScore(session.levelName) + string.Empty;
-				score.text = highScore;
+				score.text = GlobalSystems.Get<SessionSystem>(true).saved.GetHighScore(session.levelName) + string.Empty;
 			}
 			Debug.Log("Set highscore");
 		}

@@ -339,8 +339,7 @@ public class ResultsScene : MonoBehaviour {
 		}
 
 		//load the background for the current game.
-		var ssys = GlobalSystems.Get<ScreenCapSystem>();
-		var screenCap = ssys.output;
+		var screenCap = GlobalSystems.Get<ScreenCapSystem>().output;
 		if(screenCap != null) {
 			Debug.Log("Screen cap not null");
 			// The sprite covers the whole capture, with its pivot at the centre.

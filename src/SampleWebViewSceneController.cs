@@ -20,7 +20,7 @@ public class SampleWebViewSceneController : MonoBehaviour
         // isEULA is static, so the choice of page carries over between instances and scene loads.
         this.fileName = isEULA ? "eula.htm" : "pp.htm";        
         Debug.Log("Start Updater");
-        PageUpdater pu = (PageUpdater)UnityEngine.Object.FindObjectsOfType<PageUpdater> ().Where (x => x.pageName == fileName).FirstOrDefault();
+        PageUpdater pu = UnityEngine.Object.FindObjectsOfType<PageUpdater> ().Where (x => x.pageName == fileName).FirstOrDefault();
         pu.UpdatePage();
     }
 

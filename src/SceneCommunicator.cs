@@ -37,8 +37,7 @@ public class SceneCommunicator: MonoBehaviour {
 	}
 
 	public int GetLastSeed() {
-		int seed = lastSeed;
-		return seed;
+		return lastSeed;
 	}
 
 	public void RandomizeSeed() {

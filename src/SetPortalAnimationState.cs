@@ -30,7 +30,7 @@ public class SetPortalAnimationState : StateMachineBehaviour {
         {
 			//play approach audio
 
-			Script audioScript = GameObject.Find("PortalObject").gameObject.AddComponent<Script>().UseFixedUpdate(true).DestroyOnComplete(true);
+			Script audioScript = GameObject.Find("PortalObject").AddComponent<Script>().UseFixedUpdate(true).DestroyOnComplete(true);
 			audioScript.Run(
 				new Sequence(
 					new PlaySndMan(Camera.main.GetComponent<LANNEVAN.Sound.SndMan>().GetSound("end_approaching"), volume: 1)

@@ -120,7 +120,7 @@ public class TitleScene : MonoBehaviour
 		}
 		else
 		{
-			MobileNativeMessage popUp = new MobileNativeMessage("No Network Connection", "You must be connected to the internet to use this feature.");
+			new MobileNativeMessage("No Network Connection", "You must be connected to the internet to use this feature.");
 		}
 	}
 

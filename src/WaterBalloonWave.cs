@@ -60,7 +60,7 @@ public class WaterBalloonWave : Wave
 				isComplete = true;
 			}
 
-            ItemRecord itemRecord = _waveSystem.GetRecordForId("mouser"); ;
+            ItemRecord itemRecord = _waveSystem.GetRecordForId("mouser");
             ItemRecord waterRecord = _waveSystem.GetRecordForId("waterBalloon");
             // The bound Next(2,4) is drawn again on each pass of the loop condition, so the burst
             // size varies from burst to burst.
