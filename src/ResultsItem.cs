@@ -20,15 +20,15 @@ public class ResultsItem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Wires the button to speak the achievement named n; the sound is looked up and loaded on the
+	/// Wires the button to speak the named achievement; the sound is looked up and loaded on the
 	/// first tap only.
 	/// </summary>
-	public void AddListener(CanvasTutorialHandResultsScreen hand, string n, AchievementManifest m, SndMan s)
+	public void AddListener(CanvasTutorialHandResultsScreen hand, string achievementName, AchievementManifest manifest, SndMan sounds)
 	{
-		_sounds = (s);
-		_manifest = (m);
-		_name = n;
-		_hand = (hand);
+		_sounds = sounds;
+		_manifest = manifest;
+		_name = achievementName;
+		_hand = hand;
 
 		var button = transform.GetComponent<Button>();
 		button.onClick.AddListener(() => {
@@ -39,7 +39,7 @@ public class ResultsItem : MonoBehaviour {
 				{
 					if(data.name == _name)
 					{
-						_soundToPlay = (data.soundIDEarned);
+						_soundToPlay = data.soundIDEarned;
 						// An achievement with an empty sound ID loads nothing and leaves the
 						// tutorial hand as is.
 						if(_soundToPlay != string.Empty)

@@ -155,7 +155,7 @@ public class ResultsScene : MonoBehaviour {
 		// The script runner uses FixedUpdate timing and removes itself when the whole sequence
 		// completes. Because the idle loop below repeats forever, it only goes away with the
 		// scene.
-		var b = gameObject.AddComponent<Script>().UseFixedUpdate().DestroyOnComplete();
+		var script = gameObject.AddComponent<Script>().UseFixedUpdate().DestroyOnComplete();
 
 		var commandSequence = new Sequence();
 		var soundSequence = new Sequence();
@@ -577,7 +577,7 @@ public class ResultsScene : MonoBehaviour {
 
 		// Sound and commands run in parallel. The idle prompt loop starts only after the longer of
 		// the two finishes.
-		b.Run(new Sequence(new Parallel(soundSequence,commandSequence),GetInactivity()));
+		script.Run(new Sequence(new Parallel(soundSequence,commandSequence),GetInactivity()));
 
 		Debug.LogFormat("You got a {0} shell rating!", rating);
 	}

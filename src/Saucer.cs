@@ -11,19 +11,19 @@ public class Saucer : MonoBehaviour
 	private void Start()
 	{
 		// Each saucer gets its own bob height and timings so a wave does not move in step.
-		float h = UnityEngine.Random.Range(0.5f, 2f);
-		float d1 = UnityEngine.Random.Range(0.8f, 1f);
-		float d2 = UnityEngine.Random.Range(1f, 1.5f);
+		float bobHeight = UnityEngine.Random.Range(0.5f, 2f);
+		float startDelay = UnityEngine.Random.Range(0.8f, 1f);
+		float bobTime = UnityEngine.Random.Range(1f, 1.5f);
 
 		_script.Run(
 			new Sequence(
-				new Delay(d1),
+				new Delay(startDelay),
 				new MoveBy(0f, -8f, 2f, Ease.BackOut),
 				new Parallel(
 					new Repeat(
 						new Sequence(
-							new MoveBy(0f, h, d2, Ease.SineInOut),
-							new MoveBy(0f, -h, d2, Ease.SineInOut)
+							new MoveBy(0f, bobHeight, bobTime, Ease.SineInOut),
+							new MoveBy(0f, -bobHeight, bobTime, Ease.SineInOut)
 						)
 					)
 				)

@@ -23,9 +23,9 @@ public class ScoreUIPizzaLauncher : Disposer
 		// -- In the dojo, show the strike slots
 		if (GlobalSystems.Get<DojoSystem>(true).isDojo._)
 		{
-			foreach (GameObject x in m_strikes)
+			foreach (GameObject strike in m_strikes)
 			{
-				x.transform.parent.gameObject.SetActive(true);
+				strike.transform.parent.gameObject.SetActive(true);
 			}
 		}
 

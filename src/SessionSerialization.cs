@@ -45,9 +45,9 @@ public class SessionSerialization
 	{
 		string result = string.Empty;
 		
-		foreach(KeyValuePair<int,int> s in dict)
+		foreach(KeyValuePair<int,int> pair in dict)
 		{
-			string part = string.Format("{0}"+storageID+"{0}{1}{0}{2}",delimeter,s.Key,s.Value);
+			string part = string.Format("{0}"+storageID+"{0}{1}{0}{2}",delimeter,pair.Key,pair.Value);
 
 			result = (result == null) ? part : result+part;
 		}

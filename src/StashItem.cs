@@ -19,15 +19,15 @@ public class StashItem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Wires the button to speak the achievement at page p, index i, using the earned or unearned
-	/// line; the earned flag is fixed at wiring time.
+	/// Wires the button to speak the achievement at the given page and index, using the earned or
+	/// unearned line; the earned flag is fixed at wiring time.
 	/// </summary>
-	public void AddListener(int p, int i, AchievementManifest m, SndMan s, bool earned)
+	public void AddListener(int page, int index, AchievementManifest manifest, SndMan sounds, bool earned)
 	{
-		_sounds = (s);
-		_manifest = (m);
-		_page = (p);
-		_index = (i);
+		_sounds = sounds;
+		_manifest = manifest;
+		_page = page;
+		_index = index;
 		_isEarned = earned;
 
 		var button = transform.GetComponent<UnityEngine.UI.Button>();
@@ -43,11 +43,11 @@ public class StashItem : MonoBehaviour {
 					{
 						if(!_isEarned)
 						{
-							_soundToPlay = (data.soundIDUnearned);
+							_soundToPlay = data.soundIDUnearned;
 						}
 						else
 						{
-							_soundToPlay = (data.soundIDEarned);
+							_soundToPlay = data.soundIDEarned;
 						}
 						if(_soundToPlay != string.Empty)
 						{

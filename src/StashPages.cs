@@ -90,8 +90,8 @@ public class StashPages : MonoBehaviour
 		m_achievementButton.enabled = false;
 		// Buttons stay locked for 0.3 s so a second tap cannot start another page animation before
 		// this one settles.
-		var s = gameObject.AddComponent<Bombe.Script>().UseFixedUpdate(true).DestroyOnComplete(true);
-		s.Run(new Bombe.Sequence(
+		var script = gameObject.AddComponent<Bombe.Script>().UseFixedUpdate(true).DestroyOnComplete(true);
+		script.Run(new Bombe.Sequence(
 			new Bombe.Delay(0.3f),
 			new Bombe.CallFunction(()=> {
 				m_leftButton.GetComponent<Button>().interactable = true;

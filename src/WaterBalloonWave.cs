@@ -60,7 +60,7 @@ public class WaterBalloonWave : Wave
 				isComplete = true;
 			}
 
-            ItemRecord itemRecord = _waveSystem.GetRecordForId("mouser");
+            ItemRecord mouserRecord = _waveSystem.GetRecordForId("mouser");
             ItemRecord waterRecord = _waveSystem.GetRecordForId("waterBalloon");
             // The bound Next(2,4) is drawn again on each pass of the loop condition, so the burst
             // size varies from burst to burst.
@@ -75,7 +75,7 @@ public class WaterBalloonWave : Wave
                 
 
                 // The first item of every burst is a water balloon, and the rest are mousers.
-                var record = (i == 0) ? waterRecord : itemRecord;
+                var record = (i == 0) ? waterRecord : mouserRecord;
                 GameObject item = _waveSystem.GenerateSwipeable(record, position, true);
 
                 var physics = item.GetComponent<SimPhysics>();
