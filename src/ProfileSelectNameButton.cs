@@ -41,8 +41,8 @@ public class ProfileSelectNameButton : MonoBehaviour, IPointerClickHandler, IEve
 		_standardText = stdTxt.GetComponent<UnityEngine.UI.Text>();
 		_text = _standardText.text;
 
-		Transform present = toggleParent.FindChild("HighlightedBg");
-		Transform delete = present.FindChild("DeleteBtn");
+		Transform highlightedBg = toggleParent.FindChild("HighlightedBg");
+		Transform delete = highlightedBg.FindChild("DeleteBtn");
 		_deleteButton = delete.gameObject;
 	}
 

@@ -79,8 +79,7 @@ public class WaterBalloonWave : Wave
                 GameObject item = _waveSystem.GenerateSwipeable(record, position, true);
 
                 var physics = item.GetComponent<SimPhysics>();
-                Vector3 velocity;
-                velocity = new Vector3();
+                Vector3 velocity = new Vector3();
                 float minHalf = _waveSystem.minSpawnPos.x / 2;
                 float randomX = minHalf + _waveSystem.random.NextFloat() * _waveSystem.maxSpawnPos.x;
                 velocity.x = randomX + toCameraDir.x;
