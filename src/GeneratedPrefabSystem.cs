@@ -44,7 +44,7 @@ public class GeneratedPrefabSystem : Disposable, IStepSystem, ISystem
 		_items.Add(item);
 	}
 
-	public new void Dispose()
+	public void Dispose()
 	{
 		_manager = null;
 		int i = _items.Count;

@@ -7,7 +7,7 @@ using Bombe;
 /// </summary>
 public class GlobalSystems : MonoBehaviour
 {
-	public new static GlobalSystems instance { get; private set; }
+	public static GlobalSystems instance { get; private set; }
 	static SystemManager _systems;
 
 	static GlobalSystems()
