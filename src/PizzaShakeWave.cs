@@ -79,8 +79,7 @@ public class PizzaShakeWave : Wave
                 GameObject item = _waveSystem.GenerateSwipeable(record, position, true);
 
                 var physics = item.GetComponent<SimPhysics>();
-                Vector3 velocity;
-                velocity = new Vector3();
+                Vector3 velocity = new Vector3();
                 // The sideways push is a random amount starting at half of the left spawn bound,
                 // plus the offset toward the camera.
                 float minHalf = _waveSystem.minSpawnPos.x / 2;

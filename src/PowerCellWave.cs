@@ -75,8 +75,7 @@ public class PowerCellWave : Wave
 			
 			
 			var physics = item.GetComponent<SimPhysics>();
-			Vector3 velocity;
-			velocity = new Vector3();
+			Vector3 velocity = new Vector3();
 			float minHalf = _waveSystem.minSpawnPos.x / 2;
 			// The sideways push is a random amount starting at half of the left spawn bound, plus
 			// the offset toward the camera.
