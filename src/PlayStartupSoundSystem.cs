@@ -74,7 +74,7 @@ public class PlayStartupSoundSystem : Disposable, IStepSystem, ISystem
 			Playback p = _manager.Get<SoundSystem>(true).manager.Play(_soundIDs[_index]);
 			_playbackListener = p.complete.changed.Connect(OnPlaybackDone);
 			// As in Step, a playback that is already complete never raises the change.
-			if(p.complete.@_) {
+			if(p.complete._) {
 				OnPlaybackDone(true, false);
 			}
 		}
@@ -93,7 +93,7 @@ public class PlayStartupSoundSystem : Disposable, IStepSystem, ISystem
 				_playbackListener = p.complete.changed.Connect(OnPlaybackDone);
 				// A playback that is already complete would never raise the change, so it is
 				// handled here at once.
-				if(p.complete.@_) {
+				if(p.complete._) {
 					OnPlaybackDone(true, false);
 				}
 			}
